@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class JEOpenWebLink : MonoBehaviour {
+
+    public ButtonClicked activationButton = null;
+	public string link = "www.facebook.com/examplestudio";
+	public string iosLink = "www.facebook.com/examplestudio";
+	public string wpLink = "www.facebook.com/examplestudio";
+    
+	// Use this for initialization
+	void Start () {
+        activationButton.OnFullButtonClick += new ButtonClicked.NotificationStatus( NotificationStatus );
+	}
+	
+    public void NotificationStatus ( ButtonClicked sender, bool Clicked )
+        {
+		NetworkReachability reachability = Application.internetReachability;
+				if (reachability != NetworkReachability.NotReachable) {
+						string escapedlink = WWW.EscapeURL (link);
+			
+			         	Application.OpenURL(link);
+#if UNITY_IPHONE
+						 
+			                	Application.OpenURL(iosLink);
+#endif
+#if UNITY_METRO
+						
+					       	Application.OpenURL(wpLink); 
+#endif
+					}
+        
+    }
+}

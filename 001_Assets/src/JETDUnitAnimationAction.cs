@@ -1,0 +1,187 @@
+using UnityEngine;
+using Assets.Scripts.Base;
+
+/// <summary>
+/// A single clip that can be masked to some bones. Wrap mode priority is death ClampForever, then
+/// looping Loop, then setWrapMode.
+/// </summary>
+public class JETDUnitAnimationAction : MonoBehaviour {
+
+	public AnimationClip action;
+	public Transform[] onlyAllowWhenMoving;
+	public Transform[] onlyAllowNormal;
+
+	public WrapMode setWrapMode = WrapMode.Once;
+	public float clipDuration = 1;
+
+	private float _clipDuration = 1.0f;
+	private AnimationState internalAttack;
+	private AnimationTransition internalAttackTransition;
+
+	private Animation animation;
+
+	[ShowOnly]
+	public int setLayer = 0;
+
+	public float fadeInTime = 0.1f;
+	public float fadeOutTime = 0.1f;
+
+	[Header("Set to a positive value to override the layer")]
+	public int overrideLayer = -1;
+	
+	private bool deathAction;
+	private bool playing;
+	private float stoppingTime;
+	public bool looping = false;
+
+	public bool Usable
+	{
+		get {
+			if (action != null)
+				return true;
+			
+			return false;
+		}
+	}
+	
+	// Use this for initialization
+	public void Setup (Animation ani, int layer = 6, bool deathAnimation = false) {
+
+		if(!Usable)
+			return;
+		
+		animation = ani;
+
+		// Zero also counts as an override, despite the header.
+		if (overrideLayer >= 0)
+			layer = overrideLayer;
+
+		setLayer = layer;
+
+		
+		animation.AddMissingClip(action);
+		internalAttack = animation[action.name];
+		
+		SetClipDuration();
+		
+		internalAttack.layer = layer;
+		internalAttack.wrapMode = setWrapMode;
+
+		if (looping)
+			internalAttack.wrapMode = WrapMode.Loop;
+		
+		deathAction = deathAnimation;
+		
+		if(deathAnimation)
+			internalAttack.wrapMode = WrapMode.ClampForever;
+	}
+
+	public void PlayAction(bool walking) {
+
+		if(!Usable)
+			return;
+
+		if(walking)
+		{
+			SetTransforms(onlyAllowWhenMoving);
+		}
+		else
+		{
+			ClearTransforms();
+		}
+
+		if(looping)
+			internalAttack.wrapMode = WrapMode.Loop;
+
+		if(deathAction)
+		if(internalAttack.wrapMode != WrapMode.ClampForever)
+			internalAttack.wrapMode = WrapMode.ClampForever;
+
+		// The duration is applied again only when the field has changed by more than 0.001 since
+		// it was last applied.
+		float changedTime = clipDuration - _clipDuration;
+		if(Mathf.Abs(changedTime) > 0.001f)
+		{
+			SetClipDuration();
+		}
+		
+		// CrossFade fades out other states on the same layer.
+		animation.CrossFade(internalAttack.name, fadeInTime);
+		playing = true;
+	}
+
+	private void SetClipDuration()
+	{
+		// A negative duration is taken as positive, and the minimum is 0.001 s. Example: a 2 s
+		// clip with clipDuration 0.5 plays at speed 4.
+		clipDuration = Mathf.Abs(clipDuration);
+		if(clipDuration < 0.001f)
+			clipDuration = 0.001f;
+
+		float speed = internalAttack.length / clipDuration;
+		_clipDuration = clipDuration;
+		internalAttack.speed = speed;
+	}
+
+	public void Stop (bool walking) {
+
+		// Only looping and death actions fade out here. Others end through their own wrap mode.
+		if((looping && internalAttack.wrapMode == WrapMode.Loop) || (deathAction && internalAttack.wrapMode == WrapMode.ClampForever))
+		{
+			if(playing)
+			{
+				stoppingTime = 1;
+				internalAttack.weight = Mathf.Clamp01(stoppingTime);
+				playing = false;
+			}
+		}
+
+		if(!playing && stoppingTime > 0)
+		{
+			if(fadeOutTime > 0.01f)
+				stoppingTime -= Time.deltaTime * (1.0f/fadeOutTime);
+			else
+				stoppingTime = -1;
+
+			if(stoppingTime < 0)
+				internalAttack.wrapMode = WrapMode.Once;
+
+			internalAttack.weight = Mathf.Clamp01(stoppingTime);
+		}
+	}
+
+	private Transform[] transforms;
+	private bool transformsSet;
+	public void SetTransforms (Transform[] walkAffectedBones)
+	{
+		if(!Usable)
+			return;
+
+		if(transformsSet)
+			return;
+		
+		transforms = walkAffectedBones;
+		foreach(Transform t in walkAffectedBones)
+		{
+			internalAttack.AddMixingTransform(t);
+		}
+		transformsSet = true;
+	}
+	
+	public void ClearTransforms()
+	{
+		if(!Usable)
+			return;
+
+		if(!transformsSet || transforms == null)
+			return;
+		
+		foreach(Transform t in transforms)
+		{
+			// With no mixing transforms the state animates the whole hierarchy again.
+			internalAttack.RemoveMixingTransform(t);
+		}
+		
+		transformsSet = false;
+	}
+}
