@@ -32,5 +32,7 @@ public class FSMZombie : MonoBehaviour, IFSMSystem
 
     void MakeFSM()
     {
+        fsm = new FSMSystem();
+        fsm.AddState(new FSMAttackingState());
     }
 }

@@ -7,6 +7,6 @@ public class JETDUnitTriggerAction : MonoBehaviour {
     private void OnValidate() {
         if (triggerAction == null) triggerAction = new ActionBase.TriggerAction();
         // Whenever the component is edited in the inspector, the action is forced back to None.
-        triggerAction.action = JETDUnit.JETDUnitActions.None;
+        triggerAction.action = LocalEnums.JETDUnitActions.None;
     }
 }

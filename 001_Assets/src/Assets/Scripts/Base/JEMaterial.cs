@@ -49,7 +49,7 @@ namespace Assets.Scripts.Base
         /// <summary>
         /// Serializable so Unity saves each entry and shows it in the inspector list.
         /// </summary>
-        [System.Serializable]
+        [global::System.Serializable]
         public class ActionEffect
         {
             public Globals.DamageType actionTrigger;

@@ -1,0 +1,39 @@
+using Assets.Scripts.System.Security;
+
+namespace Assets.Scripts.System.Level
+{
+    /// <summary>
+    /// The saved result of one level (completed, 0 to 3 stars), keyed by the level name.
+    /// </summary>
+    public class JELevelData
+    {
+        /// <summary>
+        /// Relates a level to the tag that stands for it.
+        /// </summary>
+        [global::System.Serializable]
+        public class JELevelRelationData
+        {
+            public string levelName;
+            public string tagName;
+        }
+
+        public string levelName;
+        public string tagName;
+        public bool LevelCompleted;
+        public int starsAchieved;
+
+        public JELevelData(string levelName, string tagName)
+        {
+            this.levelName = levelName;
+            this.tagName = tagName;
+            LevelCompleted = JEDataAccess.GetBool("JELevelCompleted" + levelName, false);
+            starsAchieved = JEDataAccess.GetInt("JELevelStars" + levelName, 0);
+        }
+
+        public void Save()
+        {
+            JEDataAccess.SetBool("JELevelCompleted" + levelName, LevelCompleted);
+            JEDataAccess.SetInt("JELevelStars" + levelName, starsAchieved);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+// One state of an FSMSystem: its transitions map to the next state; Reason checks them, Act does
+// the state's work.
+public abstract class FSMState {
+	protected StateID stateID;
+	Dictionary<Transition, StateID> map = new Dictionary<Transition, StateID>();
+
+	public StateID ID {
+		get { return stateID; }
+	}
+
+	public void AddTransition(Transition t, StateID id) {
+		if (t != Transition.NullTransition && id != StateID.NullStateID) map[t] = id;
+	}
+
+	public void DeleteTransition(Transition t) {
+		map.Remove(t);
+	}
+
+	public StateID GetOutputState(Transition t) {
+		StateID id;
+		return map.TryGetValue(t, out id) ? id : StateID.NullStateID;
+	}
+
+	public virtual void DoBeforeEntering() { }
+
+	public virtual void DoBeforeLeaving() { }
+
+	public abstract void Reason(GameObject player, GameObject npc);
+
+	public abstract void Act(GameObject player, GameObject npc);
+}

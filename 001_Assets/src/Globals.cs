@@ -1,0 +1,73 @@
+using UnityEngine;
+
+public static class Globals {
+	public enum DamageType { Normal, Fire, Poison, Electric, Ice, Explosion }
+	public enum TargetType { Ground, Air, Building }
+	public enum POIType { ConstructionSite, House, Workshop, Resource }
+	public enum POIStatus { NotStarted, EnRoute, Using, Complete }
+	public enum BlockAreaType { Square, Line, Points }
+	public enum Weapons { NONE, SniperRifle, AssaultRifle, Shotgun, RocketLauncher }
+
+	public const float GridSpacing = 1f;
+	public const float EPSILON = 0.01f;
+	public static float apPerSecondLeft = 1f;
+	public static int SelectAbleMask = ~0;
+
+	static float levelStartTime;
+
+	public static float unscaledTimeSinceLevelStart {
+		get { return Time.realtimeSinceStartup - levelStartTime; }
+	}
+
+	// Called when a level's scene comes up (JEUILogic.Awake), so the level clock restarts.
+	public static void LevelStarted() {
+		levelStartTime = Time.realtimeSinceStartup;
+	}
+
+	public static float RotationDifference(Quaternion a, Quaternion b) {
+		float dot = Mathf.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w);
+		return (float)(System.Math.Acos(Mathf.Min(dot, 1f)) * 2.0 * 180.0 / System.Math.PI);
+	}
+
+	// Highest surface below the point, found by a ray cast down from above; 0 without ground.
+	public static float SampleHeight(Vector3 position) {
+		Ray ray = new Ray(new Vector3(position.x, position.y + 1000f, position.z), new Vector3(0, -1, 0));
+		float best = 0f;
+		bool found = false;
+		foreach (RaycastHit hit in Physics.RaycastAll(ray, 3000f)) {
+			if (hit.point.y <= position.y && (!found || hit.point.y > best)) {
+				best = hit.point.y;
+				found = true;
+			}
+		}
+		return best;
+	}
+
+	public static float DistanceToLine(Ray ray, Vector3 point) {
+		return Vector3.Cross(ray.direction.normalized, point - ray.origin).magnitude;
+	}
+
+	public static bool GetAttackOnObject(GameObject obj, out AttackBase attack) {
+		attack = FindOnObject<AttackBase>(obj);
+		return attack != null;
+	}
+
+	public static bool GetActionOnObject(GameObject obj, out ActionBase action) {
+		action = FindOnObject<ActionBase>(obj);
+		return action != null;
+	}
+
+	public static GameObject GetTopParent(GameObject obj) {
+		return obj == null ? null : obj.GetTopParent();
+	}
+
+	// The component on the object, else in its children, else on its parents.
+	public static T FindOnObject<T>(GameObject obj) where T : Component {
+		if (obj == null) return null;
+		T found = obj.GetComponentInChildren<T>();
+		for (Transform t = obj.transform.parent; found == null && t != null; t = t.parent) {
+			found = t.GetComponent<T>();
+		}
+		return found;
+	}
+}

@@ -1,0 +1,9 @@
+// A player-driven walker: with updateViaController set it stops patrolling and only follows
+// GoToPosition orders.
+public class HumanBase : WalkBase {
+	public bool updateViaController;
+
+	protected override bool SteersItself {
+		get { return !updateViaController; }
+	}
+}

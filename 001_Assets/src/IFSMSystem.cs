@@ -1,0 +1,4 @@
+public interface IFSMSystem {
+	void SetTransition(Transition t);
+	void TransitionBack();
+}

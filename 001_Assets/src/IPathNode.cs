@@ -1,0 +1,5 @@
+// A node the path search can cross: GridSquare.
+public interface IPathNode {
+	bool IsWalkable();
+	bool LinkPassable(GridSquare node);
+}

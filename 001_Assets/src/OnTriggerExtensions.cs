@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public static class OnTriggerExtensions
+{
+	public static void Trigger(this OnTriggerInteraction interaction)
+	{
+		if(interaction == null)
+			return;
+		interaction.InternalTrigger();
+	}
+
+	public static void TriggerInstant(this OnTriggerInteraction interaction)
+	{
+		if(interaction == null)
+			return;
+		interaction.InternalTrigger();
+	}
+
+	public static void ResetTrigger(this OnTriggerInteraction interaction)
+	{
+		if(interaction == null)
+			return;
+		interaction.InternalResetTrigger();
+	}
+
+	public static void ResetTriggerInstant(this OnTriggerInteraction interaction)
+	{
+		if(interaction == null)
+			return;
+		interaction.InternalResetTrigger();
+	}
+}

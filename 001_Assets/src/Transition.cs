@@ -1,0 +1,8 @@
+public enum Transition {
+	NullTransition = 0,
+	SawPlayer,
+	LostPlayer,
+	ReachedPlayer,
+	TookDamage,
+	Died
+}

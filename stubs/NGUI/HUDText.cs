@@ -1,0 +1,5 @@
+// Stand-in for NGUI HUD Text (HUDText)
+using UnityEngine;
+
+public class HUDText : MonoBehaviour {
+}

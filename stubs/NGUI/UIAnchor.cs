@@ -1,0 +1,6 @@
+// Stand-in for NGUI (UIAnchor)
+using UnityEngine;
+
+public class UIAnchor : MonoBehaviour {
+	public Camera uiCamera;
+}

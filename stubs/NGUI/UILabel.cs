@@ -1,0 +1,4 @@
+// Stand-in for NGUI (UILabel)
+public class UILabel : UIWidget {
+	public string text = "";
+}

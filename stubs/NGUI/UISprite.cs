@@ -1,0 +1,5 @@
+// Stand-in for NGUI (UISprite)
+public class UISprite : UIWidget {
+	public string spriteName;
+	public UIAtlas atlas;
+}

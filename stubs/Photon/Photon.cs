@@ -1,0 +1,2 @@
+// Stand-in for Photon (PUN): the scripts only import the namespace
+namespace Photon { }
