@@ -28,7 +28,7 @@ public static class NGUITools {
 	public static Camera FindCameraForLayer(int layer) {
 		int mask = 1 << layer;
 		foreach (Camera cam in Camera.allCameras)
-			if (cam.enabled && (cam.cullingMask & mask) != 0) return cam;
+			if ((cam.cullingMask & mask) != 0) return cam;
 		return null;
 	}
 }

@@ -2,8 +2,8 @@
 using UnityEngine;
 
 public class UIAtlas : MonoBehaviour {
-	Material material;
-	UIAtlas mReplacement;
+	[SerializeField] Material material;
+	[SerializeField] UIAtlas mReplacement;
 
 	public UIAtlas replacement {
 		get { return mReplacement; }

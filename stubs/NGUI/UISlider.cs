@@ -2,7 +2,7 @@
 using UnityEngine;
 
 public class UISlider : MonoBehaviour {
-	float mValue = 1f;
+	[SerializeField] float mValue = 1f;
 
 	public float value {
 		get { return mValue; }

@@ -1,2 +1,4 @@
-// Stand-in for Photon (PUN): the scripts only import the namespace
-namespace Photon { }
+// Stand-in for Photon (PUN): the scripts only import the namespace, which needs a type to exist
+namespace Photon {
+	internal static class Marker { }
+}

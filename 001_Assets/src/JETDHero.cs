@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+// A hero's skill progression: Level gives skill points (pointsPerLevel each); a skill's next level
+// costs its level data's cost. levels[0] of a skill describes it unlearned, so its max level is
+// levels.Length - 1.
+[Serializable]
+public class JETDHero {
+	public enum Heroes { VidaTheArcher, BorinTheDefender, MiraTheMage }
+	public enum Skills { Primary, Secondary, Passive, Ultimate }
+
+	[Serializable]
+	public class Text {
+		public string text = string.Empty;
+
+		public Text(string text) {
+			this.text = text;
+		}
+
+		public string GetText() {
+			return text;
+		}
+	}
+
+	[Serializable]
+	public class SkillLevelData {
+		public Text title;
+		public Text description;
+		public int cost = 1;
+	}
+
+	[Serializable]
+	public class Skill {
+		public Skills skill;
+		public UISprite icon;
+		public SkillLevelData[] levels = new SkillLevelData[0];
+	}
+
+	public Heroes hero;
+	public int Level = 1;
+	public int pointsPerLevel = 1;
+	public List<Skill> skills = new List<Skill>();
+
+	Dictionary<Skills, int> skillLevels = new Dictionary<Skills, int>();
+	int spentPoints;
+
+	public JETDHero(Heroes hero) {
+		this.hero = hero;
+	}
+
+	// A skill without data gets five placeholder levels (0-4), each costing one point.
+	public Skill ReadSkill(Skills s) {
+		Skill found = skills.Find(x => x.skill == s);
+		if (found != null && found.levels.Length > 0) return found;
+		if (found == null) {
+			found = new Skill();
+			found.skill = s;
+			skills.Add(found);
+		}
+		found.levels = new SkillLevelData[5];
+		for (int i = 0; i < found.levels.Length; i++) {
+			found.levels[i] = new SkillLevelData();
+			found.levels[i].title = new Text(s + " " + i);
+			found.levels[i].description = new Text(s + " level " + i);
+		}
+		return found;
+	}
+
+	public int SkillLevel(Skills s) {
+		int level;
+		return skillLevels.TryGetValue(s, out level) ? level : 0;
+	}
+
+	public int MaxSkillLevel(Skills s) {
+		return ReadSkill(s).levels.Length - 1;
+	}
+
+	public bool IsMaxSkillLevel(Skills s) {
+		return SkillLevel(s) >= MaxSkillLevel(s);
+	}
+
+	public SkillLevelData CurrentSkillLevelData(Skills s, int offset) {
+		SkillLevelData[] levels = ReadSkill(s).levels;
+		int i = Mathf.Max(0, Mathf.Min(levels.Length - 1, SkillLevel(s) + offset));
+		return levels[i];
+	}
+
+	public SkillLevelData NextSkillLevelData(Skills s) {
+		return CurrentSkillLevelData(s, 1);
+	}
+
+	public float SkillLevelFactor(Skills s, int offset) {
+		int max = MaxSkillLevel(s);
+		return max <= 0 ? 1f : Mathf.Clamp01((SkillLevel(s) + offset) / (float)max);
+	}
+
+	public int TotalSkillPoints() {
+		return Level * pointsPerLevel;
+	}
+
+	public int SkillPointsFree() {
+		return TotalSkillPoints() - spentPoints;
+	}
+
+	public bool CanUpgradeSkill(Skills s) {
+		return !IsMaxSkillLevel(s) && SkillPointsFree() >= NextSkillLevelData(s).cost;
+	}
+
+	public void UpgradeSkill(Skills s) {
+		if (!CanUpgradeSkill(s)) return;
+		spentPoints += NextSkillLevelData(s).cost;
+		skillLevels[s] = SkillLevel(s) + 1;
+	}
+
+	public void ResetSkillPoints() {
+		skillLevels.Clear();
+		spentPoints = 0;
+	}
+}
