@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class MathsTests
+public class MathsTests : Scene
 {
 	[Fact]
 	public void CubicSplinePassesThroughItsControlPoints()
