@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Assets.Scripts.System.Level;
 
-/// <summary>
-/// Session-wide statistics and registries: the current level's statistics, the levels known by
-/// their tags and the weapons bound to the GUI.
-/// </summary>
+// Session-wide statistics: the current level, the levels known by their tags, the GUI's weapons.
 public static class GlobalStatistics
 {
 	public class LevelStatistics
@@ -16,9 +13,7 @@ public static class GlobalStatistics
 	{
 		public List<JELevelData.JELevelRelationData> levels = new List<JELevelData.JELevelRelationData>();
 
-		/// <summary>
-		/// The level whose tagName is the tag's name, or null.
-		/// </summary>
+		// The level whose tagName is the tag's name, or null.
 		public JELevelData.JELevelRelationData GetCurrentLevel(JETag.JETagSimple tag)
 		{
 			if(tag == null)

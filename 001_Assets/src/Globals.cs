@@ -29,18 +29,16 @@ public static class Globals {
 		return (float)(System.Math.Acos(Mathf.Min(dot, 1f)) * 2.0 * 180.0 / System.Math.PI);
 	}
 
-	// Highest surface below the point, found by a ray cast down from above; 0 without ground.
+	// Highest surface below the point (the lowest above it when the point is under ground), found by a
+	// ray cast down from above; 0 without ground.
 	public static float SampleHeight(Vector3 position) {
 		Ray ray = new Ray(new Vector3(position.x, position.y + 1000f, position.z), new Vector3(0, -1, 0));
-		float best = 0f;
-		bool found = false;
+		float below = float.MinValue, above = float.MaxValue;
 		foreach (RaycastHit hit in Physics.RaycastAll(ray, 3000f)) {
-			if (hit.point.y <= position.y && (!found || hit.point.y > best)) {
-				best = hit.point.y;
-				found = true;
-			}
+			if (hit.point.y <= position.y) below = Mathf.Max(below, hit.point.y);
+			else above = Mathf.Min(above, hit.point.y);
 		}
-		return best;
+		return below > float.MinValue ? below : above < float.MaxValue ? above : 0f;
 	}
 
 	public static float DistanceToLine(Ray ray, Vector3 point) {

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A level challenge: ValidateRequirement checks it and sets completed.
-/// </summary>
+// A level challenge: ValidateRequirement checks it and sets completed.
 public abstract class JEChallange : MonoBehaviour
 {
 	public bool completed;

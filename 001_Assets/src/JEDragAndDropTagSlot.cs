@@ -1,8 +1,6 @@
 using Assets.Scripts.System.Security;
 
-/// <summary>
-/// Saves which tag idx is placed in a slot; the slot is identified by its own tag. -1 is empty.
-/// </summary>
+// Saves which tag idx is placed in a slot; the slot is identified by its own tag. -1 is empty.
 public static class JEDragAndDropTagSlot
 {
 	const string KEY = "JEDragAndDropTagSlot";

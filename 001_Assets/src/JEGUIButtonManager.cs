@@ -36,9 +36,4 @@ public static class JEGUIButtonManager
 
 		if(steps.Count > 0) steps[steps.Count - 1].Trigger();
 	}
-
-	public static void Clear()
-	{
-		steps.Clear();
-	}
 }

@@ -1,12 +1,12 @@
 using System;
 using UnityEngine;
 
-// A HUD weapon slot (0-2): it registers in SniperWeaponSwitcher.weaponSlotsUsed and binds the
-// button of autoBoundWeapon.
+// A HUD weapon slot (0-2): it registers in SniperWeaponSwitcher.weaponSlotsUsed and binds its
+// button for autoBoundWeapon.
 public class JEHUDWeaponSlot : MonoBehaviour {
 	public Globals.Weapons autoBoundWeapon;
 	public int weaponSlot;
-	public BoundWeapon autoBoundWeaponObject;
+	public BoundWeapon autoBoundWeaponObject = new BoundWeapon();
 
 	[Serializable]
 	public class BoundWeapon {
@@ -19,20 +19,10 @@ public class JEHUDWeaponSlot : MonoBehaviour {
 		SniperWeaponSwitcher.weaponSlotsUsed[weaponSlot] = this;
 	}
 
-	void OnDestroy() {
-		if (SniperWeaponSwitcher.weaponSlotsUsed[weaponSlot] == this) SniperWeaponSwitcher.weaponSlotsUsed[weaponSlot] = null;
-	}
-
-	// Finds the slot's button among its children when none is set; without one the slot stays
+	// Takes the slot's button from its children when none is set; without one the slot stays
 	// unbound (null).
 	public void WeaponSlotBind() {
-		if (autoBoundWeaponObject != null && autoBoundWeaponObject.buttonClicked != null) return;
-		ButtonClicked button = GetComponentInChildren<ButtonClicked>();
-		if (button == null) {
-			autoBoundWeaponObject = null;
-			return;
-		}
-		if (autoBoundWeaponObject == null) autoBoundWeaponObject = new BoundWeapon();
-		autoBoundWeaponObject.buttonClicked = button;
+		if (autoBoundWeaponObject.buttonClicked == null) autoBoundWeaponObject.buttonClicked = GetComponentInChildren<ButtonClicked>();
+		if (autoBoundWeaponObject.buttonClicked == null) autoBoundWeaponObject = null;
 	}
 }

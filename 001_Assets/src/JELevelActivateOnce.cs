@@ -15,7 +15,7 @@ public class JELevelActivateOnce : MonoBehaviour
     void OnEnable()
     {
         bool isFirstTime = false;
-        isFirstTime = JEDataAccess.GetBool("once" + gameObject.name, false);
+        isFirstTime = !JEDataAccess.GetBool("once" + gameObject.name, false);
 
         // debugTriggerAlways forces the onFirst branch whatever the stored value is.
         if (debugTriggerAlways || isFirstTime)
@@ -27,7 +27,7 @@ public class JELevelActivateOnce : MonoBehaviour
             onOther.Trigger();
         }
 
-        JEDataAccess.GetBool("once" + gameObject.name, true);
+        JEDataAccess.SetBool("once" + gameObject.name, true);
     }
 
 }

@@ -1,15 +1,12 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// Applies the detail level to every registered object: reactions of that level are activated and
-/// triggered, the others deactivated and reset. Objects added later get the current level at once.
-/// </summary>
+// Applies the detail level to every registered object: reactions of that level are activated and
+// triggered, the others deactivated and reset. Objects added later get the current level at once.
 public static class JELevelOfDetailManager
 {
 	static List<JELevelOfDetailObject> objects = new List<JELevelOfDetailObject>();
 	static bool hasLevel;
-	static bool applied;
 	static JELevelOfDetailObject.LODLevels level;
 
 	public static void Add(JELevelOfDetailObject obj)
@@ -18,29 +15,23 @@ public static class JELevelOfDetailManager
 		if(obj == null || objects.Contains(obj))
 			return;
 		objects.Add(obj);
-		if(applied) Apply(obj);
+		if(hasLevel) Apply(obj);
 	}
 
 	public static void SetDetailLevel(JELevelOfDetailObject.LODLevels newLevel)
 	{
-		hasLevel = applied = true;
+		hasLevel = true;
 		level = newLevel;
 		objects.RemoveAll(o => o == null);
 		foreach(JELevelOfDetailObject obj in objects)
 			Apply(obj);
 	}
 
-	/// <summary>
-	/// Returns the current level; the argument only becomes the level if none is set yet (it is not
-	/// applied).
-	/// </summary>
+	// Returns the current level; the argument is set (and applied) only if none is set yet.
 	public static JELevelOfDetailObject.LODLevels GetSetLODLevel(JELevelOfDetailObject.LODLevels defaultLevel)
 	{
 		if(!hasLevel)
-		{
-			hasLevel = true;
-			level = defaultLevel;
-		}
+			SetDetailLevel(defaultLevel);
 		return level;
 	}
 

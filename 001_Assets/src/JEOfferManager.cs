@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// Offers requested by scene objects (JEOfferRequest), in request order, waiting to be shown.
-/// </summary>
+// Offers requested by scene objects (JEOfferRequest), in request order, waiting to be shown.
 public static class JEOfferManager
 {
 	public enum Offers

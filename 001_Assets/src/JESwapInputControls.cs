@@ -10,6 +10,7 @@ public class JESwapInputControls : MonoBehaviour
     int mode = 0;
 
 	void Start () {
+		changeMode.OnFullButtonClick += new ButtonClicked.NotificationStatus(ChangeMode);
 	}
 
     void Change()

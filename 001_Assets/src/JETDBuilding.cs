@@ -10,6 +10,12 @@ public class JETDBuilding : MonoBehaviour {
 
 	bool selected;
 
+	void Awake() {
+		foreach (JEBuilderWheelButton b in buttons) {
+			if (b != null) b.ForceMainButtonType(out b.buttonType);
+		}
+	}
+
 	public bool Selected {
 		get { return selected; }
 	}

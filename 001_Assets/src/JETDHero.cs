@@ -14,10 +14,6 @@ public class JETDHero {
 	public class Text {
 		public string text = string.Empty;
 
-		public Text(string text) {
-			this.text = text;
-		}
-
 		public string GetText() {
 			return text;
 		}
@@ -49,22 +45,8 @@ public class JETDHero {
 		this.hero = hero;
 	}
 
-	// A skill without data gets five placeholder levels (0-4), each costing one point.
 	public Skill ReadSkill(Skills s) {
-		Skill found = skills.Find(x => x.skill == s);
-		if (found != null && found.levels.Length > 0) return found;
-		if (found == null) {
-			found = new Skill();
-			found.skill = s;
-			skills.Add(found);
-		}
-		found.levels = new SkillLevelData[5];
-		for (int i = 0; i < found.levels.Length; i++) {
-			found.levels[i] = new SkillLevelData();
-			found.levels[i].title = new Text(s + " " + i);
-			found.levels[i].description = new Text(s + " level " + i);
-		}
-		return found;
+		return skills.Find(x => x.skill == s);
 	}
 
 	public int SkillLevel(Skills s) {

@@ -164,10 +164,6 @@ public class JETDUnit : ActionBase {
 			this.animation = animation;
 		}
 
-		public AnimationTransition.Transitions Current {
-			get { return current; }
-		}
-
 		public void ChangeTransitionClip(AnimationTransition.Transitions type, AnimationState state) {
 			AnimationTransition old;
 			float duration = state != null ? state.length : 1f, fade = 0.1f;

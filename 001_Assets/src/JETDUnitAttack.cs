@@ -20,6 +20,10 @@ public class JETDUnitAttack : JEResetableMonoObject {
 	JETDUnit targetUnit;
 	float cooldown;
 
+	void Awake() {
+		Initialize();
+	}
+
 	public override void ResetMemory() {
 		myTarget = null;
 		targetUnit = null;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Assets.Scripts.GUI.NGUI;
 
 // The warning shown at a lane entrance before a wave: the coming units, a countdown slider and a
-// dialog that calls the wave early; ExtraAP shows the bonus paid for it.
+// dialog that calls the wave early; ExtraAP shows the bonus paid for it. Triggering onDisable closes it.
 public class JETDWarningDisplay : MonoBehaviour {
 	public UIFollowTarget followTarget;
 	public JETextDisplay apReceived;
@@ -12,10 +12,14 @@ public class JETDWarningDisplay : MonoBehaviour {
 	public OnTriggerInteraction onDisable;
 	public UILabel apLabel;
 	public string apFormat = "+{0} AP";
-	public int lastExtraAP;
 
 	public void ExtraAP(int amount) {
-		lastExtraAP = amount;
 		apLabel.SafeSetText(string.Format(apFormat, amount));
+	}
+
+	void LateUpdate() {
+		if (onDisable == null || !onDisable.gameObject.activeSelf) return;
+		onDisable.ResetTrigger();
+		gameObject.SetActive(false);
 	}
 }

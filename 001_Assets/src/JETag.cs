@@ -1,17 +1,12 @@
 using UnityEngine;
 using Assets.Scripts.System.Security;
 
-/// <summary>
-/// A shared tag object; its simple tag holds the identity, callers copy or alias it.
-/// </summary>
+// A shared tag object; its simple tag holds the identity, callers copy or alias it.
 public class JETag : MonoBehaviour
 {
 	public JETagSimple simple = new JETagSimple();
 
-	/// <summary>
-	/// A tag identity (idx, name) with two flags saved by idx: "set" and "notification". An idx
-	/// below 0 is the empty tag, which reads false and saves nothing.
-	/// </summary>
+	// A tag identity (idx, name) with two flags saved by idx; idx below 0 is the empty tag.
 	[System.Serializable]
 	public class JETagSimple
 	{
@@ -32,9 +27,7 @@ public class JETag : MonoBehaviour
 			Write("JETagNotification", value);
 		}
 
-		/// <summary>
-		/// Copies the identity only; the saved flags are not touched.
-		/// </summary>
+		// Copies the identity only; the saved flags are not touched.
 		public void Copy(JETagSimple other)
 		{
 			idx = other == null ? -1 : other.idx;

@@ -59,7 +59,7 @@ public class JEWaveManager : MonoBehaviour {
                 }
                 else if (useOr)
                 {
-                    return res;
+                    return true;
                 }
 
             }

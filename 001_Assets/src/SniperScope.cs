@@ -4,10 +4,10 @@ using UnityEngine;
 using Assets.Scripts.Base;
 using Assets.Scripts.Health;
 
-// The sniper's aim and fire. A click (mouse mode, while aiming) or the fire button fires the
-// current weapon's bullet along the aim ray; hits are damaged by the weapon, lose power through
-// each body, spawn impact effects, start damage over time, and a predicted kill on a counted
-// target is followed by the bullet camera in slow motion (speed).
+// The sniper's aim and fire. A click on the fire button, while it can fire, fires the current
+// weapon's bullet along the scope's forward axis. Hits take the weapon's damage, each body passed
+// halves the bullet's power. A predicted kill is followed by the bullet camera up to its target,
+// in slow motion (speed) once the impact is near.
 public class SniperScope : MonoBehaviour {
 	public static SniperScope instance;
 
@@ -22,32 +22,19 @@ public class SniperScope : MonoBehaviour {
 	public float ReloadSpeedFactor = 1f;
 	public float DamageFactor = 1f;
 
-	public Camera aimCamera;
 	public Camera bulletCamera;
-	public float bulletCameraDistance = 1.5f;
-	public float trackingSpeed = 0.2f;
-	public float impactSpeed = 0.05f;
-	public float penetrationLoss = 0.5f;
-	public float minimumDamageModifier = 0.2f;
-	public float shakeTime = 0.2f;
-	public float shakeIntensity = 0.1f;
+	public float impactSpeed = 0.25f;
 	public float speed = 1f;
-	public int kills;
 
 	List<JEDamageOverTime> damageOverTime = new List<JEDamageOverTime>();
 
-	// The touch-mode fire button: CanFire shows or hides its readiness.
 	[Serializable]
 	public class FireButton {
 		public ButtonClicked button;
-		public OnTriggerInteraction onCanFire;
-		public OnTriggerInteraction onCannotFire;
 		public bool canFire;
 
 		public void CanFire(bool can) {
 			canFire = can;
-			if (can) onCanFire.Trigger();
-			else onCannotFire.Trigger();
 		}
 	}
 
@@ -55,100 +42,66 @@ public class SniperScope : MonoBehaviour {
 		instance = this;
 	}
 
-	void OnDestroy() {
-		if (instance == this) instance = null;
-	}
-
 	void Start() {
-		if (guiFireButton.button != null) guiFireButton.button.OnFullButtonClick += FireClicked;
-	}
-
-	void FireClicked(ButtonClicked sender, bool clicked) {
-		Fire();
+		guiFireButton.button.SafeBindButtonClicked(Fire, false);
 	}
 
 	void Update() {
 		if (enableAimClick) {
 			enableAimClick = false;
-			enableAim = true;
-			hasBeenEnabled = true;
+			enableAim = hasBeenEnabled = true;
 		}
-		if (!useTouch && enableAim && Input.GetMouseButtonDown(0)) Fire();
-		for (int i = damageOverTime.Count - 1; i >= 0; i--) {
-			damageOverTime[i].Update(Time.deltaTime);
-			if (!damageOverTime[i].Running) damageOverTime.RemoveAt(i);
-		}
+		damageOverTime.RemoveAll(d => !d.Tick(Time.deltaTime));
 	}
 
-	// Fires the current weapon along the aim ray (screen centre in touch mode, else the mouse).
-	public SniperTravelBullet.Bullet Fire() {
-		if (CurrentWeapon == null || CurrentWeapon.bullet == null) return null;
-		Weapon w = CurrentWeapon.weapon;
-		if (w != null && !w.Fire()) return null;
-		Camera cam = aimCamera != null ? aimCamera : Camera.main;
-		if (cam == null) return null;
-		Vector3 aim = useTouch ? new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0) : Input.mousePosition;
-		CurrentWeapon.bullet.SetOwner(this, CurrentWeapon);
-		SniperCameraShake.Shake(shakeTime, shakeIntensity);
-		return CurrentWeapon.bullet.FireBullet(cam.ScreenPointToRay(aim), 1f, DamageFactor, SniperTravelBullet.allowBulletTracking);
+	void Fire(ButtonClicked sender, bool clicked) {
+		SniperWeapon w = CurrentWeapon;
+		if (!guiFireButton.canFire || w == null || !w.weapon.Fire()) return;
+		w.bullet.SetOwner(this, w);
+		w.bullet.FireBullet(new Ray(transform.position, transform.forward), 1f, w.weapon.DamageFactor, bulletCamera != null);
 	}
 
-	static float WeaponDamage(SniperTravelBullet.Bullet b) {
-		return b.weapon != null && b.weapon.weapon != null ? b.weapon.weapon.Damage : 100f;
+	static float Damage(SniperTravelBullet.Bullet b, float modifier) {
+		return b.weapon.weapon.damage * modifier * b.factorNormalDamage;
 	}
 
 	public bool CalculateKillFromBulletOnTarget(GameObject topParent, SniperTravelBullet.Bullet b) {
 		HealthBase health = Globals.FindOnObject<HealthBase>(topParent);
-		return health != null && !health.IsDead && health.CurrentHealth <= WeaponDamage(b) * b.damageModifier * b.factorNormalDamage;
+		return health != null && !health.IsDead && health.CurrentHealth <= Damage(b, b.damageModifier);
 	}
 
 	public void TrackBullet(SniperTravelBullet.Bullet b) {
-		if (speed > trackingSpeed) speed = trackingSpeed;
-		if (bulletCamera == null || b.projectile == null) return;
+		Vector3 p = b.projectile.transform.position;
 		bulletCamera.gameObject.SetActive(true);
-		Transform p = b.projectile.transform;
-		bulletCamera.transform.position = p.position - b.ray.direction * bulletCameraDistance;
-		bulletCamera.transform.LookAt(p.position);
+		bulletCamera.transform.position = p - b.ray.direction.normalized * 2f;
+		bulletCamera.transform.LookAt(p);
 	}
 
 	public void TrackBulletFinished(SniperTravelBullet.Bullet b) {
 		speed = 1f;
-		if (bulletCamera != null) bulletCamera.gameObject.SetActive(false);
+		bulletCamera.gameObject.SetActive(false);
 	}
 
 	public void HitIminent() {
 		speed = impactSpeed;
 	}
 
-	// Applies this frame's hits in order. Each body passed takes damage and costs the bullet
-	// penetrationLoss of its power; anything without health, or too little power left, stops it.
+	// Damages each body hit this frame in order, halving the power after each; a hit without
+	// health, or a tracked bullet's target, stops the bullet (false).
 	public bool OnBulletHit(RaycastHit[] hits, int hitCount, SniperTravelBullet.Bullet b, float damageModifier, out float newDamageModifier, ref bool detectedHitCount) {
 		newDamageModifier = damageModifier;
 		for (int i = 0; i < hitCount; i++) {
-			RaycastHit hit = hits[i];
-			GameObject obj = hit.collider.gameObject;
-			JEMaterial material = obj.GetComponent<JEMaterial>();
-			if (material != null) {
-				material.onBulletImpact.Trigger();
-				GameObject effect = b.owner != null ? b.owner.MaterialDictionary.GetImpact(material.material) : null;
-				if (effect != null) JERecyclePool.Create(effect, hit.point, Quaternion.LookRotation(hit.normal));
-			}
-			GameObject top = obj.GetTopParent();
+			GameObject obj = hits[i].collider.gameObject;
 			HealthBase health = Globals.FindOnObject<HealthBase>(obj);
-			if (health == null || health.IsDead) return false;
-			if (top != null && top.GetComponentInChildren<SniperCountHit>() != null) detectedHitCount = true;
-			health.Damage(WeaponDamage(b) * newDamageModifier * b.factorNormalDamage, b.action);
-			if (health.IsDead) kills++;
-			if (b.damageOverTime != null) {
-				b.damageOverTime.Apply(health, material);
-				if (!damageOverTime.Contains(b.damageOverTime)) damageOverTime.Add(b.damageOverTime);
+			if (health == null) return false;
+			detectedHitCount |= obj.GetTopParent().GetCachedComponentInChildren<SniperCountHit>() != null;
+			health.Damage(Damage(b, newDamageModifier), b.action);
+			JEMaterial material = obj.GetComponent<JEMaterial>();
+			if (b.damageOverTime != null && material != null && b.damageOverTime.Apply(health, material.material) && !damageOverTime.Contains(b.damageOverTime)) {
+				damageOverTime.Add(b.damageOverTime);
 			}
-			if (b.stunTime > 0f) {
-				JETDUnit unit = Globals.FindOnObject<JETDUnit>(obj);
-				if (unit != null) unit.Stun(b.stunTransition, b.stunTime);
-			}
-			newDamageModifier *= penetrationLoss;
-			if (newDamageModifier < minimumDamageModifier) return false;
+			if (b.trackBullet && hits[i].collider == b.trackHit.collider) return false;
+			newDamageModifier *= 0.5f;
 		}
 		return true;
 	}

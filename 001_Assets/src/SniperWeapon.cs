@@ -1,8 +1,7 @@
 using UnityEngine;
 
-// One equippable sniper weapon: its model, scope camera, HUD part, bullets and fire model. It
-// registers itself in GlobalStatistics.guiBinderWeapons under weaponType; a missing fire model
-// or HUD part is added.
+// One equippable sniper weapon: its fire model, bullets, scope camera, HUD part and model. It
+// registers itself in GlobalStatistics.guiBinderWeapons under weaponType.
 public class SniperWeapon : MonoBehaviour {
 	public Globals.Weapons weaponType;
 	public Weapon weapon;
@@ -17,48 +16,36 @@ public class SniperWeapon : MonoBehaviour {
 		public GameObject visuals;
 
 		public bool IsReloading {
-			get { return weapon != null && weapon.IsReloading; }
+			get { return weapon.IsReloading; }
 		}
 
 		public void ShowVisuals() {
-			if (visuals != null) visuals.SetActive(true);
+			visuals.SetActive(true);
 		}
 
 		public void HideVisuals() {
-			if (visuals != null) visuals.SetActive(false);
+			visuals.SetActive(false);
 		}
 	}
 
 	void Awake() {
-		if (weapon == null) weapon = GetComponent<Weapon>();
-		if (weapon == null) weapon = gameObject.AddComponent<Weapon>();
-		if (guiInteraction == null) guiInteraction = GetComponent<WeaponGUI>();
-		if (guiInteraction == null) guiInteraction = gameObject.AddComponent<WeaponGUI>();
-		if (guiInteraction.weapon == null) guiInteraction.weapon = weapon;
-		if (weaponType != Globals.Weapons.NONE) GlobalStatistics.guiBinderWeapons[weaponType] = this;
-	}
-
-	void OnDestroy() {
-		SniperWeapon registered;
-		if (GlobalStatistics.guiBinderWeapons.TryGetValue(weaponType, out registered) && registered == this) {
-			GlobalStatistics.guiBinderWeapons.Remove(weaponType);
-		}
+		GlobalStatistics.guiBinderWeapons[weaponType] = this;
 	}
 
 	public void ShowVisuals() {
-		if (visuals != null) visuals.SetActive(true);
+		visuals.SetActive(true);
 	}
 
 	public void HideVisuals() {
-		if (visuals != null) visuals.SetActive(false);
+		visuals.SetActive(false);
 	}
 
 	public void WeaponActive() {
-		if (weapon != null) weapon.enabled = true;
+		weapon.enabled = true;
 	}
 
 	public void WeaponInActive() {
-		if (weapon != null) weapon.enabled = false;
-		if (zoomCamera != null) zoomCamera.SetActive(false);
+		weapon.enabled = false;
+		zoomCamera.SetActive(false);
 	}
 }

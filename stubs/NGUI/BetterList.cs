@@ -36,8 +36,6 @@ public class BetterList<T> {
 		return -1;
 	}
 
-	public bool Contains(T item) { return IndexOf(item) >= 0; }
-
 	public bool Remove(T item) {
 		int i = IndexOf(item);
 		if (i < 0) return false;
@@ -57,11 +55,5 @@ public class BetterList<T> {
 		T val = buffer[--size];
 		buffer[size] = default(T);
 		return val;
-	}
-
-	public T[] ToArray() {
-		T[] arr = new T[size];
-		if (size > 0) System.Array.Copy(buffer, arr, size);
-		return arr;
 	}
 }

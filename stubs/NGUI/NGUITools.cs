@@ -5,15 +5,8 @@ public static class NGUITools {
 	public static float soundVolume = 1f;
 	public static float musicVolume = 1f;
 
-	public static GameObject AddChild(GameObject parent) {
-		return Attach(parent, new GameObject());
-	}
-
 	public static GameObject AddChild(GameObject parent, GameObject prefab) {
-		return Attach(parent, (GameObject)Object.Instantiate(prefab));
-	}
-
-	static GameObject Attach(GameObject parent, GameObject go) {
+		GameObject go = (GameObject)Object.Instantiate(prefab);
 		if (go != null && parent != null) {
 			Transform t = go.transform;
 			t.parent = parent.transform;

@@ -102,9 +102,11 @@ namespace UnityEngine {
 			float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
 			Vector3 oc = ray.origin - c;
 			float b = Vector3.Dot(oc, ray.direction), k = oc.sqrMagnitude - r * r, disc = b * b - k;
-			if (k < 0 || b > 0 || disc < 0) return false;
+			if (b > 0 || disc < 0) return false;
 			float t = -b - Mathf.Sqrt(disc);
-			if (t > max) return false;
+			// An origin on the surface touches it (distance 0); one inside misses it.
+			if (t < -1e-4f || t > max) return false;
+			if (t < 1e-4f) t = 0;
 			Vector3 p = ray.GetPoint(t);
 			hit = new RaycastHit { hitCollider = this, point = p, normal = (p - c).normalized, distance = t };
 			return true;

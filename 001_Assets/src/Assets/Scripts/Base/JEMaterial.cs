@@ -24,7 +24,7 @@ namespace Assets.Scripts.Base
                     continue;
                 effect.gameObjectToActivate.SetActive(enable);
                 
-                if (this.enabled)
+                if (enable)
                     effect.onTrigger.Trigger();
                 else
                     effect.onTrigger.ResetTrigger();

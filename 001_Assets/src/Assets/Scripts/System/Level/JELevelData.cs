@@ -2,14 +2,10 @@ using Assets.Scripts.System.Security;
 
 namespace Assets.Scripts.System.Level
 {
-    /// <summary>
-    /// The saved result of one level (completed, 0 to 3 stars), keyed by the level name.
-    /// </summary>
+    // The saved result of one level (completed, 0 to 3 stars), keyed by the level name.
     public class JELevelData
     {
-        /// <summary>
-        /// Relates a level to the tag that stands for it.
-        /// </summary>
+        // Relates a level to the tag that stands for it.
         [global::System.Serializable]
         public class JELevelRelationData
         {

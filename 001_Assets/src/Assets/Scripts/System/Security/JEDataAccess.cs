@@ -2,9 +2,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.System.Security
 {
-    /// <summary>
-    /// The saved game values, kept as plain PlayerPrefs entries; a bool is stored as 0 or 1.
-    /// </summary>
+    // The saved game values, kept as plain PlayerPrefs entries; a bool is stored as 0 or 1.
     public static class JEDataAccess
     {
         public static bool GetBool(string key, bool defaultValue)
