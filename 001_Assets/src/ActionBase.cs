@@ -2,16 +2,13 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// What a selectable actor can be told to do, the grid slots it offers to attackers and users, and
-// its removal event.
+// A selectable actor: its orders, grid slots for attackers and users, and its removal event.
 public abstract class ActionBase : MonoBehaviour {
-	public delegate void DeathEvent(GameObject obj);
-
 	public List<AttackLocation> attackLocations = new List<AttackLocation>();
 	public List<POILocation> poiLocations = new List<POILocation>();
 	public Globals.POIType[] interactsWithPOITypes = new Globals.POIType[0];
 
-	public event DeathEvent OnDeathEventDestroy;
+	public event Action<GameObject> OnDeathEventDestroy;
 	bool removed;
 
 	public abstract void GoToPosition(Vector3 position);
@@ -57,15 +54,7 @@ public abstract class ActionBase : MonoBehaviour {
 	}
 
 	public class BlockedLocation {
-		public ActionBase Owner;
-		public Vector3 Position;
 		public float Height;
-
-		public BlockedLocation(ActionBase owner, Vector3 position, float height) {
-			Owner = owner;
-			Position = position;
-			Height = height;
-		}
 	}
 
 	public class AttackLocation {
@@ -73,12 +62,10 @@ public abstract class ActionBase : MonoBehaviour {
 
 		public ActionBase Owner;
 		public Vector3 Position;
-		public RequireAttackType attackType;
 
-		public AttackLocation(ActionBase owner, Vector3 position, RequireAttackType type) {
+		public AttackLocation(ActionBase owner, Vector3 position) {
 			Owner = owner;
 			Position = position;
-			attackType = type;
 		}
 	}
 
@@ -89,7 +76,7 @@ public abstract class ActionBase : MonoBehaviour {
 		public Vector3 ReferencePosition;
 		public Globals.POIType Type;
 		public GameObject User;
-		bool needsUpdate;
+		public bool UpdateNeeded;
 
 		public POILocation(ActionBase owner, Vector3 position, Globals.POIType type) {
 			Owner = owner;
@@ -102,16 +89,12 @@ public abstract class ActionBase : MonoBehaviour {
 			get { return User != null; }
 		}
 
-		public bool UpdateNeeded {
-			get { return needsUpdate; }
-		}
-
 		public void NeedsUpdate() {
-			needsUpdate = true;
+			UpdateNeeded = true;
 		}
 
 		public void ClearUpdate() {
-			needsUpdate = false;
+			UpdateNeeded = false;
 		}
 
 		public virtual bool Enter(Animation animation) {

@@ -1,15 +1,10 @@
 using System;
 using UnityEngine;
 
-// Hits target's HealthBase for damage every timeBetweenAttacks while it is within attackRange.
+// Attacking while target is alive and within attackRange.
 public class AttackBase : MonoBehaviour {
 	public GameObject target;
 	public float attackRange = 1.5f;
-	public float damage = 10f;
-	public float timeBetweenAttacks = 1f;
-	public Globals.DamageType damageType;
-
-	float cooldown;
 
 	[Serializable]
 	public class AnimationClipTime {
@@ -23,13 +18,5 @@ public class AttackBase : MonoBehaviour {
 			HealthBase health = Globals.FindOnObject<HealthBase>(target);
 			return (health == null || health.CurrentHealth > 0) && (target.transform.position - transform.position).magnitude <= attackRange;
 		}
-	}
-
-	void Update() {
-		cooldown -= Time.deltaTime;
-		if (cooldown > 0f || !IsAttacking) return;
-		cooldown = timeBetweenAttacks;
-		HealthBase health = Globals.FindOnObject<HealthBase>(target);
-		if (health != null) health.Damage(damage, damageType);
 	}
 }

@@ -1,18 +1,15 @@
 using UnityEngine;
 
-// A building's orders: a left click triggers onClicked (its menu) and deselects when
-// deselectOnClick; a position order sets the rally point.
+// A building: a left click triggers onClicked (its menu) and deselects it.
 public class BuildingActions : ActionBase {
 	public OnTriggerInteraction onClicked;
-	public bool deselectOnClick = true;
-	public Vector3 rallyPoint;
 
 	public override bool OnLeftClick() {
 		onClicked.Trigger();
-		return deselectOnClick;
+		return true;
 	}
 
+	// Buildings are never sent anywhere.
 	public override void GoToPosition(Vector3 position) {
-		rallyPoint = position;
 	}
 }

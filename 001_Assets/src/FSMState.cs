@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// One state of an FSMSystem: its transitions map to the next state; Reason checks them, Act does
-// the state's work.
+// One FSMSystem state: its transitions lead to other states; Reason checks them, Act does the work.
 public abstract class FSMState {
 	protected StateID stateID;
 	Dictionary<Transition, StateID> map = new Dictionary<Transition, StateID>();
@@ -15,18 +14,10 @@ public abstract class FSMState {
 		if (t != Transition.NullTransition && id != StateID.NullStateID) map[t] = id;
 	}
 
-	public void DeleteTransition(Transition t) {
-		map.Remove(t);
-	}
-
 	public StateID GetOutputState(Transition t) {
 		StateID id;
 		return map.TryGetValue(t, out id) ? id : StateID.NullStateID;
 	}
-
-	public virtual void DoBeforeEntering() { }
-
-	public virtual void DoBeforeLeaving() { }
 
 	public abstract void Reason(GameObject player, GameObject npc);
 

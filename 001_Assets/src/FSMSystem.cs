@@ -1,17 +1,12 @@
 using System.Collections.Generic;
 
-// Holds the states; the first added is current. PerformTransition moves to the state the current
-// one maps the transition to.
+// The states, the first added current; PerformTransition moves to the state the current one maps t to.
 public class FSMSystem {
 	List<FSMState> states = new List<FSMState>();
 	FSMState currentState;
 
 	public FSMState CurrentState {
 		get { return currentState; }
-	}
-
-	public StateID CurrentStateID {
-		get { return currentState == null ? StateID.NullStateID : currentState.ID; }
 	}
 
 	public void AddState(FSMState s) {
@@ -24,9 +19,6 @@ public class FSMSystem {
 		if (currentState == null) return;
 		StateID id = currentState.GetOutputState(t);
 		FSMState next = states.Find(x => x.ID == id);
-		if (next == null) return;
-		currentState.DoBeforeLeaving();
-		currentState = next;
-		currentState.DoBeforeEntering();
+		if (next != null) currentState = next;
 	}
 }

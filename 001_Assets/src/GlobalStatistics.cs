@@ -16,8 +16,6 @@ public static class GlobalStatistics
 		// The level whose tagName is the tag's name, or null.
 		public JELevelData.JELevelRelationData GetCurrentLevel(JETag.JETagSimple tag)
 		{
-			if(tag == null)
-				return null;
 			return levels.Find(l => l != null && l.tagName == tag.name);
 		}
 	}

@@ -29,8 +29,7 @@ public static class Globals {
 		return (float)(System.Math.Acos(Mathf.Min(dot, 1f)) * 2.0 * 180.0 / System.Math.PI);
 	}
 
-	// Highest surface below the point (the lowest above it when the point is under ground), found by a
-	// ray cast down from above; 0 without ground.
+	// The highest ground below the point (else the lowest above it; 0 without ground).
 	public static float SampleHeight(Vector3 position) {
 		Ray ray = new Ray(new Vector3(position.x, position.y + 1000f, position.z), new Vector3(0, -1, 0));
 		float below = float.MinValue, above = float.MaxValue;
@@ -56,7 +55,7 @@ public static class Globals {
 	}
 
 	public static GameObject GetTopParent(GameObject obj) {
-		return obj == null ? null : obj.GetTopParent();
+		return obj.GetTopParent();
 	}
 
 	// The component on the object, else in its children, else on its parents.

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// The scene's grid of GridSquares, Globals.GridSpacing apart, with square (0,0) centred on the
-// manager's position.
+// The scene's grid of GridSquares, Globals.GridSpacing apart, square (0,0) at the manager's position.
 public class GridManager : MonoBehaviour {
 	public int width = 64;
 	public int height = 64;

@@ -1,5 +1,4 @@
-// A player-driven walker: with updateViaController set it stops patrolling and only follows
-// GoToPosition orders.
+// A player-driven walker: with updateViaController it only follows GoToPosition orders.
 public class HumanBase : WalkBase {
 	public bool updateViaController;
 

@@ -1,4 +1,2 @@
 public interface IFSMSystem {
-	void SetTransition(Transition t);
-	void TransitionBack();
 }

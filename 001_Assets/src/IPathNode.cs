@@ -1,5 +1,3 @@
 // A node the path search can cross: GridSquare.
 public interface IPathNode {
-	bool IsWalkable();
-	bool LinkPassable(GridSquare node);
 }

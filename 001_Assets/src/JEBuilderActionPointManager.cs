@@ -5,11 +5,4 @@ public static class JEBuilderActionPointManager {
 	public static void AddActionPoints(int amount) {
 		ActionPoints += amount;
 	}
-
-	// Pays amount if the bank holds it.
-	public static bool SpendActionPoints(int amount) {
-		if (amount > ActionPoints) return false;
-		ActionPoints -= amount;
-		return true;
-	}
 }

@@ -10,29 +10,24 @@ public class JEBuilderMenu : MonoBehaviour {
 	public OnTriggerInteraction onPlayReset;
 	public RTSControls rtsControls = new RTSControls();
 
-	// The strategy camera: it glides to zeroPosition + offset, the offset scaled by the zoom,
-	// which the scroll wheel changes while AllowZoom.
+	// The strategy camera glides to zeroPosition + offset * zoom; the scroll wheel zooms while AllowZoom.
 	[Serializable]
 	public class RTSControls {
 		public Transform cameraTransform;
 		public Vector3 offset = new Vector3(0, 10, -10);
-		public float followSpeed = 5f;
 		public float zoom = 1f;
-		public float minZoom = 0.5f;
-		public float maxZoom = 2f;
 		public bool AllowZoom = true;
 		public Vector3 zeroPosition;
 
 		public void SetZeroPosition(Vector3 position, bool instant) {
 			zeroPosition = position;
-			if (instant && cameraTransform != null) cameraTransform.position = position + offset * zoom;
 		}
 
 		public void Update() {
-			if (AllowZoom) zoom = Mathf.Max(minZoom, Mathf.Min(maxZoom, zoom - Input.GetAxis("Mouse ScrollWheel")));
+			if (AllowZoom) zoom = Mathf.Clamp(zoom - Input.GetAxis("Mouse ScrollWheel"), 0.5f, 2f);
 			if (cameraTransform == null) return;
 			Vector3 goal = zeroPosition + offset * zoom;
-			cameraTransform.position += (goal - cameraTransform.position) * Mathf.Min(1f, followSpeed * Time.deltaTime);
+			cameraTransform.position += (goal - cameraTransform.position) * Mathf.Min(1f, 5f * Time.deltaTime);
 		}
 	}
 

@@ -1,9 +1,8 @@
 using UnityEngine;
 
-// A slot on the builder's radial wheel. The wheel picks its type unless ForceMainButtonType says
-// otherwise. NGUI's OnSelect (or a click) gives it focus.
+// A builder wheel slot: ForceMainButtonType may force its type; a click or OnSelect focuses it.
 public class JEBuilderWheelButton : MonoBehaviour {
-	public enum ButtonTypes { None, Sell, Upgrade, Skill }
+	public enum ButtonTypes { None, Sell, Upgrade }
 
 	public ButtonTypes buttonType;
 	public bool hasFocus;
@@ -17,7 +16,7 @@ public class JEBuilderWheelButton : MonoBehaviour {
 		return 0;
 	}
 
-	protected virtual void OnClick() {
+	void OnClick() {
 		hasFocus = true;
 	}
 

@@ -1,38 +1,26 @@
 using UnityEngine;
 
-/// <summary>
-/// A modal dialog whose confirm button tells confirmEvent and then closes the dialog; cancel only
-/// closes it.
-/// </summary>
+// A modal dialog whose confirm button tells confirmEvent, then closes the dialog.
 public class JEConfirmDialog : JEModalDialog
 {
 	public NotificationStatus confirmEvent;
 
 	public ButtonClicked confirm;
-	public ButtonClicked cancel;
 
 	void Start()
 	{
 		ReBind();
 	}
 
-	/// <summary>
-	/// Attaches the button handlers once; safe to call again, also before Start.
-	/// </summary>
+	// Binds the confirm button once; safe to call again, also before Start.
 	public void ReBind()
 	{
 		confirm.SafeBindButtonClicked(ConfirmClicked, true);
-		cancel.SafeBindButtonClicked(CancelClicked, true);
 	}
 
 	void ConfirmClicked(ButtonClicked sender, bool Clicked)
 	{
 		if(confirmEvent != null) confirmEvent(this);
-		Close();
-	}
-
-	void CancelClicked(ButtonClicked sender, bool Clicked)
-	{
 		Close();
 	}
 }

@@ -1,9 +1,5 @@
 using UnityEngine;
 
-// A damage source that spawns projectiles (GlaveController's bouncing glaive): each spawned
-// projectile hits for damage of damageType.
+// A damage source that spawns projectiles (GlaveController's projectileCreator).
 public class JEDamageGroup : MonoBehaviour {
-	public GameObject projectile;
-	public float damage = 10f;
-	public Globals.DamageType damageType;
 }

@@ -1,9 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A draggable NGUI item. It follows the drag; a JEDragDropSurface it is dropped on spawns prefab
-/// and destroys it, otherwise it returns to where the drag began.
-/// </summary>
+// A draggable NGUI item for JEDragDropSurface (which spawns prefab); released elsewhere it goes back.
 public class JEDragDropItem : MonoBehaviour
 {
 	public GameObject prefab;

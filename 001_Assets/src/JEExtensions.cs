@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// The project's helper and extension methods. The Safe... setters skip a null target or source.
-/// </summary>
+// The project's helpers and extension methods; the Safe... ones skip a null target or source.
 public static class JEExtensions
 {
 	static Dictionary<GameObject, Dictionary<System.Type, Component>> componentCache = new Dictionary<GameObject, Dictionary<System.Type, Component>>();
@@ -46,15 +44,7 @@ public static class JEExtensions
 		sprite.spriteName = source.spriteName;
 	}
 
-	public static void SafeSetSprite(this UISprite sprite, string spriteName)
-	{
-		if(sprite != null && spriteName != null) sprite.spriteName = spriteName;
-	}
-
-	/// <summary>
-	/// Subscribes handler to the button; with unbindFirst an earlier subscription of it is removed,
-	/// so binding again does not call it twice.
-	/// </summary>
+	// With unbindFirst an earlier binding of handler is removed, so it is never called twice.
 	public static void SafeBindButtonClicked(this ButtonClicked button, ButtonClicked.NotificationStatus handler, bool unbindFirst)
 	{
 		if(button == null || handler == null)
@@ -63,9 +53,7 @@ public static class JEExtensions
 		button.OnFullButtonClick += handler;
 	}
 
-	/// <summary>
-	/// Right-pads with pad up to length characters; a longer string is returned unchanged.
-	/// </summary>
+	// Right-pads with pad up to length characters.
 	public static string ExtendWith(this string str, string pad, int length)
 	{
 		if(string.IsNullOrEmpty(pad))
@@ -82,9 +70,6 @@ public static class JEExtensions
 		if(animation[clip.name] == null) animation.AddClip(clip, clip.name);
 	}
 
-	/// <summary>
-	/// The root-most ancestor of go (go itself when it has no parent).
-	/// </summary>
 	public static GameObject GetTopParent(this GameObject go)
 	{
 		if(go == null)
@@ -95,9 +80,7 @@ public static class JEExtensions
 		return t.gameObject;
 	}
 
-	/// <summary>
-	/// GetComponentInChildren with a cache per object and type; destroyed entries are looked up again.
-	/// </summary>
+	// GetComponentInChildren cached per object and type; destroyed entries are dropped.
 	public static T GetCachedComponentInChildren<T>(this GameObject go) where T : Component
 	{
 		if(go == null)

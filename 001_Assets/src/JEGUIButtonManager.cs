@@ -1,18 +1,11 @@
-using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// GUI navigation history. Each step is the interaction a recorded button showed; Back resets the
-/// top step and shows the one before again. Nothing happens while back buttons are disabled.
-/// </summary>
+// GUI navigation history: Back resets the top step and shows the one before.
 public static class JEGUIButtonManager
 {
 	static List<OnTriggerInteraction> steps = new List<OnTriggerInteraction>();
 
-	/// <summary>
-	/// Records a step (once if repeated); with hidePrevious the step it covers is reset until Back
-	/// shows it again.
-	/// </summary>
+	// With hidePrevious the step it covers is reset until Back shows it again.
 	public static void Step(OnTriggerInteraction step, bool hidePrevious)
 	{
 		if(Last(step)) return;

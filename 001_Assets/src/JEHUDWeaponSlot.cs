@@ -1,8 +1,7 @@
 using System;
 using UnityEngine;
 
-// A HUD weapon slot (0-2): it registers in SniperWeaponSwitcher.weaponSlotsUsed and binds its
-// button for autoBoundWeapon.
+// A HUD weapon slot (0-2), registered in SniperWeaponSwitcher.weaponSlotsUsed.
 public class JEHUDWeaponSlot : MonoBehaviour {
 	public Globals.Weapons autoBoundWeapon;
 	public int weaponSlot;
@@ -19,8 +18,7 @@ public class JEHUDWeaponSlot : MonoBehaviour {
 		SniperWeaponSwitcher.weaponSlotsUsed[weaponSlot] = this;
 	}
 
-	// Takes the slot's button from its children when none is set; without one the slot stays
-	// unbound (null).
+	// Without a button (set or in its children) the slot stays unbound (null).
 	public void WeaponSlotBind() {
 		if (autoBoundWeaponObject.buttonClicked == null) autoBoundWeaponObject.buttonClicked = GetComponentInChildren<ButtonClicked>();
 		if (autoBoundWeaponObject.buttonClicked == null) autoBoundWeaponObject = null;

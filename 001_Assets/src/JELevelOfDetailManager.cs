@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// Applies the detail level to every registered object: reactions of that level are activated and
-// triggered, the others deactivated and reset. Objects added later get the current level at once.
+// Applies the detail level to the registered objects: only that level's reactions are on.
 public static class JELevelOfDetailManager
 {
 	static List<JELevelOfDetailObject> objects = new List<JELevelOfDetailObject>();

@@ -1,9 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Base of modal dialogs. Enabling the dialog asks JEModalDialogManager for focus; Close (or
-/// disabling it) reports it finished. A dialog pushed down the stack stays open without focus.
-/// </summary>
+// Base of modal dialogs: enabling asks JEModalDialogManager for focus; Close reports it finished.
 public class JEModalDialog : MonoBehaviour
 {
 	public delegate void NotificationStatus(JEModalDialog sender);
@@ -11,29 +8,26 @@ public class JEModalDialog : MonoBehaviour
 	// Shown while the dialog has no focus, e.g. a collider that blocks its buttons.
 	public OnTriggerInteraction noFocusBlocker;
 
-	public bool hasFocus;
 	bool isOpen;
 
-	protected virtual void OnEnable()
+	void OnEnable()
 	{
 		isOpen = true;
 		JEModalDialogManager.Focus(this);
 	}
 
-	protected virtual void OnDisable()
+	void OnDisable()
 	{
 		Finish();
 	}
 
 	public void Focus()
 	{
-		hasFocus = true;
 		noFocusBlocker.ResetTrigger();
 	}
 
 	public void LostFocus()
 	{
-		hasFocus = false;
 		noFocusBlocker.Trigger();
 	}
 

@@ -1,15 +1,11 @@
 using UnityEngine;
 
-/// <summary>
-/// When enabled, fades its music track from the current volume to NGUITools.musicVolume over
-/// fadeTime seconds. The fade of track 1 registers as track1Fade, so it can be restarted.
-/// </summary>
+// Music track 1: when enabled, fades track to NGUITools.musicVolume over fadeTime.
 public class JESoundClipFade : MonoBehaviour
 {
 	public static JESoundClipFade track1Fade;
 
 	public AudioSource track;
-	public int trackNumber = 1;
 	public float fadeTime = 1f;
 
 	float startVolume;
@@ -17,7 +13,7 @@ public class JESoundClipFade : MonoBehaviour
 
 	void Awake()
 	{
-		if(trackNumber == 1) track1Fade = this;
+		track1Fade = this;
 	}
 
 	void OnDestroy()

@@ -1,8 +1,4 @@
-using Assets.Scripts.System.Security;
-
-/// <summary>
-/// System-wide settings; currentScreenRes is saved between runs.
-/// </summary>
+// System-wide settings.
 public class JESystemSettings
 {
 	public enum JEResolutionLevel
@@ -14,14 +10,5 @@ public class JESystemSettings
 		pixelPerfect
 	}
 
-	public static JEResolutionLevel currentScreenRes
-	{
-		get { return (JEResolutionLevel)JEDataAccess.GetInt("screenResolution", (int)JEResolutionLevel.pixelPerfect); }
-		set
-		{
-			if(value < JEResolutionLevel.lower) value = JEResolutionLevel.lower;
-			if(value > JEResolutionLevel.pixelPerfect) value = JEResolutionLevel.pixelPerfect;
-			JEDataAccess.SetInt("screenResolution", (int)value);
-		}
-	}
+	public static JEResolutionLevel currentScreenRes = JEResolutionLevel.pixelPerfect;
 }

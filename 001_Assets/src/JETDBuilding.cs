@@ -1,11 +1,8 @@
 using UnityEngine;
 
-// A placed tower with its wheel buttons. A click toggles its selection; SelectionEvent reports
-// every change.
+// A placed tower with its wheel buttons; a click toggles its selection, reported by SelectionEvent.
 public class JETDBuilding : MonoBehaviour {
-	public delegate void Selection(bool selected);
-
-	public event Selection SelectionEvent;
+	public event System.Action<bool> SelectionEvent;
 	public JEBuilderWheelButton[] buttons = new JEBuilderWheelButton[0];
 
 	bool selected;
@@ -16,22 +13,13 @@ public class JETDBuilding : MonoBehaviour {
 		}
 	}
 
-	public bool Selected {
-		get { return selected; }
-	}
-
-	public void Select(bool value) {
-		if (selected == value) return;
-		selected = value;
-		if (!value) {
+	void OnClick() {
+		selected = !selected;
+		if (!selected) {
 			foreach (JEBuilderWheelButton b in buttons) {
 				if (b != null) b.hasFocus = false;
 			}
 		}
-		if (SelectionEvent != null) SelectionEvent(value);
-	}
-
-	void OnClick() {
-		Select(!selected);
+		if (SelectionEvent != null) SelectionEvent(selected);
 	}
 }

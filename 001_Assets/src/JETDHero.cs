@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// A hero's skill progression: Level gives skill points (pointsPerLevel each); a skill's next level
-// costs its level data's cost. levels[0] of a skill describes it unlearned, so its max level is
-// levels.Length - 1.
+// A hero's skills: each Level gives a skill point; levels[0] of a skill is the unlearned level.
 [Serializable]
 public class JETDHero {
 	public enum Heroes { VidaTheArcher, BorinTheDefender, MiraTheMage }
@@ -35,7 +33,6 @@ public class JETDHero {
 
 	public Heroes hero;
 	public int Level = 1;
-	public int pointsPerLevel = 1;
 	public List<Skill> skills = new List<Skill>();
 
 	Dictionary<Skills, int> skillLevels = new Dictionary<Skills, int>();
@@ -78,7 +75,7 @@ public class JETDHero {
 	}
 
 	public int TotalSkillPoints() {
-		return Level * pointsPerLevel;
+		return Level;
 	}
 
 	public int SkillPointsFree() {

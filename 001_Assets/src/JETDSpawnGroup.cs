@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// A timed release script: per lane (paths[i] goes to the i-th lane of the sibling set), each
-// spawnObjects[n] is released releaseTime[n] seconds after the group starts.
+// A timed release per lane: spawnObjects[n] is released releaseTime[n] seconds after the group starts.
 public class JETDSpawnGroup : MonoBehaviour {
 	public List<PathNode> paths = new List<PathNode>();
 	public float groupWalkSpeed;

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Spawn-group lists shared by several spawn systems. Each system that uses it connects itself;
-// the main systems then wait for the others to finish (JETDSpawnSystem.connectedSystems).
+// Spawn-group lists shared by spawn systems; main systems wait for the others connected to it.
 public class JETDSpawnGroupWave : MonoBehaviour {
 	public List<JETDSpawnSystem.SpawnGroupList> spawnGroupList = new List<JETDSpawnSystem.SpawnGroupList>();
 
@@ -15,15 +14,8 @@ public class JETDSpawnGroupWave : MonoBehaviour {
 		foreach (JETDSpawnSystem main in systems) {
 			if (!main.mainSystem) continue;
 			foreach (JETDSpawnSystem other in systems) {
-				if (other != main && !Connected(main, other)) main.connectedSystems.Add(other);
+				if (other != main && main.connectedSystems.IndexOf(other) < 0) main.connectedSystems.Add(other);
 			}
 		}
-	}
-
-	static bool Connected(JETDSpawnSystem main, JETDSpawnSystem other) {
-		for (int i = 0; i < main.connectedSystems.size; i++) {
-			if (main.connectedSystems[i] == other) return true;
-		}
-		return false;
 	}
 }

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Assets.Scripts.Base;
 
-// A tower-defence unit. Activation picks its walk speed; from its first frame it walks its lane
-// (plus randomOffset), fights through attackSystem (none while a weapon switch runs), and is
-// removed when it dies or reaches the lane's end.
+// A tower-defence unit: walks its lane, fights through attackSystem, is removed on death or at the end.
 public class JETDUnit : ActionBase {
-	public delegate void UnitEvent(JETDUnit unit);
-
 	public static List<JETDUnit> active = new List<JETDUnit>();
 
 	public string DisplayName = "Unit";
@@ -18,8 +14,6 @@ public class JETDUnit : ActionBase {
 	public float walkSpeed;
 	public JETDPath lane;
 	public Vector3 randomOffset;
-	public float damageOnExit = 1f;
-	public float corpseTime = 2f;
 
 	public JETDUnitAttack attackSystem;
 	public JETDUnitSwitchAttack activeSwitch;
@@ -27,22 +21,18 @@ public class JETDUnit : ActionBase {
 
 	[NonSerialized] public bool hasBeenEnabled;
 	[NonSerialized] public bool hasBeenActivated;
-	public event UnitEvent onInitialized;
+	public event Action<JETDUnit> onInitialized;
 
 	int laneIndex;
 	Vector3 order;
 	bool hasOrder;
 	bool dead;
 	float deadTime;
-	float stunTime;
 	JETDUnitAnimation unitAnimation;
 	AnimationTransitionManager transitions;
 
 	[Serializable]
-	public class AnimationClipTime {
-		public AnimationClip clip;
-		public float time = 1f;
-		public AnimationTransition.Transitions transition = AnimationTransition.Transitions.Idle;
+	public class AnimationClipTime : AttackBase.AnimationClipTime {
 	}
 
 	public AnimationTransitionManager TransitionManager {
@@ -62,7 +52,6 @@ public class JETDUnit : ActionBase {
 		walkSpeed = UnityEngine.Random.Range(minMaxWalkSpeed.x, minMaxWalkSpeed.y);
 		laneIndex = 1;
 		hasOrder = false;
-		stunTime = 0f;
 		dead = false;
 		if (unitAnimation != null) unitAnimation.dead = false;
 		hasBeenActivated = false;
@@ -78,7 +67,7 @@ public class JETDUnit : ActionBase {
 		Animation anim = GetComponent<Animation>();
 		if (clipTime == null || clipTime.clip == null || anim == null) return;
 		anim.AddMissingClip(clipTime.clip);
-		TransitionManager.AddTransition(new AnimationTransition(clipTime.transition, anim[clipTime.clip.name], clipTime.time, 0.1f), replace);
+		TransitionManager.AddTransition(new AnimationTransition(AnimationTransition.Transitions.Idle, anim[clipTime.clip.name], clipTime.time, 0.1f), replace);
 	}
 
 	// An order replaces the lane walk until the unit gets there.
@@ -87,16 +76,10 @@ public class JETDUnit : ActionBase {
 		hasOrder = true;
 	}
 
-	// Holds the unit (no walking or attacking) for time, playing the given transition.
-	public void Stun(AnimationTransition.Transitions transition, float time) {
-		stunTime = time;
-		TransitionManager.TransitionToState(transition);
-	}
-
 	public override void Removed() {
 		base.Removed();
 		dead = true;
-		deadTime = corpseTime;
+		deadTime = 2f;
 		if (unitAnimation != null) unitAnimation.dead = true;
 	}
 
@@ -118,10 +101,6 @@ public class JETDUnit : ActionBase {
 				if (next != null) next.gameObject.SetActive(true);
 			}
 		}
-		if (stunTime > 0f) {
-			stunTime -= Time.deltaTime;
-			return;
-		}
 		bool engaged = activeSwitch == null && attackSystem != null && attackSystem.UpdateAttack();
 		bool moving = !engaged && Walk();
 		TransitionManager.Update(moving);
@@ -131,29 +110,20 @@ public class JETDUnit : ActionBase {
 	bool Walk() {
 		if (walkSpeed <= 0f) return false;
 		if (hasOrder) {
-			hasOrder = MoveTo(order);
+			hasOrder = WalkBase.MoveTo(transform, walkSpeed, order);
 			return true;
 		}
 		if (lane == null) return false;
 		if (laneIndex >= lane.Count) {
-			if (SniperHealth.Current != null && SniperHealth.Current.healthBase != null) SniperHealth.Current.healthBase.Damage(damageOnExit);
-			Removed();
+			if (SniperHealth.Current != null) SniperHealth.Current.healthBase.Damage(1f);
 			gameObject.SetActive(false);
 			return false;
 		}
-		if (!MoveTo(lane.GetCurrent(laneIndex) + randomOffset)) laneIndex++;
+		if (!WalkBase.MoveTo(transform, walkSpeed, lane.GetCurrent(laneIndex) + randomOffset)) laneIndex++;
 		return true;
 	}
 
-	// One step toward target, facing it; false once there.
-	bool MoveTo(Vector3 target) {
-		Vector3 flat = new Vector3(target.x - transform.position.x, 0, target.z - transform.position.z);
-		if (flat.magnitude > Globals.EPSILON) transform.rotation = Quaternion.LookRotation(flat);
-		return WalkBase.WalkInsidePOI(transform, walkSpeed, target) >= Globals.EPSILON;
-	}
-
-	// The unit's transitions by type. A timed one (weapon switch, stun) falls back to walking or
-	// idle when its duration is over.
+	// The unit's transitions; a timed one (weapon switch) falls back to walking or idle.
 	public class AnimationTransitionManager {
 		Animation animation;
 		Dictionary<AnimationTransition.Transitions, AnimationTransition> transitions = new Dictionary<AnimationTransition.Transitions, AnimationTransition>();
@@ -175,7 +145,7 @@ public class JETDUnit : ActionBase {
 		}
 
 		public void AddTransition(AnimationTransition transition, bool replace) {
-			if (transition == null || (!replace && transitions.ContainsKey(transition.transitionType))) return;
+			if (!replace && transitions.ContainsKey(transition.transitionType)) return;
 			transitions[transition.transitionType] = transition;
 			if (transition.transitionType == current) Play(transition);
 		}
@@ -184,7 +154,7 @@ public class JETDUnit : ActionBase {
 			AnimationTransition transition;
 			if (!transitions.TryGetValue(type, out transition)) return;
 			current = type;
-			bool looping = type == AnimationTransition.Transitions.Idle || type == AnimationTransition.Transitions.Walking || type == AnimationTransition.Transitions.WalkBackwards;
+			bool looping = type == AnimationTransition.Transitions.Idle || type == AnimationTransition.Transitions.Walking;
 			timeLeft = looping ? 0f : transition.duration;
 			Play(transition);
 		}

@@ -2,15 +2,13 @@ using System;
 using UnityEngine;
 using Assets.Scripts.System.Common.JERecyclePool;
 
-// The unit's active attack, run by JETDUnit each frame: it takes the nearest enemy unit (another
-// team) within sightRange and hits it every reloadTime while within attackRange.
+// A unit's attack, run by JETDUnit: hits the nearest other-team unit within range.
 public class JETDUnitAttack : JEResetableMonoObject {
 	public JETDUnit unit;
 	public float attackRange = 2f;
 	public float sightRange = 6f;
 	public float damage = 10f;
 	public float reloadTime = 1f;
-	public Globals.DamageType damageType;
 
 	[NonSerialized] public Transform myTarget;
 	public Action<Vector3, JETDUnit> OnTargetOutOfRange;
@@ -25,8 +23,7 @@ public class JETDUnitAttack : JEResetableMonoObject {
 	}
 
 	public override void ResetMemory() {
-		myTarget = null;
-		targetUnit = null;
+		ResetTarget();
 		cooldown = 0f;
 	}
 
@@ -41,8 +38,7 @@ public class JETDUnitAttack : JEResetableMonoObject {
 	}
 
 	public void TargetOutOfRange(Vector3 position, JETDUnit target) {
-		myTarget = null;
-		targetUnit = null;
+		ResetTarget();
 	}
 
 	// True while a target is within attackRange.
@@ -64,7 +60,7 @@ public class JETDUnitAttack : JEResetableMonoObject {
 		cooldown = reloadTime;
 		HealthBase health = Globals.FindOnObject<HealthBase>(targetUnit.gameObject);
 		if (health != null) {
-			health.Damage(damage, damageType);
+			health.Damage(damage);
 			if (health.IsDead) {
 				JETDUnit killed = targetUnit;
 				ResetTarget();

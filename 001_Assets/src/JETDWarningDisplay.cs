@@ -1,8 +1,7 @@
 using UnityEngine;
 using Assets.Scripts.GUI.NGUI;
 
-// The warning shown at a lane entrance before a wave: the coming units, a countdown slider and a
-// dialog that calls the wave early; ExtraAP shows the bonus paid for it. Triggering onDisable closes it.
+// A lane entrance's warning before a wave; triggering onDisable closes it.
 public class JETDWarningDisplay : MonoBehaviour {
 	public UIFollowTarget followTarget;
 	public JETextDisplay apReceived;
@@ -11,10 +10,9 @@ public class JETDWarningDisplay : MonoBehaviour {
 	public UISlider timeSlider;
 	public OnTriggerInteraction onDisable;
 	public UILabel apLabel;
-	public string apFormat = "+{0} AP";
 
 	public void ExtraAP(int amount) {
-		apLabel.SafeSetText(string.Format(apFormat, amount));
+		apLabel.SafeSetText("+" + amount + " AP");
 	}
 
 	void LateUpdate() {

@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// The level's UI root: spawned HUD widgets go under uiSpawnLocation. Its arrival marks the
-// level's start (Globals.unscaledTimeSinceLevelStart).
+// The level's UI root (HUD widgets spawn under uiSpawnLocation); its Awake starts the level clock.
 public class JEUILogic : MonoBehaviour {
 	public static JEUILogic logic;
 	public GameObject uiSpawnLocation;

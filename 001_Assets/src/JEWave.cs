@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// One step of JEWaveManager: activated fires when it becomes current, completed when its goals
-// are all complete; any completed fail scenario fails the level.
+// One step of JEWaveManager, with its goals, fail scenarios and triggers.
 public class JEWave : MonoBehaviour {
 	public OnTriggerInteraction activated;
 	public OnTriggerInteraction completed;

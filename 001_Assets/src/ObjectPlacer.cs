@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// Building placement: PlaceObject(i) picks up prefabs[i] as a ghost that follows the grid square
-// under the mouse; a click on a free square leaves it there.
+// Building placement: prefabs[i] follows the grid square under the mouse until a click on a free square.
 public class ObjectPlacer : MonoBehaviour {
 	public string[] names = new string[0];
 	public GameObject[] prefabs = new GameObject[0];

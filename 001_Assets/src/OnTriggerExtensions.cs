@@ -1,5 +1,4 @@
-using UnityEngine;
-
+// The trigger verbs, ignoring null; without timers the instant forms act the same.
 public static class OnTriggerExtensions
 {
 	public static void Trigger(this OnTriggerInteraction interaction)
@@ -11,9 +10,7 @@ public static class OnTriggerExtensions
 
 	public static void TriggerInstant(this OnTriggerInteraction interaction)
 	{
-		if(interaction == null)
-			return;
-		interaction.InternalTrigger();
+		interaction.Trigger();
 	}
 
 	public static void ResetTrigger(this OnTriggerInteraction interaction)
@@ -25,8 +22,6 @@ public static class OnTriggerExtensions
 
 	public static void ResetTriggerInstant(this OnTriggerInteraction interaction)
 	{
-		if(interaction == null)
-			return;
-		interaction.InternalResetTrigger();
+		interaction.ResetTrigger();
 	}
 }

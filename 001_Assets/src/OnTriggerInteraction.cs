@@ -1,10 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// An inspector-wired reaction: triggering activates this GameObject, so its components react in
-/// OnEnable; resetting deactivates it. It has no timers, so the instant forms act the same. Call it
-/// through OnTriggerExtensions, which ignores null.
-/// </summary>
+// An inspector-wired reaction: triggering activates this GameObject, resetting deactivates it.
 public class OnTriggerInteraction : MonoBehaviour
 {
 	public static readonly OnTriggerInteraction Nothing = null;

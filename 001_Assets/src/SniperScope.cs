@@ -4,10 +4,7 @@ using UnityEngine;
 using Assets.Scripts.Base;
 using Assets.Scripts.Health;
 
-// The sniper's aim and fire. A click on the fire button, while it can fire, fires the current
-// weapon's bullet along the scope's forward axis. Hits take the weapon's damage, each body passed
-// halves the bullet's power. A predicted kill is followed by the bullet camera up to its target,
-// in slow motion (speed) once the impact is near.
+// The sniper's aim and fire; a predicted kill is followed by the bullet camera, slowed near impact.
 public class SniperScope : MonoBehaviour {
 	public static SniperScope instance;
 
@@ -86,8 +83,7 @@ public class SniperScope : MonoBehaviour {
 		speed = impactSpeed;
 	}
 
-	// Damages each body hit this frame in order, halving the power after each; a hit without
-	// health, or a tracked bullet's target, stops the bullet (false).
+	// Damages each body hit, halving the power after each; false stops the bullet.
 	public bool OnBulletHit(RaycastHit[] hits, int hitCount, SniperTravelBullet.Bullet b, float damageModifier, out float newDamageModifier, ref bool detectedHitCount) {
 		newDamageModifier = damageModifier;
 		for (int i = 0; i < hitCount; i++) {
@@ -95,7 +91,7 @@ public class SniperScope : MonoBehaviour {
 			HealthBase health = Globals.FindOnObject<HealthBase>(obj);
 			if (health == null) return false;
 			detectedHitCount |= obj.GetTopParent().GetCachedComponentInChildren<SniperCountHit>() != null;
-			health.Damage(Damage(b, newDamageModifier), b.action);
+			health.Damage(Damage(b, newDamageModifier));
 			JEMaterial material = obj.GetComponent<JEMaterial>();
 			if (b.damageOverTime != null && material != null && b.damageOverTime.Apply(health, material.material) && !damageOverTime.Contains(b.damageOverTime)) {
 				damageOverTime.Add(b.damageOverTime);

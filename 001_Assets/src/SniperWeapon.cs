@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// One equippable sniper weapon: its fire model, bullets, scope camera, HUD part and model. It
-// registers itself in GlobalStatistics.guiBinderWeapons under weaponType.
+// An equippable sniper weapon, registered in GlobalStatistics.guiBinderWeapons under weaponType.
 public class SniperWeapon : MonoBehaviour {
 	public Globals.Weapons weaponType;
 	public Weapon weapon;

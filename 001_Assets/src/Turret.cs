@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// A tower-defence turret: MissileTurret's aiming and firing with the stats JETurretUpgrade sets
-// per level.
+// A tower-defence turret: MissileTurret with the stats JETurretUpgrade sets per level.
 public class Turret : MissileTurret {
 	public Globals.TargetType[] TargetTypes = new Globals.TargetType[0];
 	public bool useZoneDamage;
@@ -9,8 +8,7 @@ public class Turret : MissileTurret {
 	public float sightRange = 10f;
 	public OnTriggerInteraction onBirth;
 
-	// On an upgrade the new level takes over the targeting settings and, with copyState, the aim
-	// of the previous one; its own stats stay. useBirth plays the spawn-in.
+	// On an upgrade: takes the targeting settings (copyState: the aim too).
 	public void UseSettingsFrom(Turret other, bool copyState, bool useBirth) {
 		if (other != null) {
 			TargetTypes = other.TargetTypes;

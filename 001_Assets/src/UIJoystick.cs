@@ -1,9 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// An NGUI touch stick. While a finger is down, deltaMove is the drag: the sum since the press when
-/// accumulatedDelta is set, otherwise this frame's movement.
-/// </summary>
+// An NGUI touch stick: while pressed, deltaMove is the drag (since the press when accumulatedDelta).
 public class UIJoystick : MonoBehaviour
 {
 	public bool accumulatedDelta = false;

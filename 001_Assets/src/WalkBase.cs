@@ -1,17 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Walks straight between waypoints at speed, keeps its grid square up to date, runs the POI
-// logic (POIController) and, when it steers itself, patrols its SearchPath.
+// Walks straight to its waypoints, runs POIController and, when it steers itself, patrols its SearchPath.
 public class WalkBase : ActionBase {
 	public float speed = 2f;
 	public string walkAnimation = "walk";
 	public SearchPath searchPath;
 
-	protected List<Vector3> path = new List<Vector3>();
-	protected POIController poi;
-	SearchPathNode waitingAt;
-	float waitTime;
+	List<Vector3> path = new List<Vector3>();
+	POIController poi;
 
 	public bool IsWalking {
 		get { return path.Count > 0; }
@@ -21,15 +18,13 @@ public class WalkBase : ActionBase {
 		get { return true; }
 	}
 
-	protected virtual void Awake() {
+	void Awake() {
 		poi = new POIController(this);
 	}
 
-	public bool SetPath(Vector3 from, Vector3 to, ActionBase target) {
+	public void SetPath(Vector3 from, Vector3 to, ActionBase target) {
 		path.Clear();
-		if ((to - from).magnitude < Globals.EPSILON) return false;
-		path.Add(to);
-		return true;
+		if ((to - from).magnitude >= Globals.EPSILON) path.Add(to);
 	}
 
 	public override void GoToPosition(Vector3 position) {
@@ -41,6 +36,13 @@ public class WalkBase : ActionBase {
 		if (location == null) return;
 		SetPath(transform.position, location.Position, location.Owner);
 		poi.SetPOITarget(location);
+	}
+
+	// One step of t toward target, facing it; false once there.
+	public static bool MoveTo(Transform t, float speed, Vector3 target) {
+		Vector3 flat = new Vector3(target.x - t.position.x, 0, target.z - t.position.z);
+		if (flat.magnitude > Globals.EPSILON) t.rotation = Quaternion.LookRotation(flat);
+		return WalkInsidePOI(t, speed, target) >= Globals.EPSILON;
 	}
 
 	// Moves t toward target and returns the distance still left.
@@ -56,14 +58,11 @@ public class WalkBase : ActionBase {
 		return dist - step;
 	}
 
-	protected virtual void Update() {
+	void Update() {
 		bool busy = poi.UpdatePOI(speed, walkAnimation) && poi.POIStatus != Globals.POIStatus.EnRoute;
 		if (busy) return;
 		if (IsWalking) {
-			Vector3 target = path[0];
-			Vector3 flat = new Vector3(target.x - transform.position.x, 0, target.z - transform.position.z);
-			if (flat.magnitude > Globals.EPSILON) transform.rotation = Quaternion.LookRotation(flat);
-			if (WalkInsidePOI(transform, speed, target) < Globals.EPSILON) path.RemoveAt(0);
+			if (!MoveTo(transform, speed, path[0])) path.RemoveAt(0);
 			if (GridManager.Singleton != null) GridManager.Singleton.AddGameObjectToLocation(transform.position, gameObject);
 		} else if (SteersItself) {
 			Patrol();
@@ -72,11 +71,6 @@ public class WalkBase : ActionBase {
 
 	void Patrol() {
 		if (searchPath == null || searchPath.path == null || searchPath.path.pathPositions.Count == 0) return;
-		if (waitingAt != null) {
-			waitTime -= Time.deltaTime;
-			if (waitTime > 0f) return;
-			waitingAt = null;
-		}
 		FollowSearchPath p = searchPath.path;
 		if (p.cPos >= p.pathPositions.Count) {
 			p.PathCompleted();
@@ -89,10 +83,5 @@ public class WalkBase : ActionBase {
 			return;
 		}
 		p.cPos++;
-		node.onArrival.Trigger();
-		if (node.wait) {
-			waitingAt = node;
-			waitTime = node.waitAndloopAnimationFor;
-		}
 	}
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-// A weapon's magazine and fire model: a shot waits fireInterval / WeaponRecoveryFactor, an empty
-// magazine reloads in reloadTime / ReloadSpeedFactor, bullets hit for damage (times DamageFactor
-// through the bullet). The magazine holds maxBulletsInMag scaled by ammoModifier.
+// A weapon's magazine and fire model, scaled by the recovery, reload and ammo factors.
 public class Weapon : MonoBehaviour {
 	public int maxBulletsInMag = 5;
 	public float damage = 100f;

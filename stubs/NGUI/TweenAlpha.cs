@@ -8,7 +8,5 @@ public class TweenAlpha : UITweener {
 
 	protected override void OnUpdate(float factor, bool isFinished) {
 		value = Mathf.Lerp(from, to, factor);
-		UIWidget w = GetComponent<UIWidget>();
-		if (w != null) w.alpha = value;
 	}
 }

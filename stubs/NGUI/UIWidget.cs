@@ -2,10 +2,4 @@
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
-	public Color color = Color.white;
-
-	public float alpha {
-		get { return color.a; }
-		set { color.a = value; }
-	}
 }

@@ -7,7 +7,6 @@ namespace UnityEngine {
 	}
 
 	public class AnimationState {
-		internal readonly List<Transform> mixing = new List<Transform>();
 		internal AnimationState(AnimationClip clip, string name) { this.clip = clip; this.name = name; }
 		public AnimationClip clip { get; }
 		public string name { get; set; }
@@ -18,10 +17,11 @@ namespace UnityEngine {
 		public WrapMode wrapMode { get; set; }
 		public bool enabled { get; set; }
 		public float time { get; set; }
-		public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
+		public float normalizedTime { set => time = value * length; }
 		public AnimationBlendMode blendMode { get; set; }
-		public void AddMixingTransform(Transform mix, bool recursive = true) { if (!mixing.Contains(mix)) mixing.Add(mix); }
-		public void RemoveMixingTransform(Transform mix) => mixing.Remove(mix);
+		internal readonly List<Transform> mixingTransforms = new List<Transform>();
+		public void AddMixingTransform(Transform mix, bool recursive = true) { mixingTransforms.Add(mix); }
+		public void RemoveMixingTransform(Transform mix) { mixingTransforms.Remove(mix); }
 	}
 
 	public class Animation : Behaviour {
@@ -29,7 +29,6 @@ namespace UnityEngine {
 
 		public AnimationState this[string name] => name != null && states.TryGetValue(name, out AnimationState s) ? s : null;
 		public void AddClip(AnimationClip clip, string newName) => states[newName] = new AnimationState(clip, newName);
-		public AnimationClip GetClip(string name) => this[name]?.clip;
 		public bool IsPlaying(string name) => this[name]?.enabled == true;
 
 		public bool Play(string animation) {
@@ -40,7 +39,7 @@ namespace UnityEngine {
 			s.weight = 1;
 			return true;
 		}
-		public void CrossFade(string animation, float fadeLength = 0.3f) => Play(animation);
+		public void CrossFade(string animation, float fadeLength) => Play(animation);
 
 		internal void Tick(float dt) {
 			foreach (AnimationState s in states.Values) {

@@ -12,7 +12,6 @@ namespace UnityEngine {
 		public static bool isPlaying => true;
 		public static NetworkReachability internetReachability => Host.internetReachability;
 		public static int levelCount => Host.levels.Count;
-		public static string loadedLevelName { get; internal set; } = "";
 
 		public static void OpenURL(string url) => Host.openedUrls.Add(url);
 		public static void Quit() => Host.quitRequested = true;
@@ -23,7 +22,6 @@ namespace UnityEngine {
 		}
 		public static void LoadLevel(string name) {
 			Host.loadedLevels.Add(name);
-			loadedLevelName = name;
 			pending = true;
 		}
 		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) {
@@ -64,19 +62,16 @@ namespace UnityEngine {
 	}
 
 	public static class PlayerPrefs {
-		internal static Dictionary<string, object> data;
+		internal static Dictionary<string, int> data;
 
-		static Dictionary<string, object> Data {
+		static Dictionary<string, int> Data {
 			get {
 				if (data != null) return data;
-				data = new Dictionary<string, object>();
+				data = new Dictionary<string, int>();
 				if (Host.prefsPath != null && File.Exists(Host.prefsPath))
 					foreach (string line in File.ReadAllLines(Host.prefsPath)) {
 						string[] p = line.Split('\t');
-						if (p.Length != 3) continue;
-						string v = Uri.UnescapeDataString(p[2]);
-						data[Uri.UnescapeDataString(p[1])] = p[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture)
-							: p[0] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+						if (p.Length == 2) data[Uri.UnescapeDataString(p[0])] = int.Parse(p[1], CultureInfo.InvariantCulture);
 					}
 				return data;
 			}
@@ -85,22 +80,12 @@ namespace UnityEngine {
 		public static void Save() {
 			if (Host.prefsPath == null) return;
 			var l = new List<string>();
-			foreach (KeyValuePair<string, object> kv in Data)
-				l.Add((kv.Value is int ? "i\t" : kv.Value is float ? "f\t" : "s\t") + Uri.EscapeDataString(kv.Key) + "\t"
-					+ Uri.EscapeDataString(Convert.ToString(kv.Value, CultureInfo.InvariantCulture)));
+			foreach (KeyValuePair<string, int> kv in Data)
+				l.Add(Uri.EscapeDataString(kv.Key) + "\t" + kv.Value.ToString(CultureInfo.InvariantCulture));
 			File.WriteAllLines(Host.prefsPath, l);
 		}
 
-		static T Get<T>(string key, T d) => Data.TryGetValue(key, out object v) && v is T t ? t : d;
-		static void Set(string key, object v) { Data[key] = v; Save(); }
-
-		public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-		public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
-		public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
-		public static void SetInt(string key, int value) => Set(key, value);
-		public static void SetFloat(string key, float value) => Set(key, value);
-		public static void SetString(string key, string value) => Set(key, value ?? "");
-		public static bool HasKey(string key) => Data.ContainsKey(key);
-		public static void DeleteKey(string key) { Data.Remove(key); Save(); }
+		public static int GetInt(string key, int defaultValue) => Data.TryGetValue(key, out int v) ? v : defaultValue;
+		public static void SetInt(string key, int value) { Data[key] = value; Save(); }
 	}
 }

@@ -55,7 +55,6 @@ namespace UnityEngine.StandIn {
 			quitRequested = false;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			achievementsShown = 0;
-			Application.loadedLevelName = "";
 			Application.pending = false;
 			PlayerPrefs.data = null;
 		}
@@ -164,9 +163,7 @@ namespace UnityEngine {
 
 	public static class Input {
 		public static Vector3 mousePosition => Host.mousePosition;
-		public static bool GetMouseButton(int button) => Host.held.Contains(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonDown(int button) => Host.pressed.Contains(KeyCode.Mouse0 + button);
-		public static bool GetKey(KeyCode key) => Host.held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => Host.pressed.Contains(key);
 		public static float GetAxis(string axisName) => Host.axes.TryGetValue(axisName, out float v) ? v : 0;
 		public static int touchCount => Host.touches.Count;
@@ -176,7 +173,6 @@ namespace UnityEngine {
 	}
 
 	public class Gyroscope {
-		public bool enabled { get; set; }
 		public Quaternion attitude => Host.gyroAttitude;
 		public Vector3 gravity => Host.gyroGravity;
 	}
@@ -184,6 +180,6 @@ namespace UnityEngine {
 	public static class Screen {
 		public static int width => Host.screenWidth;
 		public static int height => Host.screenHeight;
-		public static Resolution currentResolution => new Resolution { width = Host.screenWidth, height = Host.screenHeight };
+		public static Resolution currentResolution => new Resolution { width = Host.screenWidth };
 	}
 }

@@ -24,7 +24,6 @@ namespace UnityEngine {
 		public override int GetHashCode() => id;
 
 		public static void Destroy(Object obj) { if (obj) Host.doomed.Add(obj); }
-		public static void DestroyImmediate(Object obj) { if (obj) Host.Kill(obj); }
 		public static void DontDestroyOnLoad(Object obj) {
 			GameObject g = obj as GameObject ?? (obj as Component)?.gameObject;
 			if (g) g.keep = true;
@@ -174,8 +173,7 @@ namespace UnityEngine {
 
 		public Component AddComponent(Type type) {
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { r.m_Type0, r.m_Type1 })
-					if (need != null && !need.IsAbstract && GetComponent(need) == null) AddComponent(need);
+				if (!r.m_Type0.IsAbstract && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
 			if (c is MonoBehaviour) Ser.Fill(c, typeof(Component), 0);
@@ -200,7 +198,7 @@ namespace UnityEngine {
 				if ((r = k.gameObject.GetComponentInChildren<T>()) != null) return r;
 			return default(T);
 		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
+		public T[] GetComponentsInChildren<T>(bool includeInactive) {
 			var l = new List<T>();
 			Collect(l, includeInactive);
 			return l.ToArray();
@@ -224,10 +222,9 @@ namespace UnityEngine {
 		public GameObject gameObject => owner;
 		public Transform transform => owner.transform;
 		public override string name { get => owner.name; set => owner.name = value; }
-		public Component GetComponent(Type type) => owner.GetComponent(type);
 		public T GetComponent<T>() => owner.GetComponent<T>();
 		public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
+		public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
 
 		internal virtual void Cloned() { }
 

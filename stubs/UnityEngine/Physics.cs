@@ -5,7 +5,7 @@ using UnityEngine.StandIn;
 namespace UnityEngine {
 	public class Camera : Behaviour {
 		const float near = 0.3f;
-		public float fieldOfView { get; set; } = 60;
+		public float fieldOfView { get; } = 60;
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5;
@@ -69,7 +69,7 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = -5) {
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask = -5) {
 			hitInfo = default(RaycastHit);
 			bool any = false;
 			foreach (RaycastHit h in RaycastAll(ray, maxDistance, layerMask))
@@ -77,7 +77,7 @@ namespace UnityEngine {
 			return any;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = -5) {
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask = -5) {
 			var l = new List<RaycastHit>();
 			foreach (Component c in Host.all)
 				if (c.enableSent && c is Collider k && k.enabled && (layerMask & (1 << k.gameObject.layer)) != 0
@@ -88,17 +88,15 @@ namespace UnityEngine {
 
 	public class Collider : Component {
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 		internal virtual bool Cast(Ray ray, float max, out RaycastHit hit) { hit = default(RaycastHit); return false; }
 	}
 
 	public class SphereCollider : Collider {
-		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 
 		internal override bool Cast(Ray ray, float max, out RaycastHit hit) {
 			hit = default(RaycastHit);
-			Vector3 s = transform.lossyScale, c = transform.TransformPoint(center);
+			Vector3 s = transform.lossyScale, c = transform.position;
 			float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
 			Vector3 oc = ray.origin - c;
 			float b = Vector3.Dot(oc, ray.direction), k = oc.sqrMagnitude - r * r, disc = b * b - k;

@@ -5,7 +5,6 @@ namespace UnityEngine {
 	public class Renderer : Component {
 		Material shared;
 		bool own;
-		public bool enabled { get; set; } = true;
 		public Material sharedMaterial { get => shared; set { shared = value; own = false; } }
 		public Material material {
 			get {
@@ -36,10 +35,7 @@ namespace UnityEngine {
 		public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; name = source.name; }
 	}
 
-	public class AudioClip : Object { }
-
 	public class AudioSource : Behaviour {
-		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1;
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = true;

@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine): Transform (hierarchy and local/world pose).
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
 
 namespace UnityEngine {
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal Transform p;
 		internal readonly List<Transform> kids = new List<Transform>();
 		Quaternion lr = Quaternion.identity;
@@ -47,7 +46,6 @@ namespace UnityEngine {
 
 		public int childCount => kids.Count;
 		public Transform GetChild(int index) => kids[index];
-		public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
 
 		public Vector3 TransformPoint(Vector3 v) {
 			Vector3 l = localPosition + lr * Vector3.Scale(localScale, v);

@@ -107,11 +107,11 @@ public class GridAiTests : Scene
 		Renderer look = unit.gameObject.AddComponent<MeshRenderer>();
 		look.sharedMaterial = new Material(Shader.Find("Diffuse"));
 		unit.interactsWithPOITypes = new[] { Globals.POIType.House };
-		unit.attackLocations.Add(new ActionBase.AttackLocation(unit, new Vector3(11, 0, 10), 0));
+		unit.attackLocations.Add(new ActionBase.AttackLocation(unit, new Vector3(11, 0, 10)));
 
 		BuildingActions house = Make<BuildingActions>("House");
 		house.onClicked = Reaction("HouseMenu");
-		house.attackLocations.Add(new ActionBase.AttackLocation(house, new Vector3(17, 0, 10), 0));
+		house.attackLocations.Add(new ActionBase.AttackLocation(house, new Vector3(17, 0, 10)));
 		ReferenceBase body = Make<ReferenceBase>("HouseBody", house.transform);
 		body.transform.position = new Vector3(16, 0, 10);
 		body.actionHolder = body.healthHolder = house.gameObject;
@@ -184,8 +184,8 @@ public class GridAiTests : Scene
 		a.OnBlocked = (g, isBlocked) => blocked = isBlocked;
 		a.IsWall = true;
 		Assert.True(blocked && !a.IsWalkable());
-		a.blockedLocations.Add(new ActionBase.BlockedLocation(null, Vector3.zero, 1.5f));
-		a.blockedLocations.Add(new ActionBase.BlockedLocation(null, Vector3.zero, 0.5f));
+		a.blockedLocations.Add(new ActionBase.BlockedLocation { Height = 1.5f });
+		a.blockedLocations.Add(new ActionBase.BlockedLocation { Height = 0.5f });
 		Assert.Equal(1.5f, a.Height);
 	}
 

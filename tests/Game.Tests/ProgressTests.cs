@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.System.Level;
+using Assets.Scripts.System.Security;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -141,10 +142,8 @@ public class ProgressTests : Scene, IDisposable
 		for (int stars = -1; stars <= 3; stars++) {
 			string name = "Level" + stars;
 			GlobalStatistics.levelList.levels.Add(new JELevelData.JELevelRelationData { levelName = name, tagName = "Tag" + stars });
-			JELevelData data = new JELevelData(name, "Tag" + stars);
-			data.LevelCompleted = stars >= 0;
-			data.starsAchieved = stars;
-			data.Save();
+			JEDataAccess.SetBool("JELevelCompleted" + name, stars >= 0);
+			JEDataAccess.SetInt("JELevelStars" + name, stars);
 		}
 		PlayerPrefs.Save();
 		Host.Reset();

@@ -50,7 +50,8 @@ public class SniperTests : Scene
 	{
 		HealthBase h = At<HealthBase>(name, z);
 		h.maxHealth = hp;
-		h.ResetHealth();
+		h.enabled = false;
+		h.enabled = true;
 		h.gameObject.AddComponent<SphereCollider>();
 		return h;
 	}
@@ -66,7 +67,8 @@ public class SniperTests : Scene
 		glass.gameObject.AddComponent<JECollisionInteractionActivation>();
 		HealthBase a = At<HealthBase>("A", 6);
 		a.maxHealth = 300;
-		a.ResetHealth();
+		a.enabled = false;
+		a.enabled = true;
 		At<SphereCollider>("Head", 6, a.transform);
 		At<SphereCollider>("Chest", 7.2f, a.transform);
 		HealthBase b = Target("B", 19), c = Target("C", 21), far = Target("Far", 130);

@@ -115,7 +115,6 @@ public class UiFrameworkTests : Scene
 		purchase.itemIcon = Make<UISprite>("Icon", purchase.transform);
 		JEConfirmDialog confirm = Closed<JEConfirmDialog>("Confirm");
 		confirm.confirm = Make<ButtonClicked>("Yes", confirm.transform);
-		confirm.cancel = Make<ButtonClicked>("No", confirm.transform);
 		int confirmed = 0;
 		confirm.confirmEvent = d => { if (d.gameObject.activeSelf) confirmed++; };
 		confirm.ReBind();
@@ -126,14 +125,14 @@ public class UiFrameworkTests : Scene
 		confirm.gameObject.SetActive(true);
 		Frames(1);
 		Assert.False(manager.onActiveModal.gameObject.activeSelf);
-		Assert.True(confirm.hasFocus);
-		Assert.False(purchase.hasFocus);
+		Assert.Same(confirm, manager.hasFocus);
+		Assert.NotSame(purchase, manager.hasFocus);
 		Assert.True(purchase.noFocusBlocker.gameObject.activeSelf);
 
 		Click(confirm.confirm);
 		Assert.Equal(1, confirmed);
 		Assert.False(confirm.gameObject.activeSelf);
-		Assert.True(purchase.hasFocus);
+		Assert.Same(purchase, manager.hasFocus);
 		Assert.False(purchase.noFocusBlocker.gameObject.activeSelf);
 		Assert.False(manager.onAllClosed.gameObject.activeSelf);
 		Click(purchase.confirm);

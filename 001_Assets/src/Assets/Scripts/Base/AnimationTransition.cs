@@ -2,8 +2,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.Base
 {
-    // One animation state bound to a logical transition; the duration sets the playback speed
-    // (clip length / duration), ModifyDuration scales it by a rate.
+    // An animation state bound to a transition; its speed is clip length / duration.
     public class AnimationTransition
     {
         public enum Transitions { Idle, Walking, WalkBackwards, WeaponSwitch, Stun, Death }
@@ -19,15 +18,9 @@ namespace Assets.Scripts.Base
             transitionType = transition;
             animationState = state;
             this.fade = fade;
-            SetDuration(duration);
-        }
-
-        public void SetDuration(float newDuration)
-        {
-            duration = Mathf.Max(Mathf.Abs(newDuration), 0.001f);
-            baseSpeed = animationState != null ? animationState.length / duration : 1f;
-            if (animationState != null)
-                animationState.speed = baseSpeed;
+            this.duration = Mathf.Max(Mathf.Abs(duration), 0.001f);
+            if (state != null)
+                state.speed = baseSpeed = state.length / this.duration;
         }
 
         public void ModifyDuration(float rate)

@@ -2,8 +2,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.Health
 {
-    // A see-through obstacle (fence, glass): Activate lets rays pass its collider, DeActivate makes
-    // it block again.
+    // A see-through obstacle: Activate lets rays through its collider.
     public class JECollisionInteractionActivation : MonoBehaviour
     {
         public void Activate()

@@ -3,18 +3,15 @@ using UnityEngine;
 
 namespace Assets.Scripts.Health
 {
-    // A shot's damage over time: the targets it hit on an affected material take tickDamage at
-    // even steps until totalDamage is dealt over totalTime.
+    // A shot's damage over time on the targets hit on an affected material.
     public class JEDamageOverTime
     {
-        private Globals.DamageType action;
         private JEMaterialManager.MaterialType[] affectedMaterials;
         private float totalTime, totalDamage, tickDamage, elapsed, dealt;
         private List<HealthBase> targets = new List<HealthBase>();
 
         public JEDamageOverTime(Globals.DamageType action, JEMaterialManager.MaterialType[] affectedMaterials, float totalTime, float totalDamage, float tickDamage)
         {
-            this.action = action;
             this.affectedMaterials = affectedMaterials;
             this.totalTime = totalTime;
             this.totalDamage = totalDamage;
@@ -46,7 +43,7 @@ namespace Assets.Scripts.Health
             {
                 dealt += tick;
                 foreach (HealthBase t in targets)
-                    t.Damage(tick, action);
+                    t.Damage(tick);
             }
             return targets.Count > 0 && dealt < totalDamage;
         }

@@ -13,23 +13,13 @@ namespace Assets.Scripts.System.Level
             public string tagName;
         }
 
-        public string levelName;
-        public string tagName;
         public bool LevelCompleted;
         public int starsAchieved;
 
         public JELevelData(string levelName, string tagName)
         {
-            this.levelName = levelName;
-            this.tagName = tagName;
             LevelCompleted = JEDataAccess.GetBool("JELevelCompleted" + levelName, false);
             starsAchieved = JEDataAccess.GetInt("JELevelStars" + levelName, 0);
-        }
-
-        public void Save()
-        {
-            JEDataAccess.SetBool("JELevelCompleted" + levelName, LevelCompleted);
-            JEDataAccess.SetInt("JELevelStars" + levelName, starsAchieved);
         }
     }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.System.Security
 {
-    // The saved game values, kept as plain PlayerPrefs entries; a bool is stored as 0 or 1.
+    // The saved game values, in PlayerPrefs; a bool is stored as 0 or 1.
     public static class JEDataAccess
     {
         public static bool GetBool(string key, bool defaultValue)

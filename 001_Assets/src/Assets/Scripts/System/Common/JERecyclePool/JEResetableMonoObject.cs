@@ -2,10 +2,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.System.Common.JERecyclePool
 {
-    /// <summary>
-    /// A component of a pooled object; ResetMemory clears its per-use state when JERecyclePool
-    /// hands the object out again.
-    /// </summary>
+    // ResetMemory clears a pooled object's per-use state when JERecyclePool reuses it.
     public abstract class JEResetableMonoObject : MonoBehaviour
     {
         public abstract void ResetMemory();
