@@ -48,7 +48,7 @@ namespace UnityEngine {
 
 		public sealed class LocalUser {
 			public bool authenticated => false;
-			public void Authenticate(Action<bool> callback) => callback(false);
+			public void Authenticate(Action<bool> callback) { Host.signInRequests++; callback(false); }
 		}
 	}
 

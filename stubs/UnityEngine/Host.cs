@@ -16,7 +16,7 @@ namespace UnityEngine.StandIn {
 		public static List<AsyncOperation> asyncLoads = new List<AsyncOperation>();
 		public static bool quitRequested;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static int achievementsShown;
+		public static int achievementsShown, signInRequests;
 		public static string prefsPath;
 
 		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
@@ -54,7 +54,7 @@ namespace UnityEngine.StandIn {
 			asyncLoads = new List<AsyncOperation>();
 			quitRequested = false;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			achievementsShown = 0;
+			achievementsShown = signInRequests = 0;
 			Application.pending = false;
 			PlayerPrefs.data = null;
 		}

@@ -182,6 +182,7 @@ public class UiFrameworkTests : Scene
 		Assert.False(achievements.iosActivationButton.gameObject.activeSelf);
 		Assert.False(Social.localUser.authenticated);
 		Click(achievements.activationButton);
+		Assert.Equal(1, Host.signInRequests);
 		Assert.Equal(1, Host.achievementsShown);
 	}
 
