@@ -25,14 +25,6 @@ public class ProgressTests : Scene, IDisposable
 		JESniperAdditiveGameLoading.gameIsActive = false;
 	}
 
-	// A component on an inactive object: fields are set before Awake/OnEnable, as the inspector does.
-	static T Off<T>(string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
-
 	static bool On(Component c) => c.gameObject.activeSelf;
 
 	static void Enable(Component c)

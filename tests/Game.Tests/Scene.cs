@@ -16,12 +16,19 @@ public abstract class Scene
 		return go.AddComponent<T>();
 	}
 
+	// A component on an inactive object, so its fields are set before Awake/OnEnable, as the inspector does.
+	protected static T Off<T>(string name, Transform parent = null) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		if (parent != null) go.transform.parent = parent;
+		return go.AddComponent<T>();
+	}
+
 	// An inactive reaction object: active once triggered, inactive once reset.
 	protected static OnTriggerInteraction Reaction(string name)
 	{
-		OnTriggerInteraction reaction = Make<OnTriggerInteraction>(name);
-		reaction.gameObject.SetActive(false);
-		return reaction;
+		return Off<OnTriggerInteraction>(name);
 	}
 
 	protected static void Frames(int count, float dt = 0.02f)

@@ -5,13 +5,6 @@ using Xunit;
 
 public class UiFrameworkTests : Scene
 {
-	static T Closed<T>(string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
-
 	static void Click(Component button)
 	{
 		button.gameObject.SendMessage("OnClick");
@@ -107,13 +100,13 @@ public class UiFrameworkTests : Scene
 		JEModalDialogManager manager = Make<JEModalDialogManager>("Modals");
 		manager.onActiveModal = Reaction("Dimmer");
 		manager.onAllClosed = Reaction("AllClosed");
-		JEPurchaseNotificationDialog purchase = Closed<JEPurchaseNotificationDialog>("Purchase");
+		JEPurchaseNotificationDialog purchase = Off<JEPurchaseNotificationDialog>("Purchase");
 		purchase.noFocusBlocker = Reaction("PurchaseBlocker");
 		purchase.confirm = Make<ButtonClicked>("Ok", purchase.transform);
 		purchase.itemTitle = Make<UILabel>("Title", purchase.transform);
 		purchase.itemRewardText = Make<UILabel>("Reward", purchase.transform);
 		purchase.itemIcon = Make<UISprite>("Icon", purchase.transform);
-		JEConfirmDialog confirm = Closed<JEConfirmDialog>("Confirm");
+		JEConfirmDialog confirm = Off<JEConfirmDialog>("Confirm");
 		confirm.confirm = Make<ButtonClicked>("Yes", confirm.transform);
 		int confirmed = 0;
 		confirm.confirmEvent = d => { if (d.gameObject.activeSelf) confirmed++; };
@@ -189,7 +182,7 @@ public class UiFrameworkTests : Scene
 	[Fact]
 	public void Enabling_the_quit_behaviour_asks_the_application_to_quit()
 	{
-		JEApplicationQuit quit = Closed<JEApplicationQuit>("Quit");
+		JEApplicationQuit quit = Off<JEApplicationQuit>("Quit");
 		Assert.False(Host.quitRequested);
 		quit.gameObject.SetActive(true);
 		Assert.True(Host.quitRequested);
@@ -226,7 +219,7 @@ public class UiFrameworkTests : Scene
 		sound.checkSprite = Make<UISprite>("Check", sound.transform);
 		JEMusicCheckbox music = Make<JEMusicCheckbox>("Music");
 		music.checkSprite = Make<UISprite>("Check", music.transform);
-		JESoundClipFade fade = Closed<JESoundClipFade>("Track1");
+		JESoundClipFade fade = Off<JESoundClipFade>("Track1");
 		fade.track = fade.gameObject.AddComponent<AudioSource>();
 		fade.track.volume = 0.35f;
 		fade.gameObject.SetActive(true);

@@ -8,13 +8,6 @@ using Xunit;
 
 public class UiWidgetTests : Scene
 {
-	static T Inactive<T>(string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
-
 	static void Press(GameObject target, int id, Vector2 pos, bool down)
 	{
 		UICamera.currentTouchID = id;
@@ -185,7 +178,7 @@ public class UiWidgetTests : Scene
 		game.cullingMask = 1;
 		Camera ui = Make<Camera>("UI");
 		ui.cullingMask = 1 << 5;
-		JEUIAnchorForceCameraByName force = Inactive<JEUIAnchorForceCameraByName>("Anchor");
+		JEUIAnchorForceCameraByName force = Off<JEUIAnchorForceCameraByName>("Anchor");
 		force.gameObject.layer = 5;
 		force.gameObject.SetActive(true);
 		Assert.Same(ui, force.GetComponent<UIAnchor>().uiCamera);
@@ -196,17 +189,17 @@ public class UiWidgetTests : Scene
 	{
 		JEAtlasSwitcher.RunBeforeLevelSwitch();
 		UIAtlas sd = Make<UIAtlas>("SD"), hd = Make<UIAtlas>("HD"), menu = Make<UIAtlas>("Menu"), menuHd = Make<UIAtlas>("MenuHD");
-		JEAtlasSwitcher now = Inactive<JEAtlasSwitcher>("Now");
+		JEAtlasSwitcher now = Off<JEAtlasSwitcher>("Now");
 		now.atlasChanges = new[] { new JEAtlasSwitcher.AtlasRef { CurrentAtlas = sd, ReplacementAtlas = hd } };
 		now.gameObject.SetActive(true);
 		Assert.Same(hd, sd.replacement);
 
-		JEAtlasSwitcher later = Inactive<JEAtlasSwitcher>("Later");
+		JEAtlasSwitcher later = Off<JEAtlasSwitcher>("Later");
 		later.runBeforeLevelLoad = true;
 		later.atlasChanges = new[] { new JEAtlasSwitcher.AtlasRef { CurrentAtlas = menu, ReplacementAtlas = menuHd } };
 		later.gameObject.SetActive(true);
 		Assert.Null(menu.replacement);
-		JESniperAdditiveGameLoading game = Inactive<JESniperAdditiveGameLoading>("Game Loader");
+		JESniperAdditiveGameLoading game = Off<JESniperAdditiveGameLoading>("Game Loader");
 		game.sceneNameToLoad = "Level1";
 		game.gameObject.SetActive(true);
 		Assert.Same(menuHd, menu.replacement);
@@ -217,7 +210,7 @@ public class UiWidgetTests : Scene
 		game.enabled = false;
 		Assert.False(JESniperAdditiveGameLoading.gameIsActive);
 
-		JEUIAtlasMaterialSwap swap = Inactive<JEUIAtlasMaterialSwap>("Swap");
+		JEUIAtlasMaterialSwap swap = Off<JEUIAtlasMaterialSwap>("Swap");
 		swap.atlas = Make<UIAtlas>("Atlas");
 		swap.swapMaterial = new Material((Shader)null);
 		swap.gameObject.SetActive(true);
@@ -228,7 +221,7 @@ public class UiWidgetTests : Scene
 	public void EnabledBlockersAreListedUnderTheirTypeUntilDisabled()
 	{
 		JEUIBlockers a = Make<JEUIBlockers>("A");
-		JEUIBlockers b = Inactive<JEUIBlockers>("B");
+		JEUIBlockers b = Off<JEUIBlockers>("B");
 		b.uiAffector = JEUIBlockers.SphereDict.None;
 		b.gameObject.SetActive(true);
 		List<JEUIBlockers> normal = JEUIBlockers.GetBlockers(JEUIBlockers.SphereDict.NormalUIBlockers);
@@ -246,7 +239,7 @@ public class UiWidgetTests : Scene
 		main.gameObject.tag = "MainCamera";
 		main.orthographic = true;
 		Camera ui = Make<Camera>("UI");
-		JECameraManager manager = Inactive<JECameraManager>("Cameras");
+		JECameraManager manager = Off<JECameraManager>("Cameras");
 		manager.gameCamera = main;
 		manager.uiCamera = ui;
 		manager.gameObject.SetActive(true);
@@ -284,7 +277,7 @@ public class UiWidgetTests : Scene
 	public void LevelsMenuLoadsClickedLevelAdditiveLoadShowsScreenAndDotKeepsGuiColour()
 	{
 		Host.levels.AddRange(new[] { "Menu", "Forest", "Desert" });
-		JEAdditiveLoading loader = Inactive<JEAdditiveLoading>("Loader");
+		JEAdditiveLoading loader = Off<JEAdditiveLoading>("Loader");
 		loader.sceneNameToLoad = "Talents";
 		loader.loadingScreen = new GameObject("Loading");
 		loader.loadingScreen.SetActive(false);

@@ -4,15 +4,6 @@ using Range = JETDUnitTargetDistanceAction.TargetRange;
 
 public class UnitTests : Scene
 {
-	// Inactive until the test has set its inspector fields, as a prefab is.
-	static T Off<T>(string name, Transform parent = null) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		if (parent != null) go.transform.parent = parent;
-		return go.AddComponent<T>();
-	}
-
 	static AnimationClip Clip(string name, float length, Animation anim = null)
 	{
 		AnimationClip clip = new AnimationClip { name = name, length = length };
