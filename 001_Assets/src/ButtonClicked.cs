@@ -10,7 +10,6 @@ public class ButtonClicked : MonoBehaviour
 	public OnTriggerInteraction onClick;
 
 	public KeyCode clickTrigger = KeyCode.None;
-	public UILabel keyLabel;
 
 	public NotificationStatus OnFullButtonClick;
 
@@ -34,7 +33,6 @@ public class ButtonClicked : MonoBehaviour
 	{
 		if(clickTrigger == KeyCode.None)
 			return;
-		keyLabel.SafeSetText(clickTrigger.ToString());
 		if(Input.GetKeyDown(clickTrigger))
 			OnClick();
 	}

@@ -11,7 +11,7 @@ public abstract class FSMState {
 	}
 
 	public void AddTransition(Transition t, StateID id) {
-		if (t != Transition.NullTransition && id != StateID.NullStateID) map[t] = id;
+		map[t] = id;
 	}
 
 	public StateID GetOutputState(Transition t) {

@@ -1,12 +1,12 @@
 using UnityEngine;
 
 public static class Globals {
-	public enum DamageType { Normal, Fire, Poison, Electric, Ice, Explosion }
-	public enum TargetType { Ground, Air, Building }
-	public enum POIType { ConstructionSite, House, Workshop, Resource }
+	public enum DamageType { Normal, Fire, Ice }
+	public enum TargetType { Ground, Air }
+	public enum POIType { House }
 	public enum POIStatus { NotStarted, EnRoute, Using, Complete }
-	public enum BlockAreaType { Square, Line, Points }
-	public enum Weapons { NONE, SniperRifle, AssaultRifle, Shotgun, RocketLauncher }
+	public enum BlockAreaType { }
+	public enum Weapons { NONE, SniperRifle, Shotgun }
 
 	public const float GridSpacing = 1f;
 	public const float EPSILON = 0.01f;
@@ -58,10 +58,11 @@ public static class Globals {
 		return obj.GetTopParent();
 	}
 
-	// The component on the object, else in its children, else on its parents.
+	// The component on the object (active or not), else in its children, else on its parents.
 	public static T FindOnObject<T>(GameObject obj) where T : Component {
 		if (obj == null) return null;
-		T found = obj.GetComponentInChildren<T>();
+		T found = obj.GetComponent<T>();
+		if (found == null) found = obj.GetComponentInChildren<T>();
 		for (Transform t = obj.transform.parent; found == null && t != null; t = t.parent) {
 			found = t.GetComponent<T>();
 		}

@@ -5,8 +5,8 @@ using UnityEngine;
 // A hero's skills: each Level gives a skill point; levels[0] of a skill is the unlearned level.
 [Serializable]
 public class JETDHero {
-	public enum Heroes { VidaTheArcher, BorinTheDefender, MiraTheMage }
-	public enum Skills { Primary, Secondary, Passive, Ultimate }
+	public enum Heroes { VidaTheArcher }
+	public enum Skills { Primary }
 
 	[Serializable]
 	public class Text {

@@ -9,10 +9,9 @@ public class JETDWarningDisplay : MonoBehaviour {
 	public UILabel waveInfoText;
 	public UISlider timeSlider;
 	public OnTriggerInteraction onDisable;
-	public UILabel apLabel;
 
 	public void ExtraAP(int amount) {
-		apLabel.SafeSetText("+" + amount + " AP");
+		if (apReceived != null) apReceived.hudText.Add("+" + amount + " AP", Color.white, 2f);
 	}
 
 	void LateUpdate() {

@@ -1,9 +1,4 @@
 public enum StateID {
 	NullStateID = 0,
-	Idle,
-	Walking,
-	Attacking,
-	TakingDamage,
-	Dead,
-	POI
+	Attacking
 }

@@ -1,8 +1,3 @@
 public enum Transition {
-	NullTransition = 0,
-	SawPlayer,
-	LostPlayer,
-	ReachedPlayer,
-	TookDamage,
-	Died
+	NullTransition = 0
 }

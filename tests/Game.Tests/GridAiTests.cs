@@ -297,7 +297,7 @@ public class GridAiTests : Scene
 	}
 
 	[Fact]
-	public void TurretTurnsFiresAfterHalfAReloadAndItsMissileTracksAndExplodes()
+	public void TurretTurnsFiresAfterHalfAReloadAndItsMissileTracksExplodesOnTheTargetAndVanishesAtRange()
 	{
 		Probe.made.Clear();
 		GameObject missilePrefab = Prefab("Missile");
@@ -330,6 +330,15 @@ public class GridAiTests : Scene
 		Host.Frame();
 		Assert.True(missile == null);
 		Assert.Equal(hitAt, Probe.made[1].transform.position);
+
+		missilePrefab.GetComponent<Missile>().range = 3;
+		while (Probe.made.Count < 3) Host.Frame();
+		missile = Probe.made[2].transform;
+		Frames(14);
+		Assert.True(missile != null);
+		Frames(2);
+		Assert.True(missile == null && enemy != null);
+		Assert.Equal(3, Probe.made.Count);
 	}
 
 	[Fact]

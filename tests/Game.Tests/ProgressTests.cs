@@ -43,6 +43,14 @@ public class ProgressTests : Scene, IDisposable
 	[Fact]
 	public void Tags_WrittenTagAndNotificationAreReadBackWithTheirObjects()
 	{
+		JETagReader unset = Off<JETagReader>("UnsetReader");
+		unset.tag.idx = 7;
+		unset.onSet = Reaction("UnsetSet");
+		unset.onNotSet = Reaction("UnsetNotSet");
+		unset.set = new GameObject("UnsetObject");
+		unset.gameObject.SetActive(true);
+		Assert.True(On(unset.onNotSet) && !On(unset.onSet) && !unset.set.activeSelf);
+
 		JETag tag = Tag(7), dependent = Tag(8);
 		JETagWriter writer = Off<JETagWriter>("Writer");
 		writer.tagObject = tag;
@@ -70,25 +78,34 @@ public class ProgressTests : Scene, IDisposable
 		Assert.True(On(noNote));
 		Assert.False(reader.notified.activeSelf);
 		Assert.True(reader.set.activeSelf);
+
+		PlayerPrefs.Save();
+		Host.Reset();
+		JETagReader later = Off<JETagReader>("LaterReader");
+		later.tag.idx = 7;
+		later.onSet = Reaction("LaterSet");
+		later.onNotSet = Reaction("LaterNotSet");
+		later.gameObject.SetActive(true);
+		Assert.True(On(later.onSet) && !On(later.onNotSet));
 	}
 
 	[Fact]
 	public void TagSlots_TagGoesToTheFirstEmptySlotOrEveryEmptySlotAndFilledSlotsAreKept()
 	{
-		JETag[] slots = { Tag(20), Tag(21), Tag(22) };
+		JETag[] slots = { Tag(20), Tag(21), Tag(22), Tag(23) };
 		JEDragAndDropTagSlot.WritePlaceTag(slots[0].simple, 5);
 		JEDragAndDropTagSlotWriter one = Off<JEDragAndDropTagSlotWriter>("One");
 		one.slotsToWrite = slots;
 		one.writeTag.idx = 9;
 		one.gameObject.SetActive(true);
-		Assert.Equal(new[] { 5, 9, -1 }, slots.Select(s => JEDragAndDropTagSlot.ReadPlacedTag(s.simple)));
+		Assert.Equal(new[] { 5, 9, -1, -1 }, slots.Select(s => JEDragAndDropTagSlot.ReadPlacedTag(s.simple)));
 
 		JEDragAndDropTagSlotWriter every = Off<JEDragAndDropTagSlotWriter>("Every");
 		every.slotsToWrite = slots;
 		every.writeTag.idx = 3;
 		every.writeOnlyOneSlot = false;
 		every.gameObject.SetActive(true);
-		Assert.Equal(new[] { 5, 9, 3 }, slots.Select(s => JEDragAndDropTagSlot.ReadPlacedTag(s.simple)));
+		Assert.Equal(new[] { 5, 9, 3, 3 }, slots.Select(s => JEDragAndDropTagSlot.ReadPlacedTag(s.simple)));
 	}
 
 	[Fact]

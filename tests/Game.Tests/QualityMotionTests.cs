@@ -29,13 +29,15 @@ public class QualityMotionTests : Scene
 	[Fact]
 	public void DetailLevelIsAppliedToRegisteredAndLaterObjects()
 	{
-		typeof(JELevelOfDetailManager).GetField("hasLevel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		JELevelOfDetailSetting highSetting = Off<JELevelOfDetailSetting>("highSetting");
+		highSetting.level = LOD.High;
+		highSetting.gameObject.SetActive(true);
 		JELevelOfDetailObject first = LodObject("first", out GameObject high, out GameObject low);
-		Frames(1);
 		Assert.True(low.activeSelf && !high.activeSelf);
-		Assert.Equal(LOD.High, JELevelOfDetailManager.GetSetLODLevel(LOD.High));
+		Frames(1);
+		Assert.Equal(LOD.High, JELevelOfDetailManager.GetSetLODLevel(LOD.Low));
 		Assert.True(high.activeSelf && first.reactions[0].onTrigger.gameObject.activeSelf);
-		Assert.False(low.activeSelf);
+		Assert.False(low.activeSelf || first.reactions[1].onTrigger.gameObject.activeSelf);
 
 		JELevelOfDetailSetting setting = Make<JELevelOfDetailSetting>("lowSetting");
 		Assert.True(low.activeSelf && first.reactions[1].onTrigger.gameObject.activeSelf);

@@ -147,8 +147,7 @@ public class SniperTests : Scene
 		Assert.Equal(2f, rifle.weapon.DamageFactor);
 		Assert.True(scope.enableAim && scope.hasBeenEnabled && scope.guiFireButton.canFire);
 
-		Host.SetKey(KeyCode.S, true);
-		Frames(1);
+		slots[1].autoBoundWeaponObject.buttonClicked.gameObject.SendMessage("OnClick");
 		Assert.Same(shotgun, scope.CurrentWeapon);
 		Assert.True(shotgun.zoomCamera.activeSelf && shotgun.visuals.activeSelf && shotgun.weapon.enabled);
 		Assert.False(rifle.zoomCamera.activeSelf || rifle.visuals.activeSelf || rifle.guiInteraction.visuals.activeSelf || rifle.weapon.enabled);

@@ -39,7 +39,6 @@ public class UiFrameworkTests : Scene
 	{
 		ButtonClicked button = Make<ButtonClicked>("Button");
 		button.onClick = Reaction("Shown");
-		button.keyLabel = Make<UILabel>("Key", button.transform);
 		int calls = 0;
 		button.OnFullButtonClick += (sender, clicked) => { if (sender == button && clicked) calls++; };
 
@@ -54,7 +53,6 @@ public class UiFrameworkTests : Scene
 		Frames(1);
 		Assert.Equal(2, calls);
 		Assert.True(button.onClick.gameObject.activeSelf);
-		Assert.Equal("Space", button.keyLabel.text);
 	}
 
 	[Fact]
@@ -69,6 +67,8 @@ public class UiFrameworkTests : Scene
 		toggle.onClick = Reaction("Options");
 		toggle.OnlyBackIfLastRecorded = true;
 		JEBackButton back = Make<JEBackButton>("Back");
+		int toggleCalls = 0;
+		toggle.OnFullButtonClick += (sender, clicked) => toggleCalls++;
 
 		Click(first);
 		Click(second);
@@ -80,9 +80,11 @@ public class UiFrameworkTests : Scene
 
 		Click(toggle);
 		Assert.True(toggle.onClick.gameObject.activeSelf);
+		Assert.Equal(1, toggleCalls);
 		toggle.isClicked = false;
 		Click(toggle);
 		Assert.False(toggle.isClicked);
+		Assert.Equal(1, toggleCalls);
 		Assert.False(toggle.onClick.gameObject.activeSelf);
 
 		Click(first);
@@ -104,6 +106,8 @@ public class UiFrameworkTests : Scene
 		purchase.noFocusBlocker = Reaction("PurchaseBlocker");
 		purchase.confirm = Make<ButtonClicked>("Ok", purchase.transform);
 		purchase.itemTitle = Make<UILabel>("Title", purchase.transform);
+		purchase.itemShortDescription = Make<UILabel>("Short", purchase.transform);
+		purchase.itemLongDescription = Make<UILabel>("Long", purchase.transform);
 		purchase.itemRewardText = Make<UILabel>("Reward", purchase.transform);
 		purchase.itemIcon = Make<UISprite>("Icon", purchase.transform);
 		JEConfirmDialog confirm = Off<JEConfirmDialog>("Confirm");
@@ -148,6 +152,8 @@ public class UiFrameworkTests : Scene
 			item.itemInfoTitleLabel.text, item.itemInfoShortLabel.text, item.itemInfoLongLabel.text, item.itemRewardTextLabel.text });
 		purchase.SetPurchaseItem(item);
 		Assert.Equal("Sack of gold", purchase.itemTitle.text);
+		Assert.Equal("500 gold", purchase.itemShortDescription.text);
+		Assert.Equal("A sack with 500 gold", purchase.itemLongDescription.text);
 		Assert.Equal("+500", purchase.itemRewardText.text);
 		Assert.Equal("gold_sack", purchase.itemIcon.spriteName);
 	}
@@ -223,7 +229,7 @@ public class UiFrameworkTests : Scene
 		fade.track = fade.gameObject.AddComponent<AudioSource>();
 		fade.track.volume = 0.35f;
 		fade.gameObject.SetActive(true);
-		Frames(1);
+		Frames(60);
 
 		Click(sound);
 		Click(music);
@@ -240,6 +246,7 @@ public class UiFrameworkTests : Scene
 		Click(music);
 		Frames(60);
 		Assert.Equal(0.5f, NGUITools.soundVolume);
+		Assert.Equal(0.35f, NGUITools.musicVolume);
 		Assert.True(sound.checkSprite.enabled);
 		Assert.True(music.checkSprite.enabled);
 		Assert.Equal(0.35f, fade.track.volume, 3);

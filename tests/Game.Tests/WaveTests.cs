@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
+using Assets.Scripts.GUI.NGUI;
 using Xunit;
 
 public class WaveTests : Scene
@@ -12,20 +13,13 @@ public class WaveTests : Scene
 		public override void ResetMemory() { done = false; }
 	}
 
-	static GameObject Prefab<T>(string name, out T c) where T : Component
-	{
-		c = Make<T>(name);
-		c.gameObject.SetActive(false);
-		return c.gameObject;
-	}
-
 	static List<JETDUnit> Alive()
 	{
 		return JETDUnit.active.FindAll(u => u != null && u.gameObject.activeInHierarchy);
 	}
 
 	[Fact]
-	public void Two_waves_release_units_on_the_lane_label_advances_early_call_pays_AP_and_level_ends_when_all_dead()
+	public void Two_waves_release_units_on_the_lane_label_advances_early_call_pays_AP_and_level_ends_when_all_killed_or_off_the_lane()
 	{
 		JEEnginePause.SystemPaused = false;
 		Globals.apPerSecondLeft = 1;
@@ -40,13 +34,13 @@ public class WaveTests : Scene
 			point.transform.parent = lane.transform;
 			point.transform.position = new Vector3(0, 0, i * 5);
 		}
-		JETDUnit unit;
-		GameObject zombie = Prefab("Zombie", out unit);
+		JETDUnit unit = Off<JETDUnit>("Zombie");
+		GameObject zombie = unit.gameObject;
 		unit.DisplayName = "Zombie";
 		zombie.AddComponent<HealthBase>();
 
-		JETDWarningDisplay warning;
-		Prefab("Warning", out warning);
+		Make<HUDRoot>("HUD Root").gameObject.AddComponent<UIFollowTarget>();
+		JETDWarningDisplay warning = Off<JETDWarningDisplay>("Warning");
 		warning.followTarget = warning.gameObject.AddComponent<UIFollowTarget>();
 		warning.onDisable = Make<OnTriggerInteraction>("Closing", warning.transform);
 		warning.onDisable.gameObject.SetActive(false);
@@ -55,7 +49,8 @@ public class WaveTests : Scene
 		warning.confDialog.gameObject.SetActive(false);
 		warning.waveInfoText = Make<UILabel>("Info", warning.transform);
 		warning.timeSlider = Make<UISlider>("Slider", warning.transform);
-		warning.apLabel = Make<UILabel>("AP", warning.transform);
+		warning.apReceived = warning.gameObject.AddComponent<JETextDisplay>();
+		warning.apReceived.prefab = Make<HUDText>("AP").gameObject;
 
 		JEBuilderMenu menu = Make<JEBuilderMenu>("Builder");
 		menu.playButton = Make<ButtonClicked>("Play", menu.transform);
@@ -90,8 +85,7 @@ public class WaveTests : Scene
 		second.warningLocationsAndPaths = new[] { entrance };
 
 		OnTriggerInteraction levelDone = Reaction("LevelDone");
-		JETDSpawnSystem spawner;
-		Prefab("Spawner", out spawner);
+		JETDSpawnSystem spawner = Off<JETDSpawnSystem>("Spawner");
 		spawner.prefabDefaultWarningDisplay = warning;
 		spawner.everythingReleasedAndDead = levelDone;
 		spawner.waves = new[] { first, second };
@@ -126,7 +120,7 @@ public class WaveTests : Scene
 		next.confDialog.gameObject.SetActive(true);
 		next.confDialog.confirm.gameObject.SendMessage("OnClick");
 		Assert.Equal(2, JEBuilderActionPointManager.ActionPoints);
-		Assert.Equal("+2 AP", next.apLabel.text);
+		Assert.Equal(new[] { "+2 AP" }, next.apReceived.hudText.entries);
 		Frames(1);
 		Assert.Equal("2 / 2", label.text);
 		Assert.Equal(5, spawner.spawned);
@@ -134,20 +128,19 @@ public class WaveTests : Scene
 		Assert.Equal(6, spawner.spawned);
 		Assert.Equal(2, Alive().FindAll(u => u.walkSpeed == 3).Count);
 
-		foreach (JETDUnit u in Alive()) u.GetComponent<HealthBase>().Damage(1000);
+		foreach (JETDUnit u in Alive()) if (u.walkSpeed != 3) u.GetComponent<HealthBase>().Damage(1000);
 		Frames(2);
+		Assert.Equal(2, spawner.aliveZombies);
+		Frames(250);
 		Assert.Equal(0, spawner.aliveZombies);
-		Assert.False(levelDone.gameObject.activeSelf);
-		Frames(300);
+		Assert.Equal(98, player.healthBase.CurrentHealth);
 		Assert.True(levelDone.gameObject.activeSelf);
-		Assert.Equal(100, player.healthBase.CurrentHealth);
 	}
 
 	[Fact]
 	public void Goal_waves_activate_in_turn_as_goals_complete_then_goals_achieved()
 	{
-		JEWaveManager manager;
-		Prefab("Waves", out manager);
+		JEWaveManager manager = Off<JEWaveManager>("Waves");
 		manager.waveLabel = Make<UILabel>("Label");
 		manager.waveText = new[] { "Hold the gate", "Clear the yard" };
 		manager.onGoalsAchieved = Reaction("Won");
@@ -184,8 +177,7 @@ public class WaveTests : Scene
 	[Fact]
 	public void Any_completed_fail_goal_fires_onFailed_whatever_its_place()
 	{
-		JEWaveManager manager;
-		Prefab("Waves", out manager);
+		JEWaveManager manager = Off<JEWaveManager>("Waves");
 		manager.onFailed = Reaction("Lost");
 		JEWave wave = Make<JEWave>("Wave");
 		Goal pending = Make<Goal>("Pending"), done = Make<Goal>("Done");
@@ -205,8 +197,7 @@ public class WaveTests : Scene
 	{
 		GameObject tower = new GameObject("Tower");
 		tower.transform.position = new Vector3(5, 0, 5);
-		JETDCameraLookAtLocation focus;
-		Prefab("Focus", out focus);
+		JETDCameraLookAtLocation focus = Off<JETDCameraLookAtLocation>("Focus");
 		focus.location = tower;
 		focus.gameObject.SetActive(true);
 		Frames(1);
@@ -230,8 +221,7 @@ public class WaveTests : Scene
 	public void Alive_count_resets_on_enable_loads_the_cap_and_never_goes_below_zero()
 	{
 		SpawnManager.aliveZombies = 5;
-		SpawnManager manager;
-		Prefab("Spawns", out manager);
+		SpawnManager manager = Off<SpawnManager>("Spawns");
 		manager.maxAliveGlobally = 12;
 		manager.gameObject.SetActive(true);
 		Assert.Equal(0, SpawnManager.aliveZombies);

@@ -5,7 +5,7 @@ namespace Assets.Scripts.Base
     // An animation state bound to a transition; its speed is clip length / duration.
     public class AnimationTransition
     {
-        public enum Transitions { Idle, Walking, WalkBackwards, WeaponSwitch, Stun, Death }
+        public enum Transitions { Idle, Walking, WalkBackwards, WeaponSwitch }
 
         public Transitions transitionType;
         public AnimationState animationState;
