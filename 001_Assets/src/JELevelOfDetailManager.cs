@@ -26,12 +26,10 @@ public static class JELevelOfDetailManager
 			Apply(obj);
 	}
 
-	// Returns the current level; the argument is set (and applied) only if none is set yet.
+	// Returns the current level, or the argument while none is set; nothing is set or applied.
 	public static JELevelOfDetailObject.LODLevels GetSetLODLevel(JELevelOfDetailObject.LODLevels defaultLevel)
 	{
-		if(!hasLevel)
-			SetDetailLevel(defaultLevel);
-		return level;
+		return hasLevel ? level : defaultLevel;
 	}
 
 	static void Apply(JELevelOfDetailObject obj)

@@ -67,8 +67,16 @@ public class QualityMotionTests : Scene
 	[Fact]
 	public void SlowFramesLowerDetailOneLevelAndRecoveryReportsOk()
 	{
-		JELevelOfDetailManager.SetDetailLevel(LOD.High);
+		typeof(JELevelOfDetailManager).GetField("hasLevel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		JELevelOfDetailObject unset = LodObject("unset", out GameObject unsetHigh, out GameObject unsetLow);
 		JEAutoAdaptiveQualitySettings q = Adaptive();
+		Frames(1600, 0.01f);
+		Assert.True(q.fpsIsOkAgain.gameObject.activeSelf && unsetLow.activeSelf);
+		Assert.False(unsetHigh.activeSelf || unset.reactions[0].onTrigger.gameObject.activeSelf);
+		q.gameObject.SetActive(false);
+
+		JELevelOfDetailManager.SetDetailLevel(LOD.High);
+		q = Adaptive();
 		Frames(320, 0.05f);
 		Assert.Equal(LOD.Medium, JELevelOfDetailManager.GetSetLODLevel(LOD.High));
 		Assert.True(q.systemWantsToLowerTheGraphics.gameObject.activeSelf && q.systemHasLoweredTheGraphics.gameObject.activeSelf);

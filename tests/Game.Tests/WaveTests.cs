@@ -6,11 +6,10 @@ using Xunit;
 
 public class WaveTests : Scene
 {
-	class Goal : JEWaveManager.WaveGoalBehaviour
+	// A goal on a reaction object: complete once that reaction is triggered.
+	static JEWaveGoalTriggered Goal(string name)
 	{
-		public bool done;
-		public override bool IsComplete { get { return done; } }
-		public override void ResetMemory() { done = false; }
+		return Reaction(name).gameObject.AddComponent<JEWaveGoalTriggered>();
 	}
 
 	static List<JETDUnit> Alive()
@@ -145,12 +144,12 @@ public class WaveTests : Scene
 		manager.waveText = new[] { "Hold the gate", "Clear the yard" };
 		manager.onGoalsAchieved = Reaction("Won");
 		manager.onFailed = Reaction("Lost");
-		Goal[] goals = new Goal[2];
+		JEWaveGoalTriggered[] goals = new JEWaveGoalTriggered[2];
 		for (int i = 0; i < 2; i++) {
 			JEWave wave = Make<JEWave>("Wave" + i);
 			wave.activated = Reaction("Activated" + i);
 			wave.completed = Reaction("Completed" + i);
-			goals[i] = Make<Goal>("Goal" + i);
+			goals[i] = Goal("Goal" + i);
 			wave.goalScenarios = new JEWaveManager.WaveGoalBehaviour[] { goals[i] };
 			manager.wave.Add(wave);
 		}
@@ -160,14 +159,14 @@ public class WaveTests : Scene
 		Assert.True(manager.wave[0].activated.gameObject.activeSelf);
 		Assert.False(manager.wave[1].activated.gameObject.activeSelf);
 		Assert.Equal("Hold the gate", manager.waveLabel.text);
-		goals[0].done = true;
+		goals[0].GetComponent<OnTriggerInteraction>().Trigger();
 		Frames(30);
 		Assert.True(manager.wave[0].completed.gameObject.activeSelf);
 		Assert.False(manager.wave[0].enabled);
 		Assert.True(manager.wave[1].activated.gameObject.activeSelf);
 		Assert.Equal("Clear the yard", manager.waveLabel.text);
 		Assert.False(manager.onGoalsAchieved.gameObject.activeSelf);
-		goals[1].done = true;
+		goals[1].GetComponent<OnTriggerInteraction>().Trigger();
 		Frames(30);
 		Assert.True(manager.wave[1].completed.gameObject.activeSelf);
 		Assert.True(manager.onGoalsAchieved.gameObject.activeSelf);
@@ -180,8 +179,8 @@ public class WaveTests : Scene
 		JEWaveManager manager = Off<JEWaveManager>("Waves");
 		manager.onFailed = Reaction("Lost");
 		JEWave wave = Make<JEWave>("Wave");
-		Goal pending = Make<Goal>("Pending"), done = Make<Goal>("Done");
-		done.done = true;
+		JEWaveGoalTriggered pending = Goal("Pending"), done = Goal("Done");
+		done.GetComponent<OnTriggerInteraction>().Trigger();
 		wave.goalScenarios = new JEWaveManager.WaveGoalBehaviour[] { pending };
 		wave.failScenarios = new JEWaveManager.WaveGoalBehaviour[] { pending, done };
 		manager.wave.Add(wave);
