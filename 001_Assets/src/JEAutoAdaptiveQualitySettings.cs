@@ -154,7 +154,7 @@ public class JEAutoAdaptiveQualitySettings : MonoBehaviour
 			return;
 		
 		
-		timeUntilStart -= Time.deltaTime;
+		timeUntilStart -= deltaTime;
 		if(timeUntilStart > 0f)
 		{
 			return;

@@ -64,9 +64,9 @@ public class JEGyroController : MonoBehaviour
 
         // The zero-gravity reference creeps toward the current reading at 1% per second, so a held
         // tilt fades out of the changes over time.
-        zeroGravity.x -= xChange * Time.deltaTime * 0.01f;
-        zeroGravity.z += yChange * Time.deltaTime * 0.01f;
-        zeroGravity.y -= zChange * Time.deltaTime * 0.01f;
+        zeroGravity.x += xChange * Time.deltaTime * 0.01f;
+        zeroGravity.z -= yChange * Time.deltaTime * 0.01f;
+        zeroGravity.y += zChange * Time.deltaTime * 0.01f;
 
         if(Mathf.Abs(zChange) > Mathf.Abs(yChange))
         {

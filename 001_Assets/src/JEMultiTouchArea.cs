@@ -139,7 +139,7 @@ public class JEMultiTouchArea : MonoBehaviour {
 		if(centerXAxisOnTouch) currentTouchPos.x = 0f;
 		if(centerYAxisOnTouch) currentTouchPos.y = 0f;
 		
-		_isPushedInternal = isPressed;
+		_isPushedInternal = isPressed || allTouches.size > 0;
 		
 		// Press actions fire once per press until Update handles the release.
 		if(!_clickedInternal && isPressed){

@@ -18,14 +18,14 @@ public class JEOpenWebLink : MonoBehaviour {
 				if (reachability != NetworkReachability.NotReachable) {
 						string escapedlink = WWW.EscapeURL (link);
 			
-			         	Application.OpenURL(link);
 #if UNITY_IPHONE
 						 
 			                	Application.OpenURL(iosLink);
-#endif
-#if UNITY_METRO
+#elif UNITY_METRO
 						
 					       	Application.OpenURL(wpLink); 
+#else
+			         	Application.OpenURL(link);
 #endif
 					}
         

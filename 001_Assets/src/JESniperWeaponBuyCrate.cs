@@ -30,14 +30,18 @@ public class JESniperWeaponBuyCrate : MonoBehaviour {
 	public void Activate(GameObject item, string title)
 	{
 		createPrefab = item;
+		this.title.SafeSetText(title);
 		OnEnable();
 	}
 
 	void OnEnable()
 	{
-		// The previous instance is deactivated, not destroyed, before a new one is made.
+		// The previous instance is hidden at once and destroyed before a new one is made.
 		if(prefab != null)
+		{
 			prefab.SetActive(false);
+			Destroy(prefab);
+		}
 		
 		prefab = Instantiate(createPrefab) as GameObject;
 		

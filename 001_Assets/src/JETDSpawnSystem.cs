@@ -694,8 +694,9 @@ public class JETDSpawnSystem : MonoBehaviour {
 				
 				// Progress is read before activeTime advances, so the first active frame releases
 				// one unit of each type. Example: number 10, releaseDuration 5, activeTime 2.5
-				// gives progress 0.5 and a running total of min(10, 6) = 6.
-				float progress = option.activeTime / option.releaseDuration;
+				// gives progress 0.5 and a running total of min(10, 6) = 6. A zero duration releases all
+				// at once.
+				float progress = option.releaseDuration > 0 ? option.activeTime / option.releaseDuration : 1f;
 				option.activeTime += Time.deltaTime;
 				
 				bool optionComplete = true;				

@@ -435,10 +435,11 @@ public class JETDUnitAnimation : MonoBehaviour {
 		{
 			// Passing false clears the bone mask, so death drives the whole body. All other
 			// animation is skipped while dead.
-			deathAction.PlayAction(false);
+			if(deathAction != null)
+				deathAction.PlayAction(false);
 			return;
 		}
-		else
+		else if(deathAction != null)
 		{
 			// Called every frame so a looping death can fade its weight out.
 			deathAction.Stop(false);
@@ -483,7 +484,7 @@ public class JETDUnitAnimation : MonoBehaviour {
 
 		walking = true;
 
-		if(Mathf.Abs(speed) < 0.01f && idleCombo != null)//idle
+		if(Mathf.Abs(speed) < 0.01f && idleCombo != null && idleCombo.Usable)//idle
 		{
 			walking = false;
 
@@ -496,7 +497,7 @@ public class JETDUnitAnimation : MonoBehaviour {
 		}else{//walk/run
 
 			// Negative speed, or no forward combo, uses the backward combo.
-			if(speed > 0 && walkRunCombo != null)
+			if(speed > 0 && walkRunCombo != null && walkRunCombo.Usable)
 			{
 				if(currentPair != walkRunCombo && newPair == null)
 				{
@@ -504,7 +505,7 @@ public class JETDUnitAnimation : MonoBehaviour {
 					transitionTime = 1;
 				}
 			}
-			else if(backWalkRunCombo != null)
+			else if(backWalkRunCombo != null && backWalkRunCombo.Usable)
 			{
 				if(currentPair != backWalkRunCombo && newPair == null)
 				{
@@ -560,13 +561,14 @@ public class JETDUnitAnimation : MonoBehaviour {
 
 		if(damage)
 		{
-			singleDamage.PlayAction(true);
+			if(singleDamage != null)
+				singleDamage.PlayAction(true);
 			// Damage is a one-shot trigger and clears itself. The other flags stay set until the
 			// caller clears them.
 			damage = false;
 		}
 
-		if(damageOverTime)
+		if(damageOverTime && damageOverTimeDamage != null)
 		{
 			damageOverTimeDamage.PlayAction(true);
 		}
@@ -575,12 +577,12 @@ public class JETDUnitAnimation : MonoBehaviour {
 			damageOverTimeDamage.Stop(true);
 		}
 
-		if(attack)
+		if(attack && attackAction != null)
 		{
 			attackAction.PlayAction(true);
 		}
 
-		if(aiming)
+		if(aiming && aimAction != null)
 		{
 			aimAction.PlayAction(true);
 		}
@@ -625,7 +627,7 @@ public class JETDUnitAnimation : MonoBehaviour {
 	/// </summary>
 	void LateUpdate(){
 
-		if(head != null)
+		if(head != null && lookingAtTarget)
 		{
 			head.transform.LookAt(target);
 		}

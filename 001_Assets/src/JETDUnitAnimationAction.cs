@@ -125,6 +125,9 @@ public class JETDUnitAnimationAction : MonoBehaviour {
 
 	public void Stop (bool walking) {
 
+		if(!Usable)
+			return;
+
 		// Only looping and death actions fade out here. Others end through their own wrap mode.
 		if((looping && internalAttack.wrapMode == WrapMode.Loop) || (deathAction && internalAttack.wrapMode == WrapMode.ClampForever))
 		{

@@ -149,7 +149,7 @@ public class JEWaveManager : MonoBehaviour {
         // returns early.
         if (cWave >= wave.Count)
         {
-            onGoalsAchieved.Trigger();
+            onWavesComplete.Trigger();
         }
 	}
 

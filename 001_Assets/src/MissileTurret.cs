@@ -36,6 +36,14 @@ public class MissileTurret : MonoBehaviour
 		aim_Tilt.position = gameObject.transform.position;
 		aim_Tilt.rotation = gameObject.transform.rotation;
 	}
+
+	void OnDestroy()
+	{
+		if(aim_Pan != null)
+			Destroy(aim_Pan.gameObject);
+		if(aim_Tilt != null)
+			Destroy(aim_Tilt.gameObject);
+	}
 	
 	// Update is called once per frame
 	void Update ()
@@ -116,7 +124,7 @@ public class MissileTurret : MonoBehaviour
 			return;
 		}
 		
-		int index = (int)Random.Range(0f, muzzlePositions.Length);
+		int index = Random.Range(0, muzzlePositions.Length);
 		
 		if(muzzleEffect != null)
 		{

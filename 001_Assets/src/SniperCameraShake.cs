@@ -113,7 +113,7 @@ public class SniperCameraShake : MonoBehaviour
             OriginalRot.x + Random.Range(-ShakeIntensity, ShakeIntensity) * .2f,
             OriginalRot.y + Random.Range(-ShakeIntensity, ShakeIntensity) * .2f,
             OriginalRot.z + Random.Range(-ShakeIntensity, ShakeIntensity) * .2f,
-            OriginalRot.w + Random.Range(-ShakeIntensity, ShakeIntensity) * .2f); ShakeIntensity -= ShakeDecay * 100 * Time.deltaTime;
+            OriginalRot.w + Random.Range(-ShakeIntensity, ShakeIntensity) * .2f); ShakeIntensity = Mathf.Max(0f, ShakeIntensity - ShakeDecay * 100 * Time.deltaTime);
         }
         else if (Shaking)
         {

@@ -186,9 +186,9 @@ public class SniperWeaponSwitcher : MonoBehaviour {
 			
 			if(weaponButtonSelection[i] == sender)
 			{
-				// Clicking the slot that is already selected does nothing; every other slot is
-				// reset.
-				if(selectedItem != i)
+				// Clicking the slot that is already selected does nothing once a weapon is enabled;
+				// every other slot is reset.
+				if(selectedItem != i || !firstEnabled)
 				{
 					selectedItem = i;
 					UpdateWeaponWithSkills(i);

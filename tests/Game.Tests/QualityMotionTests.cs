@@ -216,6 +216,7 @@ public class QualityMotionTests : Scene
 		Assert.True(Mathf.Abs(gyro.xChange - 0.5f) < 0.01f);
 		Frames(80);
 		Assert.True(Mathf.Abs(Quaternion.Angle(rest, gyro.transform.rotation) - 30) < 0.05f);
+		Assert.InRange(gyro.xChange, 0.49f, 0.4999f);
 	}
 
 	[Fact]

@@ -114,7 +114,7 @@ public class SniperTests : Scene
 	}
 
 	[Fact]
-	public void Switcher_selects_first_slot_binds_A_S_switches_weapon_on_click_and_fire_button_follows_aim()
+	public void Switcher_selects_first_slot_once_its_weapon_is_known_binds_A_S_switches_weapon_on_click_and_fire_button_follows_aim()
 	{
 		JEEnginePause.SystemPaused = false;
 		SniperScope scope = Scope();
@@ -123,7 +123,8 @@ public class SniperTests : Scene
 		SniperWeaponSwitcher switcher = Make<SniperWeaponSwitcher>("Switcher");
 		switcher.fireButtonVisible = Reaction("Visible");
 		switcher.fireButtonHidden = Reaction("Hidden");
-		SniperWeapon rifle = Gun(Globals.Weapons.SniperRifle), shotgun = Gun(Globals.Weapons.Shotgun);
+		SniperWeapon shotgun = Gun(Globals.Weapons.Shotgun);
+		GlobalStatistics.guiBinderWeapons.Remove(Globals.Weapons.SniperRifle);
 		JEHUDWeaponSlot[] slots = new JEHUDWeaponSlot[2];
 		for (int i = 0; i < 2; i++) {
 			GameObject go = new GameObject("Slot" + i);
@@ -136,6 +137,8 @@ public class SniperTests : Scene
 			Make<ButtonClicked>("Button", go.transform);
 			go.SetActive(true);
 		}
+		Frames(1);
+		SniperWeapon rifle = Gun(Globals.Weapons.SniperRifle);
 		Frames(2);
 
 		Assert.Same(rifle, scope.CurrentWeapon);

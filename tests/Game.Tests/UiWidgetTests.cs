@@ -58,6 +58,10 @@ public class UiWidgetTests : Scene
 		Host.touches[1] = new Touch { fingerId = 1, position = new Vector2(250, 300) };
 		Frames(1);
 		Assert.Equal(new[] { 0f, 50f }, zooms);
+		area.onRelease.ResetTrigger();
+		Press(go, 1, new Vector2(250, 300), false);
+		Frames(1);
+		Assert.False(area.onRelease.gameObject.activeSelf);
 	}
 
 	[Fact]

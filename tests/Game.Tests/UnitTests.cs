@@ -32,6 +32,7 @@ public class UnitTests : Scene
 		ua.head = new GameObject("Head");
 		ua.head.transform.parent = ua.transform;
 		ua.target = new Vector3(5, 0, 0);
+		ua.lookingAtTarget = true;
 		ua.gameObject.SetActive(true);
 
 		Frames(60);
@@ -57,6 +58,26 @@ public class UnitTests : Scene
 		Frames(150);
 		Assert.Equal((true, 12, WrapMode.ClampForever), (anim["death"].enabled, anim["death"].layer, anim["death"].wrapMode));
 		Assert.Equal(1f, ua.head.transform.forward.x, 3);
+	}
+
+	[Fact]
+	public void Unit_without_idle_clip_death_damage_or_attack_actions_walks_and_dies_without_errors()
+	{
+		JETDUnitAnimation ua = Off<JETDUnitAnimation>("Bare");
+		Animation anim = ua.gameObject.AddComponent<Animation>();
+		ua.walkRunCombo.walk = Clip("walk", 1);
+		ua.aimAction = ua.gameObject.AddComponent<JETDUnitAnimationAction>();
+		ua.aimAction.looping = true;
+		ua.gameObject.SetActive(true);
+		ua.damage = ua.attack = true;
+		Frames(5);
+		Assert.False(ua.damage);
+
+		ua.speed = 1;
+		Frames(60);
+		Assert.Equal(1f, anim["walk"].weight, 3);
+		ua.dead = true;
+		Frames(1);
 	}
 
 	[Fact]

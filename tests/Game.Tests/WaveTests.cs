@@ -78,7 +78,10 @@ public class WaveTests : Scene
 		list.path = lane;
 		list.groups.Add(new JETDSpawnSystem.TDSpawnGroupWithTime { group = group });
 		JETDSpawnSystem.Wave second = new JETDSpawnSystem.Wave();
-		second.options = new JETDSpawnSystem.SpawnOption[0];
+		JETDSpawnSystem.SpawnOption burst = new JETDSpawnSystem.SpawnOption();
+		burst.paths = new[] { lane };
+		burst.units = new[] { new JETDSpawnSystem.UnitNumber { unitPrefab = zombie, number = 2 } };
+		second.options = new[] { burst };
 		second.spawnGroupLists = new[] { list };
 		second.showBeforeLevelSwitch = 3;
 		second.warningLocationsAndPaths = new[] { entrance };
@@ -115,16 +118,16 @@ public class WaveTests : Scene
 		Assert.Empty(second.activeWarningDisplays);
 		Frames(10);
 		JETDWarningDisplay next = second.activeWarningDisplays[0];
-		Assert.StartsWith("x2    Zombie", next.waveInfoText.text);
+		Assert.StartsWith("x4    Zombie", next.waveInfoText.text);
 		next.confDialog.gameObject.SetActive(true);
 		next.confDialog.confirm.gameObject.SendMessage("OnClick");
 		Assert.Equal(2, JEBuilderActionPointManager.ActionPoints);
 		Assert.Equal(new[] { "+2 AP" }, next.apReceived.hudText.entries);
 		Frames(1);
 		Assert.Equal("2 / 2", label.text);
-		Assert.Equal(5, spawner.spawned);
+		Assert.Equal(7, spawner.spawned);
 		Frames(60);
-		Assert.Equal(6, spawner.spawned);
+		Assert.Equal(8, spawner.spawned);
 		Assert.Equal(2, Alive().FindAll(u => u.walkSpeed == 3).Count);
 
 		foreach (JETDUnit u in Alive()) if (u.walkSpeed != 3) u.GetComponent<HealthBase>().Damage(1000);
@@ -137,12 +140,13 @@ public class WaveTests : Scene
 	}
 
 	[Fact]
-	public void Goal_waves_activate_in_turn_as_goals_complete_then_goals_achieved()
+	public void Goal_waves_activate_in_turn_as_goals_complete_then_waves_complete_and_goals_achieved()
 	{
 		JEWaveManager manager = Off<JEWaveManager>("Waves");
 		manager.waveLabel = Make<UILabel>("Label");
 		manager.waveText = new[] { "Hold the gate", "Clear the yard" };
 		manager.onGoalsAchieved = Reaction("Won");
+		manager.onWavesComplete = Reaction("AllWaves");
 		manager.onFailed = Reaction("Lost");
 		JEWaveGoalTriggered[] goals = new JEWaveGoalTriggered[2];
 		for (int i = 0; i < 2; i++) {
@@ -153,6 +157,7 @@ public class WaveTests : Scene
 			wave.goalScenarios = new JEWaveManager.WaveGoalBehaviour[] { goals[i] };
 			manager.wave.Add(wave);
 		}
+		manager.goalScenarios = new JEWaveManager.WaveGoalBehaviour[] { goals[1] };
 		manager.gameObject.SetActive(true);
 
 		Frames(30);
@@ -165,11 +170,11 @@ public class WaveTests : Scene
 		Assert.False(manager.wave[0].enabled);
 		Assert.True(manager.wave[1].activated.gameObject.activeSelf);
 		Assert.Equal("Clear the yard", manager.waveLabel.text);
-		Assert.False(manager.onGoalsAchieved.gameObject.activeSelf);
+		Assert.False(manager.onGoalsAchieved.gameObject.activeSelf || manager.onWavesComplete.gameObject.activeSelf);
 		goals[1].GetComponent<OnTriggerInteraction>().Trigger();
 		Frames(30);
 		Assert.True(manager.wave[1].completed.gameObject.activeSelf);
-		Assert.True(manager.onGoalsAchieved.gameObject.activeSelf);
+		Assert.True(manager.onGoalsAchieved.gameObject.activeSelf && manager.onWavesComplete.gameObject.activeSelf);
 		Assert.False(manager.onFailed.gameObject.activeSelf);
 	}
 
