@@ -33,6 +33,14 @@ public class JEGUINewPrefabDisplay : MonoBehaviour {
         displays.Add(id, this);
     }
 
+    private void OnDestroy()
+    {
+        // A later display with the same id may have replaced this entry already.
+        JEGUINewPrefabDisplay display = null;
+        if(displays.TryGetValue(id, out display) && display == this)
+            displays.Remove(id);
+    }
+
     private void OnValidate()
     {
         // The id comes from the referenced prefab so it matches the trigger's id for the same

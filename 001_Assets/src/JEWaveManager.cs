@@ -70,7 +70,6 @@ public class JEWaveManager : MonoBehaviour {
 	// Use this for initialization
     void Start()
     {
-        OnEnable();
 	}
 
     void OnEnable()

@@ -118,7 +118,7 @@ public class ObjectSelector : MonoBehaviour
 		}
 		
 		//Select and Deselect....
-		if(Input.mousePosition != lastMousePosition && Input.GetMouseButtonDown(0))
+		if(Input.GetMouseButtonDown(0))
 		{
 			GameObject tempCurrent = SelectObject(Input.mousePosition);
 			if(current != null && tempCurrent == current)
@@ -136,8 +136,8 @@ public class ObjectSelector : MonoBehaviour
 				ShaderSwap();
 			}
 			
-			// This is set only on clicks, so the checks above compare against the last click, not
-			// the last frame.
+			// This is set only on clicks, so the hover check above compares against the last click,
+			// not the last frame.
 			lastMousePosition = Input.mousePosition;
 		}
 		
