@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty component with only stub lifecycle methods.
+/// Empty component; its Start and Update do nothing.
 /// </summary>
 public class JESniperBackButton : MonoBehaviour {
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
 
-// The start: plays the engine's part for one tower-defence level built from the game's classes.
+// Plays the engine's part for one tower-defence level built from the game's classes.
 public static class Program
 {
 	static T Make<T>(string name, Transform parent = null) where T : Component

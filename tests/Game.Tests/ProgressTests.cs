@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-// Progress and saved state (jobs C1-C9): saved values go through PlayerPrefs' file.
+// Progress and saved state: saved values go through PlayerPrefs' file.
 public class ProgressTests : Scene, IDisposable
 {
 	public ProgressTests()
