@@ -3,7 +3,7 @@ using UnityEngine;
 public class JESniperWeaponBuyCrate : MonoBehaviour {
 	public GameObject createPrefab;
 	public GameObject location;
-	private GameObject prefab;
+	private GameObject itemInstance;
 	public UILabel title;
 	public UILabel level;
 	public UILabel description;
@@ -21,7 +21,7 @@ public class JESniperWeaponBuyCrate : MonoBehaviour {
 
     void Collect(ButtonClicked sender, bool Clicked)
     {
-        OnTriggerExtensions.Trigger(this.onCollected);
+        this.onCollected.Trigger();
     }
 
 	/// <summary>
@@ -37,23 +37,23 @@ public class JESniperWeaponBuyCrate : MonoBehaviour {
 	void OnEnable()
 	{
 		// The previous instance is hidden at once and destroyed before a new one is made.
-		if(prefab != null)
+		if(itemInstance != null)
 		{
-			prefab.SetActive(false);
-			Destroy(prefab);
+			itemInstance.SetActive(false);
+			Destroy(itemInstance);
 		}
 		
-		prefab = Instantiate(createPrefab) as GameObject;
+		itemInstance = Instantiate(createPrefab) as GameObject;
 		
 		// Parented first, then the local pose is reset so it sits at location's origin at unit
 		// scale.
-		prefab.gameObject.transform.parent = location.transform;
-		prefab.transform.localPosition = Vector3.zero;
-		prefab.transform.localScale = Vector3.one;
+		itemInstance.gameObject.transform.parent = location.transform;
+		itemInstance.transform.localPosition = Vector3.zero;
+		itemInstance.transform.localScale = Vector3.one;
 		
-		prefab.gameObject.SetActive(true);
+		itemInstance.gameObject.SetActive(true);
 
-		OnTriggerExtensions.Trigger(this.onActivated);
+		this.onActivated.Trigger();
 	}
 	
 	void Update () {

@@ -19,11 +19,11 @@ public class SniperCameraShake : MonoBehaviour
 
         public float shakePerTime;
 
-        public SimpleShake(float t, float s)
+        public SimpleShake(float duration, float intensity)
         {
-            shakePerTime = s / t;
-            time = t;
-            shakeIntensinty = s;
+            shakePerTime = intensity / duration;
+            time = duration;
+            shakeIntensinty = intensity;
         }
     }
 

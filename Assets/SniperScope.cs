@@ -52,29 +52,29 @@ public class SniperScope : MonoBehaviour {
 	}
 
 	void Fire(ButtonClicked sender, bool clicked) {
-		SniperWeapon w = CurrentWeapon;
-		if (!guiFireButton.canFire || w == null || !w.weapon.Fire()) return;
-		w.bullet.SetOwner(this, w);
-		w.bullet.FireBullet(new Ray(transform.position, transform.forward), 1f, w.weapon.DamageFactor, bulletCamera != null);
+		SniperWeapon weapon = CurrentWeapon;
+		if (!guiFireButton.canFire || weapon == null || !weapon.weapon.Fire()) return;
+		weapon.bullet.SetOwner(this, weapon);
+		weapon.bullet.FireBullet(new Ray(transform.position, transform.forward), 1f, weapon.weapon.DamageFactor, bulletCamera != null);
 	}
 
-	static float Damage(SniperTravelBullet.Bullet b, float modifier) {
-		return b.weapon.weapon.damage * modifier * b.factorNormalDamage;
+	static float Damage(SniperTravelBullet.Bullet bullet, float modifier) {
+		return bullet.weapon.weapon.damage * modifier * bullet.factorNormalDamage;
 	}
 
-	public bool CalculateKillFromBulletOnTarget(GameObject topParent, SniperTravelBullet.Bullet b) {
+	public bool CalculateKillFromBulletOnTarget(GameObject topParent, SniperTravelBullet.Bullet bullet) {
 		HealthBase health = Globals.FindOnObject<HealthBase>(topParent);
-		return health != null && !health.IsDead && health.CurrentHealth <= Damage(b, b.damageModifier);
+		return health != null && !health.IsDead && health.CurrentHealth <= Damage(bullet, bullet.damageModifier);
 	}
 
-	public void TrackBullet(SniperTravelBullet.Bullet b) {
-		Vector3 p = b.projectile.transform.position;
+	public void TrackBullet(SniperTravelBullet.Bullet bullet) {
+		Vector3 p = bullet.projectile.transform.position;
 		bulletCamera.gameObject.SetActive(true);
-		bulletCamera.transform.position = p - b.ray.direction.normalized * 2f;
+		bulletCamera.transform.position = p - bullet.ray.direction.normalized * 2f;
 		bulletCamera.transform.LookAt(p);
 	}
 
-	public void TrackBulletFinished(SniperTravelBullet.Bullet b) {
+	public void TrackBulletFinished(SniperTravelBullet.Bullet bullet) {
 		speed = 1f;
 		bulletCamera.gameObject.SetActive(false);
 	}
@@ -84,19 +84,19 @@ public class SniperScope : MonoBehaviour {
 	}
 
 	// Damages each body hit, halving the power after each; false stops the bullet.
-	public bool OnBulletHit(RaycastHit[] hits, int hitCount, SniperTravelBullet.Bullet b, float damageModifier, out float newDamageModifier, ref bool detectedHitCount) {
+	public bool OnBulletHit(RaycastHit[] hits, int hitCount, SniperTravelBullet.Bullet bullet, float damageModifier, out float newDamageModifier, ref bool detectedHitCount) {
 		newDamageModifier = damageModifier;
 		for (int i = 0; i < hitCount; i++) {
-			GameObject obj = hits[i].collider.gameObject;
-			HealthBase health = Globals.FindOnObject<HealthBase>(obj);
+			GameObject hitObject = hits[i].collider.gameObject;
+			HealthBase health = Globals.FindOnObject<HealthBase>(hitObject);
 			if (health == null) return false;
-			detectedHitCount |= obj.GetTopParent().GetCachedComponentInChildren<SniperCountHit>() != null;
-			health.Damage(Damage(b, newDamageModifier));
-			JEMaterial material = obj.GetComponent<JEMaterial>();
-			if (b.damageOverTime != null && material != null && b.damageOverTime.Apply(health, material.material) && !damageOverTime.Contains(b.damageOverTime)) {
-				damageOverTime.Add(b.damageOverTime);
+			detectedHitCount |= hitObject.GetTopParent().GetCachedComponentInChildren<SniperCountHit>() != null;
+			health.Damage(Damage(bullet, newDamageModifier));
+			JEMaterial material = hitObject.GetComponent<JEMaterial>();
+			if (bullet.damageOverTime != null && material != null && bullet.damageOverTime.Apply(health, material.material) && !damageOverTime.Contains(bullet.damageOverTime)) {
+				damageOverTime.Add(bullet.damageOverTime);
 			}
-			if (b.trackBullet && hits[i].collider == b.trackHit.collider) return false;
+			if (bullet.trackBullet && hits[i].collider == bullet.trackHit.collider) return false;
 			newDamageModifier *= 0.5f;
 		}
 		return true;

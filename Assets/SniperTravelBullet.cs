@@ -103,55 +103,55 @@ public class SniperTravelBullet : MonoBehaviour
 			CreateBullet();
 		}
 	
-		var b = freeBullets[0];
+		var bullet = freeBullets[0];
 		// Colliders this record activated last time move to commonResetables so LateUpdate
 		// deactivates them once before the list is cleared.
-		commonResetables.AddRange(b._resetables);
-		b._resetables.Clear();
+		commonResetables.AddRange(bullet._resetables);
+		bullet._resetables.Clear();
 	
-		b.distanceVisible = visibleFromDistance;
-		b.detectedHitCount = false;
-		b.distanceTraveled = 0f;
+		bullet.distanceVisible = visibleFromDistance;
+		bullet.detectedHitCount = false;
+		bullet.distanceTraveled = 0f;
 		if (damageFactor <= 0f)
 		{
 			damageFactor = 1f;
 		}
-		b.damageModifier = damageFactor;
-		b.maxDistance = this.maxDistance;
-		b.lastFrameTime = 0f;
-		b.factorNormalDamage = this.factorNormalDamage;
-		b.speed = this.bulletSpeed * speedFactor;
-		b.action = this.action;
-		b.owner = this;
-		b.stunTransition = this.stunTransition;
-		b.stunTime = this.stunTime;
-		b.weapon = this.weaponFired;
+		bullet.damageModifier = damageFactor;
+		bullet.maxDistance = this.maxDistance;
+		bullet.lastFrameTime = 0f;
+		bullet.factorNormalDamage = this.factorNormalDamage;
+		bullet.speed = this.bulletSpeed * speedFactor;
+		bullet.action = this.action;
+		bullet.owner = this;
+		bullet.stunTransition = this.stunTransition;
+		bullet.stunTime = this.stunTime;
+		bullet.weapon = this.weaponFired;
 		
-		for (int i = 0; i < b.hitObjects.Length; i++)
+		for (int i = 0; i < bullet.hitObjects.Length; i++)
 		{
-			b.hitObjects[i] = null;
+			bullet.hitObjects[i] = null;
 		}
-		b.objsHit = 0;
+		bullet.objsHit = 0;
 
 		if (damageOverTime)
 		{
-			if (b.damageOverTime == null)
+			if (bullet.damageOverTime == null)
 			{
-				b.damageOverTime = new JEDamageOverTime(this.action, this.affectedMaterials, this.TotalTime, this.TotalDamage, this.TickDamage);
+				bullet.damageOverTime = new JEDamageOverTime(this.action, this.affectedMaterials, this.TotalTime, this.TotalDamage, this.TickDamage);
 			}
-			b.damageOverTime.Reset();
+			bullet.damageOverTime.Reset();
 		}
 		
 		activeBullets.Add(freeBullets[0]);
 		freeBullets.RemoveAt(0);
 
-		b.ray = ray;
+		bullet.ray = ray;
 				
 		if (trackBullet)
 		{
 			// This local hits hides the field of the same name. RaycastAll results are unordered,
 			// so the first qualifying hit in array order wins, not necessarily the nearest.
-			var hits = Physics.RaycastAll(b.ray, maxDistance);
+			var hits = Physics.RaycastAll(bullet.ray, maxDistance);
 			trackBullet = false;
 			
 			if (hits != null)
@@ -164,42 +164,42 @@ public class SniperTravelBullet : MonoBehaviour
 				for (int j = 0; j < hits.Length; ++j)
 				{
 					var hit = hits[j];
-					var obj = hit.collider.gameObject;
+					var hitObject = hit.collider.gameObject;
 
 					// The offset is taken from the collider's own object before climbing to the
 					// top parent, so homing aims at the actual hit point.
 					hitOffsetFromCollider = hit.point;
-					hitOffsetFromCollider -= obj.transform.position;
-					followTarget = obj;
+					hitOffsetFromCollider -= hitObject.transform.position;
+					followTarget = hitObject;
 					// Reset so the first distance check in UpdateBullet cannot take the
 					// moving-away branch.
 					followTargetDistance = float.MaxValue;
 
-					obj = obj.GetTopParent();
+					hitObject = hitObject.GetTopParent();
 
 
-					var o = obj.GetComponent<SniperCountHit>();
-					if (o == null)
+					var countHit = hitObject.GetComponent<SniperCountHit>();
+					if (countHit == null)
 					{
-						o = obj.GetCachedComponentInChildren<SniperCountHit>();
+						countHit = hitObject.GetCachedComponentInChildren<SniperCountHit>();
 					}
 
-					if (o == null)
+					if (countHit == null)
 					{
 						trackBullet = false;
 					}
 					else
 					{
 						// runs verifier to see what it does
-						trackBullet = this._owner.CalculateKillFromBulletOnTarget(obj, b);
+						trackBullet = this._owner.CalculateKillFromBulletOnTarget(hitObject, bullet);
 					}
 
 					if (trackBullet && allowBulletTracking)
 					{
-						SetProjectile(b, true, ray);
+						SetProjectile(bullet, true, ray);
 						
-						b.trackHit = hit;
-						this._owner.TrackBullet(b);
+						bullet.trackHit = hit;
+						this._owner.TrackBullet(bullet);
 						
 						break;
 					}
@@ -211,43 +211,43 @@ public class SniperTravelBullet : MonoBehaviour
 			}
 		}
 
-		b.trackBullet = trackBullet;
+		bullet.trackBullet = trackBullet;
 
-		if (!b.trackBullet)
+		if (!bullet.trackBullet)
 		{
-			SetProjectile(b, false, ray);
+			SetProjectile(bullet, false, ray);
 		}
 		
-		return b;
+		return bullet;
 	}
 	
 	/// <summary>
 	/// The visual starts hidden at the ray origin. It is kept out of the recycle pool while in
 	/// flight, and Update puts it back when the bullet retires.
 	/// </summary>
-	private void SetProjectile(Bullet fireBullet, bool follow, Ray ray)
+	private void SetProjectile(Bullet bullet, bool follow, Ray ray)
 	{
 		if (follow && projectileFollowCam != null)
 		{
-			fireBullet.projectile = JERecyclePool.Create(projectileFollowCam, Vector3.zero, Quaternion.Euler(Vector3.zero), -1, true);
+			bullet.projectile = JERecyclePool.Create(projectileFollowCam, Vector3.zero, Quaternion.Euler(Vector3.zero), -1, true);
 		}
 		else
 		{
-			fireBullet.projectile = JERecyclePool.Create(projectile, Vector3.zero, Quaternion.Euler(Vector3.zero), -1, true);
+			bullet.projectile = JERecyclePool.Create(projectile, Vector3.zero, Quaternion.Euler(Vector3.zero), -1, true);
 		}
 
-		JERecyclePool.ExcludeFromRecycle(fireBullet.projectile);
-		fireBullet.projectile.SetActive(false);
-		fireBullet.projectile.transform.position = ray.origin;
-		fireBullet.projectile.transform.rotation = Quaternion.LookRotation(ray.direction, Vector3.up);
+		JERecyclePool.ExcludeFromRecycle(bullet.projectile);
+		bullet.projectile.SetActive(false);
+		bullet.projectile.transform.position = ray.origin;
+		bullet.projectile.transform.rotation = Quaternion.LookRotation(ray.direction, Vector3.up);
 	}
 
 	public void CreateBullet()
 	{
-		var b = new Bullet();
-		b.speed = this.bulletSpeed;
+		var bullet = new Bullet();
+		bullet.speed = this.bulletSpeed;
 
-		freeBullets.Add(b);
+		freeBullets.Add(bullet);
 	}
 	
 	private GameObject followTarget;
@@ -266,14 +266,14 @@ public class SniperTravelBullet : MonoBehaviour
 		var distancePerTime = bullet.speed * 100f;
 		// lastFrameTime carries the time of frames where no movement happened, so it is applied
 		// once movement resumes.
-		var orgPerTime = ((Time.deltaTime + bullet.lastFrameTime) * distancePerTime);
+		var stepDistance = ((Time.deltaTime + bullet.lastFrameTime) * distancePerTime);
 		
 		if (bullet.trackBullet)
 		{
 			RaycastHit hit;
-			var hitsComming = Physics.Raycast(bullet.ray, out hit, 10f);
+			var hitComing = Physics.Raycast(bullet.ray, out hit, 10f);
 
-			if (hitsComming)
+			if (hitComing)
 			{
 				_owner.HitIminent();
 				// impact warning event listener
@@ -287,10 +287,10 @@ public class SniperTravelBullet : MonoBehaviour
 			// Tracked bullets use unscaled time at 20 units per second times the owner speed,
 			// clamped to at least 0.05, so slow motion still advances them: 0.02 s at speed 0.5
 			// gives 0.2 units.
-			orgPerTime = ((Time.unscaledDeltaTime + bullet.lastFrameTime) * 20f) * Mathf.Max(_owner.speed, 0.05f);
+			stepDistance = ((Time.unscaledDeltaTime + bullet.lastFrameTime) * 20f) * Mathf.Max(_owner.speed, 0.05f);
 		}
 
-		if (orgPerTime <= 0)
+		if (stepDistance <= 0)
 		{
 			if (bullet.trackBullet)
 			{
@@ -328,7 +328,7 @@ public class SniperTravelBullet : MonoBehaviour
 		// cap the raycast count per frame
 		var maxRaycasts = 25;
 
-		var remainDistance = orgPerTime;
+		var remainDistance = stepDistance;
 		var anyHit = false;
 		
 		// Each cast moves the origin to the hit point and casts the rest of the step, so several
@@ -382,12 +382,12 @@ public class SniperTravelBullet : MonoBehaviour
 			}
 			else
 			{
-				var _resetable = hit.collider.gameObject.GetComponent<JECollisionInteractionActivation>();
-				if(_resetable != null)
+				var resetable = hit.collider.gameObject.GetComponent<JECollisionInteractionActivation>();
+				if(resetable != null)
 				{
-					_resetable.Activate();
+					resetable.Activate();
 					// Kept on the bullet so the collider is reactivated in later frames.
-					bullet._resetables.Add(_resetable);
+					bullet._resetables.Add(resetable);
 					continue;
 				}
 			}
@@ -420,12 +420,12 @@ public class SniperTravelBullet : MonoBehaviour
 				// objsHit.
 				var top = hit.transform.gameObject.GetTopParent();
 
-				var push = false;
+				var alreadyHit = false;
 				for (var j = bullet.objsHit; j >= 0; j--)
 				{
 					if (bullet.hitObjects[j] == hit.transform)
 					{
-						push = true;
+						alreadyHit = true;
 
 						break;
 					}
@@ -434,13 +434,13 @@ public class SniperTravelBullet : MonoBehaviour
 						  && bullet.hitObjects[j].gameObject.GetTopParent() == top
 						)
 					{
-						push = true;
+						alreadyHit = true;
 						
 						break;
 					}
 				}
 
-				if (!push)
+				if (!alreadyHit)
 				{
 					bullet.hitObjects[bullet.objsHit] = hit.transform;
 					bullet.objsHit++;
@@ -470,13 +470,13 @@ public class SniperTravelBullet : MonoBehaviour
 		// 20 with 5 remaining moves 15.
 		if (i < maxRaycasts)
 		{
-			bullet.projectile.transform.position = pos + orgPerTime * bullet.ray.direction;
-			bullet.distanceTraveled = bullet.distanceTraveled + orgPerTime;
+			bullet.projectile.transform.position = pos + stepDistance * bullet.ray.direction;
+			bullet.distanceTraveled = bullet.distanceTraveled + stepDistance;
 		}
 		else
 		{
 			// did not travel as much as if it were on a virtual unlimited world
-			var traveledDist = orgPerTime - remainDistance;
+			var traveledDist = stepDistance - remainDistance;
 
 			bullet.projectile.transform.position = pos + traveledDist * bullet.ray.direction;
 			bullet.distanceTraveled = bullet.distanceTraveled + traveledDist;

@@ -31,24 +31,24 @@ public class SniperWeaponSwitcher : MonoBehaviour {
 	void Start () {
 		for(var i=0;i<weaponSlotsUsed.Length;++i)
 		{
-			var ret = weaponSlotsUsed[i];
+			var slot = weaponSlotsUsed[i];
 
-			if(ret != null)
+			if(slot != null)
 			{
-				if(ret.autoBoundWeapon != Globals.Weapons.NONE)
+				if(slot.autoBoundWeapon != Globals.Weapons.NONE)
 				{
-					ret.WeaponSlotBind();
+					slot.WeaponSlotBind();
 					
-					if(ret.autoBoundWeaponObject != null)
+					if(slot.autoBoundWeaponObject != null)
 					{
 						// bind to our internal table weapon switching, then let the weapon switcher handle the events
-						ret.autoBoundWeaponObject.buttonClicked.OnFullButtonClick+= ClickStatus;
+						slot.autoBoundWeaponObject.buttonClicked.OnFullButtonClick+= ClickStatus;
 						
 						// Indexed by the slot's weaponSlot, which must be 0 to 2.
-						weaponButtonSelection[ret.weaponSlot] = ret.autoBoundWeaponObject.buttonClicked;
+						weaponButtonSelection[slot.weaponSlot] = slot.autoBoundWeaponObject.buttonClicked;
 						
 						if(!SniperScope.instance.useTouch && i<2)
-							weaponButtonSelection[ret.weaponSlot].clickTrigger = keys[i];
+							weaponButtonSelection[slot.weaponSlot].clickTrigger = keys[i];
 					}
 				}
 			}
@@ -68,14 +68,14 @@ public class SniperWeaponSwitcher : MonoBehaviour {
 		{
 			for(var i=0;i<weaponSlotsUsed.Length;++i)
 			{
-				var ret = weaponSlotsUsed[i];
+				var slot = weaponSlotsUsed[i];
 
-				if(ret != null && ret.autoBoundWeapon != Globals.Weapons.NONE)
+				if(slot != null && slot.autoBoundWeapon != Globals.Weapons.NONE)
 				{
-					if(ret.autoBoundWeaponObject != null)
+					if(slot.autoBoundWeaponObject != null)
 					{
 						if(!SniperScope.instance.useTouch && i<2)
-							weaponButtonSelection[ret.weaponSlot].clickTrigger = keys[i];
+							weaponButtonSelection[slot.weaponSlot].clickTrigger = keys[i];
 					}
 				}
 			}
@@ -95,11 +95,11 @@ public class SniperWeaponSwitcher : MonoBehaviour {
 		{
 			if(!SniperScope.instance.enableAim)
 			{
-				OnTriggerExtensions.Trigger(fireButtonHidden);
+				fireButtonHidden.Trigger();
 			}
 			else
 			{
-				OnTriggerExtensions.Trigger(fireButtonVisible);
+				fireButtonVisible.Trigger();
 			}
 			aimButtonDefaultState = SniperScope.instance.enableAim;
 		}
@@ -109,7 +109,7 @@ public class SniperWeaponSwitcher : MonoBehaviour {
 	{
 		selectedItem = i;
 
-		var invokeFrac = SniperScope.instance.ammoLevel;
+		var ammoLevel = SniperScope.instance.ammoLevel;
 		
 		SniperWeapon activeWeaponSnip;
 		
@@ -146,10 +146,9 @@ public class SniperWeaponSwitcher : MonoBehaviour {
 			
 		// Scales ammo by the enlarged magazine: magazine 5 with ammoLevel 2 gives 7/5 = 1.4, only
 		// when internalMaxBullets is below 7.
-		if(activeWeapon.internalMaxBullets < activeWeapon.maxBulletsInMag + invokeFrac)
+		if(activeWeapon.internalMaxBullets < activeWeapon.maxBulletsInMag + ammoLevel)
 		{
-			var ammoModifier = ((float)(activeWeapon.maxBulletsInMag + invokeFrac))/((float)activeWeapon.maxBulletsInMag);
-			activeWeapon.ammoModifier = ammoModifier;
+			activeWeapon.ammoModifier = ((float)(activeWeapon.maxBulletsInMag + ammoLevel))/activeWeapon.maxBulletsInMag;
 		}
 		
 		UpdateWeaponFactors(activeWeapon);
@@ -177,7 +176,7 @@ public class SniperWeaponSwitcher : MonoBehaviour {
 	{
 	}
 	
-	public void ClickStatus(ButtonClicked sender, bool Clicked)
+	public void ClickStatus(ButtonClicked sender, bool clicked)
 	{
 		for(var i=0;i<weaponButtonSelection.Length;++i)
 		{
@@ -193,8 +192,8 @@ public class SniperWeaponSwitcher : MonoBehaviour {
 					selectedItem = i;
 					UpdateWeaponWithSkills(i);
 
-					OnTriggerExtensions.Trigger(this.fireButtonVisible);
-					OnTriggerExtensions.Trigger(weaponSlotsUsed[i].autoBoundWeaponObject.Active);
+					this.fireButtonVisible.Trigger();
+					weaponSlotsUsed[i].autoBoundWeaponObject.Active.Trigger();
 
 					if(!SniperScope.instance.enableAim && !SniperScope.instance.hasBeenEnabled)
 					{
@@ -223,20 +222,20 @@ public class SniperWeaponSwitcher : MonoBehaviour {
 			return;
 		}
 
-		SniperWeapon activeWeaponSnip;
+		SniperWeapon slotWeapon;
 		
-		if(!GlobalStatistics.guiBinderWeapons.TryGetValue(weaponSlotsUsed[i].autoBoundWeapon, out activeWeaponSnip))
+		if(!GlobalStatistics.guiBinderWeapons.TryGetValue(weaponSlotsUsed[i].autoBoundWeapon, out slotWeapon))
 		{
 			return;
 		}
 
-		OnTriggerExtensions.Trigger(weaponSlotsUsed[i].autoBoundWeaponObject.DeActivate);
+		weaponSlotsUsed[i].autoBoundWeaponObject.DeActivate.Trigger();
 		
 		weaponButtonSelection[i].isClicked = false;
 		
-		activeWeaponSnip.guiInteraction.HideVisuals();
+		slotWeapon.guiInteraction.HideVisuals();
 		
-		activeWeaponSnip.HideVisuals();
-		activeWeaponSnip.WeaponInActive();
+		slotWeapon.HideVisuals();
+		slotWeapon.WeaponInActive();
 	}
 }
