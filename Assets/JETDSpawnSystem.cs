@@ -122,15 +122,15 @@ public class JETDSpawnSystem : MonoBehaviour {
 				groupList.Init();
 				foreach (TDSpawnGroupWithTime timedGroup in groupList.groups) {
 					JETDSpawnGroup group = timedGroup.group;
-					for (int path = 0; path < group.paths.Count; path++) {
-						JETDSpawnGroup.PathNode node = group.paths[path];
-						for (int siblingPath = 0; siblingPath < node.releaseTime.Count; siblingPath++) {
+					for (int pathIndex = 0; pathIndex < group.paths.Count; pathIndex++) {
+						JETDSpawnGroup.PathNode node = group.paths[pathIndex];
+						for (int unitIndex = 0; unitIndex < node.releaseTime.Count; unitIndex++) {
 							// A group may define more path nodes than the lane has siblings. Nodes
 							// past allPaths are ignored, both here and in Spawn.
-							if (path >= groupList.allPaths.Count) break;
-							if (!locationPath.ContainsPaths(new JETDPath[] { groupList.allPaths[path] })) continue;
-							if (node.spawnObjects[siblingPath] == null) continue;
-							AddSpawn(node.spawnObjects[siblingPath].GetComponent<JETDUnit>().DisplayName, 1);
+							if (pathIndex >= groupList.allPaths.Count) break;
+							if (!locationPath.ContainsPaths(new JETDPath[] { groupList.allPaths[pathIndex] })) continue;
+							if (node.spawnObjects[unitIndex] == null) continue;
+							AddSpawn(node.spawnObjects[unitIndex].GetComponent<JETDUnit>().DisplayName, 1);
 						}
 					}
 				}
@@ -148,9 +148,9 @@ public class JETDSpawnSystem : MonoBehaviour {
 				str += "\n\r";
 			} else {
 				for(int i = 0; i < keys.Count; i++) {
-					string tmp = "x" + amounts[i];
-					tmp = tmp.ExtendWith(" ", 6);
-					str += tmp + keys[i];
+					string amountText = "x" + amounts[i];
+					amountText = amountText.ExtendWith(" ", 6);
+					str += amountText + keys[i];
 					// Only the first line is padded to 17 characters. The padding is applied after
 					// the name is appended.
 					if (i == 0) str = str.ExtendWith(" ", extendWith);
@@ -385,16 +385,16 @@ public class JETDSpawnSystem : MonoBehaviour {
 	private void CreateActiveTargets(Wave wave) {
 		CloseActiveTargets();
 		foreach (WarningLocationPathConnector locationAndPaths in wave.warningLocationsAndPaths) {
-			GameObject go = locationAndPaths.warningLocation;
+			GameObject warningLocation = locationAndPaths.warningLocation;
 			if (wave.prefabWarningDisplay == null) wave.prefabWarningDisplay = prefabDefaultWarningDisplay;
 			GameObject goWarning = JERecyclePool.Create(wave.prefabWarningDisplay.gameObject, Vector3.zero, Quaternion.identity, -1f, true);
 			JETDWarningDisplay warning = goWarning.GetComponent<JETDWarningDisplay>();
 			wave.activeWarningDisplays.Add(warning);
 			warning.followTarget.gameObject.SetActive(false);
-			warning.followTarget.target = go.transform;
+			warning.followTarget.target = warningLocation.transform;
 
 			if (warning.apReceived != null) {
-				warning.apReceived.textWorldLocation = go;
+				warning.apReceived.textWorldLocation = warningLocation;
 				warning.apReceived.Create();
 			}
 
@@ -443,9 +443,9 @@ public class JETDSpawnSystem : MonoBehaviour {
 				o.paths = paths.ToArray();
 			}
 
-			foreach (SpawnGroupList h in w._spawnGroupLists) {
-				if (h == null) continue;
-				h.path = path;
+			foreach (SpawnGroupList groupList in w._spawnGroupLists) {
+				if (groupList == null) continue;
+				groupList.path = path;
 			}
 		}
 	}
@@ -517,11 +517,11 @@ public class JETDSpawnSystem : MonoBehaviour {
 				w.showBeforeLevelSwitch = 0;
 			}
 
-			float waveDurantion = 0.0f;
+			float waveDuration = 0.0f;
 
 			if (w.options != null) {
 				foreach (SpawnOption wOption in w.options) {
-					waveDurantion = Mathf.Max(waveDurantion, wOption.startTimeFromWaveStart + wOption.releaseDuration);
+					waveDuration = Mathf.Max(waveDuration, wOption.startTimeFromWaveStart + wOption.releaseDuration);
 
 					wOption.activeTime = 0;
 					wOption.completed = false;
@@ -534,7 +534,7 @@ public class JETDSpawnSystem : MonoBehaviour {
 			foreach (SpawnGroupList sGL in w._spawnGroupLists) {
 				if (sGL == null) continue;
 				sGL.CalculateWaveTime();
-				waveDurantion = Mathf.Max(waveDurantion, sGL.startTimeFromWaveStart + sGL.releaseDuration);
+				waveDuration = Mathf.Max(waveDuration, sGL.startTimeFromWaveStart + sGL.releaseDuration);
 				sGL.activeTime = 0;
 				sGL.completed = false;
 				sGL.ResetGroup();
@@ -546,7 +546,7 @@ public class JETDSpawnSystem : MonoBehaviour {
 			w.waveActiveTime = 0;
 			// Lengths are summed in seconds. The inspector shows the running and final system
 			// totals in minutes.
-			w.totalWaveLength = waveDurantion + w.additonalOutroTime;
+			w.totalWaveLength = waveDuration + w.additonalOutroTime;
 			totalSystemTime += w.totalWaveLength;
 			w.totalSystemLength = totalSystemTime / 60f;
 			lastWave = w;
@@ -700,27 +700,27 @@ public class JETDSpawnSystem : MonoBehaviour {
 				option.activeTime += Time.deltaTime;
 				
 				bool optionComplete = true;				
-				foreach (UnitNumber numberLeftToSpawn in option.units) {
+				foreach (UnitNumber unitNumber in option.units) {
 					
-					if (numberLeftToSpawn.actualReleased >= numberLeftToSpawn.number) continue; // hit max off spawns skip
+					if (unitNumber.actualReleased >= unitNumber.number) continue; // hit max off spawns skip
 					
 					optionComplete = false;
 					// This is a running total, capped at number. Only the difference from
 					// actualReleased is spawned, so frame-time jitter never releases a unit twice.
-					int spawnAmountTotal = Mathf.Min(numberLeftToSpawn.number, (int)(progress * numberLeftToSpawn.number + 1f ) );
+					int spawnAmountTotal = Mathf.Min(unitNumber.number, (int)(progress * unitNumber.number + 1f ) );
 
-					int spawnAmount = spawnAmountTotal - numberLeftToSpawn.actualReleased;
+					int spawnAmount = spawnAmountTotal - unitNumber.actualReleased;
 					for (int i = 0; i < spawnAmount; i++) {
 						// Units are spread round-robin across the option's paths. selectPath
 						// persists between frames and between unit types.
-						Spawn(numberLeftToSpawn.unitPrefab, option.paths[option.selectPath]);
+						Spawn(unitNumber.unitPrefab, option.paths[option.selectPath]);
 						option.selectPath++;
 						if(option.selectPath >= option.paths.Length) {
 							option.selectPath = 0;
 						}
 					}
 					
-					numberLeftToSpawn.actualReleased += spawnAmount;
+					unitNumber.actualReleased += spawnAmount;
 				}
 				if (optionComplete) {
 					option.completed = true;
@@ -734,9 +734,9 @@ public class JETDSpawnSystem : MonoBehaviour {
 				
 				float progress = spawnGroupList.activeTime / spawnGroupList.releaseDuration;
 				spawnGroupList.activeTime += Time.deltaTime;
-				bool waveCompleted = spawnGroupList.Spawn(this);
+				bool listCompleted = spawnGroupList.Spawn(this);
 
-				if(waveCompleted){
+				if(listCompleted){
 					spawnGroupList.completed = true;
 				}
 				

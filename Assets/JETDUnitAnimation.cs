@@ -202,8 +202,8 @@ public class JETDUnitAnimation : MonoBehaviour {
 
 		public float changeSpeed = 1;
 		
-		private AnimationState internalWalk;
-		private AnimationState internalRun;
+		private AnimationState internalMin;
+		private AnimationState internalMax;
 		private Animation animation;
 		private bool started;
 
@@ -232,24 +232,24 @@ public class JETDUnitAnimation : MonoBehaviour {
 			animation.AddMissingClip(minState);
 			animation.AddMissingClip(maxState);
 			
-			internalWalk = animation[minState.name];
-			internalWalk.layer = layer;
-			internalWalk.weight = 1;
+			internalMin = animation[minState.name];
+			internalMin.layer = layer;
+			internalMin.weight = 1;
 
-			internalRun = animation[maxState.name];
-			internalRun.layer = layer;
-			internalRun.weight = 1;
+			internalMax = animation[maxState.name];
+			internalMax.layer = layer;
+			internalMax.weight = 1;
 
-			internalRun.blendMode = AnimationBlendMode.Additive;
-			internalWalk.blendMode = AnimationBlendMode.Additive;
+			internalMax.blendMode = AnimationBlendMode.Additive;
+			internalMin.blendMode = AnimationBlendMode.Additive;
 			
-			internalRun.wrapMode = WrapMode.ClampForever;
-			internalWalk.wrapMode = WrapMode.ClampForever;
+			internalMax.wrapMode = WrapMode.ClampForever;
+			internalMin.wrapMode = WrapMode.ClampForever;
 			
 			// Speed 0 with ClampForever keeps the clips frozen wherever StartPlayingFactor places
 			// them.
-			internalWalk.speed = 0;
-			internalRun.speed = 0;
+			internalMin.speed = 0;
+			internalMax.speed = 0;
 		}
 
 		private Transform[] transforms;
@@ -262,8 +262,8 @@ public class JETDUnitAnimation : MonoBehaviour {
 			transforms = walkAffectedBones;
 			foreach(Transform t in walkAffectedBones)
 			{
-				internalWalk.AddMixingTransform(t);
-				internalRun.AddMixingTransform(t);
+				internalMin.AddMixingTransform(t);
+				internalMax.AddMixingTransform(t);
 			}
 			transformsSet = true;
 		}
@@ -275,8 +275,8 @@ public class JETDUnitAnimation : MonoBehaviour {
 			
 			foreach(Transform t in transforms)
 			{
-				internalWalk.RemoveMixingTransform(t);
-				internalRun.RemoveMixingTransform(t);
+				internalMin.RemoveMixingTransform(t);
+				internalMax.RemoveMixingTransform(t);
 			}
 			
 			transformsSet = false;
@@ -287,26 +287,26 @@ public class JETDUnitAnimation : MonoBehaviour {
 		{
 			started = false;
 
-			if(internalWalk != null)
-				internalWalk.enabled = false;
+			if(internalMin != null)
+				internalMin.enabled = false;
 
-			if(internalRun != null)
-				internalRun.enabled = false;
+			if(internalMax != null)
+				internalMax.enabled = false;
 		}
 
 		public void StartPlayingFactor (float weight)
 		{
-			if(!internalRun.enabled)
-				internalRun.enabled = true;
+			if(!internalMax.enabled)
+				internalMax.enabled = true;
 
-			if(!internalWalk.enabled)
-				internalWalk.enabled = true;
+			if(!internalMin.enabled)
+				internalMin.enabled = true;
 
 			// The input is approached at changeSpeed units per second rather than applied at once.
 			currentWeight = Mathf.MoveTowards(currentWeight, weight, Time.deltaTime * changeSpeed);
 			
-			internalWalk.normalizedTime = currentWeight;
-			internalRun.normalizedTime = -currentWeight;
+			internalMin.normalizedTime = currentWeight;
+			internalMax.normalizedTime = -currentWeight;
 		}
 	}
 

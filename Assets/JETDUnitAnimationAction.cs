@@ -15,8 +15,8 @@ public class JETDUnitAnimationAction : MonoBehaviour {
 	public float clipDuration = 1;
 
 	private float _clipDuration = 1.0f;
-	private AnimationState internalAttack;
-	private AnimationTransition internalAttackTransition;
+	private AnimationState internalAction;
+	private AnimationTransition internalActionTransition;
 
 	private Animation animation;
 
@@ -60,20 +60,20 @@ public class JETDUnitAnimationAction : MonoBehaviour {
 
 		
 		animation.AddMissingClip(action);
-		internalAttack = animation[action.name];
+		internalAction = animation[action.name];
 		
 		SetClipDuration();
 		
-		internalAttack.layer = layer;
-		internalAttack.wrapMode = setWrapMode;
+		internalAction.layer = layer;
+		internalAction.wrapMode = setWrapMode;
 
 		if (looping)
-			internalAttack.wrapMode = WrapMode.Loop;
+			internalAction.wrapMode = WrapMode.Loop;
 		
 		deathAction = deathAnimation;
 		
 		if(deathAnimation)
-			internalAttack.wrapMode = WrapMode.ClampForever;
+			internalAction.wrapMode = WrapMode.ClampForever;
 	}
 
 	public void PlayAction(bool walking) {
@@ -91,11 +91,11 @@ public class JETDUnitAnimationAction : MonoBehaviour {
 		}
 
 		if(looping)
-			internalAttack.wrapMode = WrapMode.Loop;
+			internalAction.wrapMode = WrapMode.Loop;
 
 		if(deathAction)
-		if(internalAttack.wrapMode != WrapMode.ClampForever)
-			internalAttack.wrapMode = WrapMode.ClampForever;
+		if(internalAction.wrapMode != WrapMode.ClampForever)
+			internalAction.wrapMode = WrapMode.ClampForever;
 
 		// The duration is applied again only when the field has changed by more than 0.001 since
 		// it was last applied.
@@ -106,7 +106,7 @@ public class JETDUnitAnimationAction : MonoBehaviour {
 		}
 		
 		// CrossFade fades out other states on the same layer.
-		animation.CrossFade(internalAttack.name, fadeInTime);
+		animation.CrossFade(internalAction.name, fadeInTime);
 		playing = true;
 	}
 
@@ -118,9 +118,9 @@ public class JETDUnitAnimationAction : MonoBehaviour {
 		if(clipDuration < 0.001f)
 			clipDuration = 0.001f;
 
-		float speed = internalAttack.length / clipDuration;
+		float speed = internalAction.length / clipDuration;
 		_clipDuration = clipDuration;
-		internalAttack.speed = speed;
+		internalAction.speed = speed;
 	}
 
 	public void Stop (bool walking) {
@@ -129,12 +129,12 @@ public class JETDUnitAnimationAction : MonoBehaviour {
 			return;
 
 		// Only looping and death actions fade out here. Others end through their own wrap mode.
-		if((looping && internalAttack.wrapMode == WrapMode.Loop) || (deathAction && internalAttack.wrapMode == WrapMode.ClampForever))
+		if((looping && internalAction.wrapMode == WrapMode.Loop) || (deathAction && internalAction.wrapMode == WrapMode.ClampForever))
 		{
 			if(playing)
 			{
 				stoppingTime = 1;
-				internalAttack.weight = Mathf.Clamp01(stoppingTime);
+				internalAction.weight = Mathf.Clamp01(stoppingTime);
 				playing = false;
 			}
 		}
@@ -147,9 +147,9 @@ public class JETDUnitAnimationAction : MonoBehaviour {
 				stoppingTime = -1;
 
 			if(stoppingTime < 0)
-				internalAttack.wrapMode = WrapMode.Once;
+				internalAction.wrapMode = WrapMode.Once;
 
-			internalAttack.weight = Mathf.Clamp01(stoppingTime);
+			internalAction.weight = Mathf.Clamp01(stoppingTime);
 		}
 	}
 
@@ -166,7 +166,7 @@ public class JETDUnitAnimationAction : MonoBehaviour {
 		transforms = walkAffectedBones;
 		foreach(Transform t in walkAffectedBones)
 		{
-			internalAttack.AddMixingTransform(t);
+			internalAction.AddMixingTransform(t);
 		}
 		transformsSet = true;
 	}
@@ -182,7 +182,7 @@ public class JETDUnitAnimationAction : MonoBehaviour {
 		foreach(Transform t in transforms)
 		{
 			// With no mixing transforms the state animates the whole hierarchy again.
-			internalAttack.RemoveMixingTransform(t);
+			internalAction.RemoveMixingTransform(t);
 		}
 		
 		transformsSet = false;

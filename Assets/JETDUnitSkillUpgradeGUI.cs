@@ -33,7 +33,7 @@ public class JETDUnitSkillUpgradeGUI : MonoBehaviour
 	/// Remembers which event last fired, so Update raises maxLevel, onAfford or onCannotAfford once
 	/// per change rather than every frame.
 	/// </summary>
-	state cState=state.None;
+	state currentState=state.None;
 	// Different events that can be triggered
 	public OnTriggerInteraction maxLevel;
 	public OnTriggerInteraction onReset;
@@ -64,10 +64,10 @@ public class JETDUnitSkillUpgradeGUI : MonoBehaviour
 	void ResetAll(ButtonClicked sender, bool Clicked){
 		// Clearing the state makes the next Update fire the matching event again, even when it
 		// lands in the state it had before.
-		cState=state.None;
+		currentState=state.None;
 		// Remove all points and levels
 		heroObject.ResetSkillPoints();
-		OnTriggerExtensions.Trigger(onReset);
+		onReset.Trigger();
 		UpdateInfo();
 	}
 
@@ -117,24 +117,24 @@ public class JETDUnitSkillUpgradeGUI : MonoBehaviour
 
 	void Update () {
 		if(heroObject.IsMaxSkillLevel(skill)){
-			if(cState!=state.Max){
-				cState=state.Max;
-				OnTriggerExtensions.Trigger(maxLevel);
+			if(currentState!=state.Max){
+				currentState=state.Max;
+				maxLevel.Trigger();
 			}
 		}
 		else{
 			// Both the skill check and the player level must pass. If either fails, the state is
 			// CannotUpgrade.
 			if(heroObject.CanUpgradeSkill(skill)&&heroObject.Level>=levelLimits[Mathf.Max(0,heroObject.SkillLevel(skill)+1)]){
-				if(cState!=state.Upgrade){
-					cState=state.Upgrade;
-					OnTriggerExtensions.Trigger(onAfford);
+				if(currentState!=state.Upgrade){
+					currentState=state.Upgrade;
+					onAfford.Trigger();
 				}
 			}
 			else{
-				if(cState!=state.CannotUpgrade){
-					cState=state.CannotUpgrade;
-					OnTriggerExtensions.Trigger(onCannotAfford);
+				if(currentState!=state.CannotUpgrade){
+					currentState=state.CannotUpgrade;
+					onCannotAfford.Trigger();
 				}
 			}
 		}

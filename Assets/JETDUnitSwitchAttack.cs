@@ -37,7 +37,7 @@ public class JETDUnitSwitchAttack : MonoBehaviour {
 	/// </summary>
 	public bool copyTargetFromPrevious = true;
 	
-	private float cDuration;
+	private float switchTimeLeft;
 
 	/// <summary>
 	/// Use unity disbale enables to swap between an object, this will end a unit attack(action) and swap to another one
@@ -70,7 +70,7 @@ public class JETDUnitSwitchAttack : MonoBehaviour {
 			return;
 		}
 		
-		OnTriggerExtensions.Trigger(onStartSwitch);
+		onStartSwitch.Trigger();
 
 		// A null newAttack is allowed and leaves the unit's attack slot empty.
 		if (newAttack != null) {
@@ -114,7 +114,7 @@ public class JETDUnitSwitchAttack : MonoBehaviour {
 		Debug.Log ("Switch Started " + gameObject.name);
 		// RunSwitch counts this down. While activeSwitch points here, other switches are queued
 		// and distance actions don't fire.
-		cDuration = switchDuration;
+		switchTimeLeft = switchDuration;
 		unit.activeSwitch = this;
 	}
 	/// <summary>
@@ -150,7 +150,7 @@ public class JETDUnitSwitchAttack : MonoBehaviour {
 				}
 			}
 		} finally {
-			OnTriggerExtensions.TriggerInstant(onStartSwitch);
+			onStartSwitch.TriggerInstant();
 			unit.activeSwitch = null;
 			gameObject.SetActive(false);
 		}
@@ -158,10 +158,10 @@ public class JETDUnitSwitchAttack : MonoBehaviour {
 	public void RunSwitch() {
 		// The check comes before the decrement, so with switchDuration 1 at 60 fps the switch ends
 		// about 61 calls later. A duration of 0 ends on the first call.
-		if (cDuration <= 0f) {
+		if (switchTimeLeft <= 0f) {
 			unit.activeSwitch = null;
 			gameObject.SetActive(false);
 		}
-		cDuration -= Time.deltaTime;
+		switchTimeLeft -= Time.deltaTime;
 	}
 }

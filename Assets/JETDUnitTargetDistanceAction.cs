@@ -76,7 +76,7 @@ public class JETDUnitTargetDistanceAction : MonoBehaviour {
 						noTargetActive = false;
                         // Matching the same entry as last time does not fire it again.
                         if (!ReferenceEquals(lastAction, action)) {
-							OnTriggerExtensions.Trigger(action.action);
+							action.action.Trigger();
 						}
 						lastAction = action;
 					}
@@ -90,7 +90,7 @@ public class JETDUnitTargetDistanceAction : MonoBehaviour {
 				return;
 			}
 			lastAction = null;
-			OnTriggerExtensions.Trigger(noTarget);
+			noTarget.Trigger();
 			noTargetActive = true;
 		}
 	}

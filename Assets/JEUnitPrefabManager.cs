@@ -48,10 +48,10 @@ public class JEUnitPrefabManager : MonoBehaviour {
 
 	static public JETDUnit GetUnit(JETag.JETagSimple unitType) {
         if (manager != null)         {
-			JETDUnit ret = null;
+			JETDUnit unit = null;
 			// Returns null when no manager exists or the type was never registered.
-			if (manager.unitDictionary.TryGetValue(unitType.idx, out ret)) {
-				return ret;
+			if (manager.unitDictionary.TryGetValue(unitType.idx, out unit)) {
+				return unit;
 			}
         }
         return null;

@@ -15,8 +15,8 @@ public class JEWaveManager : MonoBehaviour {
     public OnTriggerInteraction onFailed;
 
     public List<JEWave> wave;
-    int cWave;
-    float cTime;
+    int currentWave;
+    float checkTimer;
 
     /// <summary>
     /// Returns true when no non-null goal is complete, so an array holding only nulls also counts
@@ -26,18 +26,18 @@ public class JEWaveManager : MonoBehaviour {
     {
         if (goals == null || goals.Length == 0)
             return trueOnEmpty;
-        bool res = true;
+        bool allFailed = true;
 
         for (int i = 0; i < goals.Length; i++)
         {   if (goals[i] != null)
             {
                 if (goals[i].IsComplete)
                 {
-                    res = false;
+                    allFailed = false;
                 }
             }
         }
-        return res;
+        return allFailed;
     }
 
     /// <summary>
@@ -47,7 +47,7 @@ public class JEWaveManager : MonoBehaviour {
     {
         if (goals == null || goals.Length == 0)
             return trueOnEmpty;
-        bool res = true;
+        bool allComplete = true;
 
         for (int i = 0; i < goals.Length; i++)
         {
@@ -55,7 +55,7 @@ public class JEWaveManager : MonoBehaviour {
             {
                 if (!goals[i].IsComplete)
                 {
-                    res = false;
+                    allComplete = false;
                 }
                 else if (useOr)
                 {
@@ -64,7 +64,7 @@ public class JEWaveManager : MonoBehaviour {
 
             }
         }
-        return res;
+        return allComplete;
     }
 
 	// Use this for initialization
@@ -75,7 +75,7 @@ public class JEWaveManager : MonoBehaviour {
     void OnEnable()
     {
         // Re-enabling restarts from the first wave and triggers its activation again.
-        cWave = 0;
+        currentWave = 0;
         SetCurrentWave();
     }
 
@@ -89,10 +89,10 @@ public class JEWaveManager : MonoBehaviour {
 
     void SetWaveText()
     {
-        if (waveLabel != null && waveText != null && cWave < waveText.Length)
+        if (waveLabel != null && waveText != null && currentWave < waveText.Length)
         {
             waveLabel.enabled = true;
-            waveLabel.text = waveText[cWave];
+            waveLabel.text = waveText[currentWave];
         }
     }
 
@@ -102,9 +102,9 @@ public class JEWaveManager : MonoBehaviour {
             return;
 
         // Past the last wave nothing is triggered and the label keeps its last text.
-        if (cWave < wave.Count)
+        if (currentWave < wave.Count)
         {
-            wave[cWave].activated.Trigger();
+            wave[currentWave].activated.Trigger();
             SetWaveText();
         }
     }
@@ -112,14 +112,14 @@ public class JEWaveManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
     {
-        if (cWave >= wave.Count)
+        if (currentWave >= wave.Count)
             return;
-		cTime += Time.deltaTime;
+		checkTimer += Time.deltaTime;
 
         // The checks run at most twice a second; leftover time beyond 0.5 is dropped.
-        if (cTime > 0.5f)
+        if (checkTimer > 0.5f)
         {
-            cTime = 0;
+            checkTimer = 0;
             if (AllComplete(goalScenarios))
             {
                 onGoalsAchieved.Trigger();
@@ -128,17 +128,17 @@ public class JEWaveManager : MonoBehaviour {
 
             // Any one completed fail goal, global or for this wave, fails the level. This is
             // checked even if goals were just achieved in the same tick.
-            if (AllComplete(failScenarios, false, true) || AllComplete(wave[cWave].failScenarios, false, true))
+            if (AllComplete(failScenarios, false, true) || AllComplete(wave[currentWave].failScenarios, false, true))
             {
                 onFailed.Trigger();
                 enabled = false;
             }
 
-            if (AllComplete(wave[cWave].goalScenarios))
+            if (AllComplete(wave[currentWave].goalScenarios))
             {
-                wave[cWave].completed.Trigger();
-                wave[cWave].enabled = false;
-                cWave++;
+                wave[currentWave].completed.Trigger();
+                wave[currentWave].enabled = false;
+                currentWave++;
 
                 SetCurrentWave();
             }
@@ -146,7 +146,7 @@ public class JEWaveManager : MonoBehaviour {
 
         // This fires once, in the frame the last wave completes; after that the guard at the top
         // returns early.
-        if (cWave >= wave.Count)
+        if (currentWave >= wave.Count)
         {
             onWavesComplete.Trigger();
         }

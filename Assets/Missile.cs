@@ -20,13 +20,13 @@ public class Missile : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		float gespeed = Time.deltaTime * speed;
+		float step = Time.deltaTime * speed;
 		
-		transform.Translate(Vector3.forward * gespeed);
+		transform.Translate(Vector3.forward * step);
 		
 		// _distance adds up each frame's travel, and once it passes range the missile destroys
 		// itself.
-		_distance += gespeed;
+		_distance += step;
 		
 		// if we've travelled out of range
 		if(_distance>range)

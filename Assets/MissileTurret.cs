@@ -132,8 +132,7 @@ public class MissileTurret : MonoBehaviour
 		}
 		
 		// spawn the missile at the muzzle point
-		System.Object go = GameObject.Instantiate(missile, muzzlePositions[index].position, muzzlePositions[index].rotation);		
-		GameObject missileObject = go as GameObject;
+		GameObject missileObject = GameObject.Instantiate(missile, muzzlePositions[index].position, muzzlePositions[index].rotation) as GameObject;
 		// The target is handed over only if the spawned prefab carries a Missile component.
 		Missile spawnedMissile = missileObject != null ? missileObject.GetComponent<Missile>() : null;
 		if(spawnedMissile != null)
