@@ -32,9 +32,9 @@ public class BuildMenu : MonoBehaviour {
 		   	GUI.BeginGroup(new Rect(10, Screen.height - 20 - 10, 2210, 20));
 		   	
 		   	// While placing, adds room for Rotate and Cancel, two 70-pixel slots.
-		   	int rot = objPlacer.IsPlacing ? 140 : 0;
+		   	int placingButtonsWidth = objPlacer.IsPlacing ? 140 : 0;
 		   	// Example: 3 names while placing gives 10+10+210+140 = 370 pixels.
-		   	width = 10 + 10 + objPlacer.names.Length * 70 + rot;
+		   	width = 10 + 10 + objPlacer.names.Length * 70 + placingButtonsWidth;
 		   	
 		   	GUI.Box(new Rect(0, 0, width, 20), string.Empty);
 	

@@ -11,7 +11,7 @@ public class FSMAttackingState : FSMState
     }
     public override void Act(GameObject player, GameObject npc)
     {
-        Vector3 destination = npc.GetComponent<Rigidbody>().velocity;
+        Vector3 velocity = npc.GetComponent<Rigidbody>().velocity;
         Vector3 directionToTarget = player.transform.position - npc.transform.position;
         // Turns part of the way each frame, so the turn is smooth, not instant. At 60 fps the
         // factor is 5 * 0.0167 ≈ 0.083, about 8% of the remaining angle.
@@ -22,8 +22,8 @@ public class FSMAttackingState : FSMState
         directionToTarget = directionToTarget.normalized;
 
         // Normalizing first gives a speed of 10 units/s at any distance.
-        destination = directionToTarget * 10;
-        npc.GetComponent<Rigidbody>().velocity = destination;
+        velocity = directionToTarget * 10;
+        npc.GetComponent<Rigidbody>().velocity = velocity;
         //Set the speed of the NPC movement
     }
 }

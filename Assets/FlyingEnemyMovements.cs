@@ -27,7 +27,7 @@ public class FlyingEnemyMovements : MonoBehaviour {
 
 	AttackBase attackBase;
 
-	Vector3 cameraVelocity=Vector2.zero;
+	Vector3 velocity=Vector3.zero;
 	
 	public float Stiffness = 40f;
 	public float Damping = 400f;
@@ -79,20 +79,20 @@ public class FlyingEnemyMovements : MonoBehaviour {
 
 
 		// Calculate the current velocity based on the stiffness and damping
-		Vector3 cameraForceVector = transform.position - desiredPosition;
-		Vector3 cameraAcceleration = -Stiffness * cameraForceVector - Damping * cameraVelocity;
+		Vector3 displacement = transform.position - desiredPosition;
+		Vector3 springForce = -Stiffness * displacement - Damping * velocity;
 		
 		// Calculate acceleration
-		Vector3 acceleration = cameraAcceleration / Mass;
-		float deltaPosition = Time.deltaTime;
+		Vector3 acceleration = springForce / Mass;
+		float dt = Time.deltaTime;
 		// The step is capped at 0.03 seconds so a long frame cannot overshoot the spring.
-		if(deltaPosition>0.03f) deltaPosition = 0.03f;
+		if(dt>0.03f) dt = 0.03f;
 		
 		// Use velocity to determine the new current position
-		cameraVelocity += acceleration * deltaPosition;
+		velocity += acceleration * dt;
 		// The velocity is added once per frame without scaling by time, so speed depends on frame
 		// rate.
-		transform.position += cameraVelocity;
+		transform.position += velocity;
 	}
 
 	void LateUpdate ()
@@ -105,7 +105,7 @@ public class FlyingEnemyMovements : MonoBehaviour {
 		Quaternion lastRotation = transform.rotation;
 		// Vertical speed times 600, clamped to ±90 degrees; 0.05 up gives 30 degrees of nose-up
 		// pitch.
-		float rotAngle = Mathf.Max(Mathf.Min(cameraVelocity.y*600,90),-90);
+		float rotAngle = Mathf.Max(Mathf.Min(velocity.y*600,90),-90);
 		transform.rotation = Quaternion.Euler(-rotAngle , lastRotation.eulerAngles.y, lastRotation.eulerAngles.z );
 	}
 
@@ -113,14 +113,14 @@ public class FlyingEnemyMovements : MonoBehaviour {
 		Globals.GetAttackOnObject(gameObject,out attackBase);
 		desiredPosition = transform.position;
 		
-		cameraVelocity = Vector2.zero;
+		velocity = Vector3.zero;
 		// A random start phase keeps enemies from all changing height on the same frame.
 		cTimeBetween = Random.Range (0,timeBetweenUpdates);
 	}
 	void OnEnable(){
 		desiredPosition = transform.position;
 		
-		cameraVelocity = Vector2.zero;
+		velocity = Vector3.zero;
 		cTimeBetween = Random.Range (0,timeBetweenUpdates);
 	}
 }

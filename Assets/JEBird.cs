@@ -22,7 +22,7 @@ public class JEBird : MonoBehaviour {
 	public AnimationClip flying;
 	private Vector3 nextLocation;
 	private GameObject activeBird;
-	private Vector3 dir ;
+	private Vector3 velocity;
 	private Plane currentPlane;
 	private bool currentSide;
 
@@ -33,7 +33,7 @@ public class JEBird : MonoBehaviour {
 	void OnEnable() {
 		// The bird comes from a recycle pool. OnDisable only deactivates it.
 		activeBird = JERecyclePool.Create(birdPrefab, this.transform.position, Quaternion.identity);
-		dir = Vector3.forward;
+		velocity = Vector3.forward;
 		NewRandomLocation();
 		parentLastPos = this.transform.position;
 	}
@@ -44,9 +44,9 @@ public class JEBird : MonoBehaviour {
 		// sphereHeightFactor. The sphere is centred minGroundDistance + sphereRadius above the
 		// anchor. With radius 10, distance 2.5 and factor 1, that point lies 2.5 to 22.5 above the
 		// anchor.
-		Vector3 holder = UnityEngine.Random.insideUnitSphere * sphereRadius;
-		holder.y *= sphereHeightFactor;
-		nextLocation = holder + this.gameObject.transform.position + new Vector3(0,minGroundDistance + sphereRadius,0);
+		Vector3 offset = UnityEngine.Random.insideUnitSphere * sphereRadius;
+		offset.y *= sphereHeightFactor;
+		nextLocation = offset + this.gameObject.transform.position + new Vector3(0,minGroundDistance + sphereRadius,0);
 		// The plane passes through the target and faces the bird. Crossing it counts as arrival,
 		// even if the bird passes well wide of the point.
 		currentPlane = new Plane((activeBird.transform.position - nextLocation).normalized, nextLocation);
@@ -63,10 +63,10 @@ public class JEBird : MonoBehaviour {
 	/// Assumes OnEnable has already created activeBird.
 	/// </summary>
 	void Update() {
-		Vector3 fixedVector = nextLocation - activeBird.transform.position;
+		Vector3 toTarget = nextLocation - activeBird.transform.position;
 		
 		if (currentState == State.flying) {
-			Quaternion lookAt = Quaternion.LookRotation(fixedVector);
+			Quaternion lookAt = Quaternion.LookRotation(toTarget);
 			Vector3 currentRot =  activeBird.transform.rotation.eulerAngles;
 			float xRot = currentRot.x;
 			float zRot = 0;
@@ -88,26 +88,26 @@ public class JEBird : MonoBehaviour {
 			// Below 90% of maxVelocity the bird only accelerates. At or above it, the velocity is
 			// also scaled by 0.9 each frame, which keeps the speed under the cap while the heading
 			// swings toward the target.
-			if (dir.magnitude < maxVelocity*0.9f) {
-				dir += fixedVector.normalized * Time.deltaTime * acceleration;
-				if (dir.magnitude > maxVelocity) {
-					dir.Normalize();
-					dir *= maxVelocity;
+			if (velocity.magnitude < maxVelocity*0.9f) {
+				velocity += toTarget.normalized * Time.deltaTime * acceleration;
+				if (velocity.magnitude > maxVelocity) {
+					velocity.Normalize();
+					velocity *= maxVelocity;
 				}
 			}
 			else {
-				dir += fixedVector.normalized * Time.deltaTime * acceleration;
-				if (dir.magnitude > maxVelocity) {
-					dir.Normalize();
-					dir *= maxVelocity;
+				velocity += toTarget.normalized * Time.deltaTime * acceleration;
+				if (velocity.magnitude > maxVelocity) {
+					velocity.Normalize();
+					velocity *= maxVelocity;
 				}
-				dir *= 0.9f;
+				velocity *= 0.9f;
 			}
 
 			activeBird.GetComponentInChildren<Animation>().CrossFade(flying.name,0.1f);
 		}
 		// Movement is applied in every state; only flying steers.
-		activeBird.transform.position += dir  * Time.deltaTime;
+		activeBird.transform.position += velocity  * Time.deltaTime;
 		if (currentPlane.GetSide(activeBird.transform.position ) != currentSide) {
 						// we collided (heading in that direction)
 			NewRandomLocation ();
@@ -124,27 +124,27 @@ public class JEBird : MonoBehaviour {
 
 	// test suite
 	void OnDrawGizmos() {
-		Vector3 dir1,dir2,dirT;
+		Vector3 corner1,corner2,toCorner;
 		// Falls back to up when the normal matches forward, because a cross product with a
 		// parallel vector is zero.
 		if ( currentPlane.normal.normalized != Vector3.forward) {
-			dirT = Vector3.Cross(currentPlane.normal, Vector3.forward).normalized * currentPlane.normal.magnitude * 10f;
+			toCorner = Vector3.Cross(currentPlane.normal, Vector3.forward).normalized * currentPlane.normal.magnitude * 10f;
 		} else {
-			dirT = Vector3.Cross(currentPlane.normal, Vector3.up).normalized * currentPlane.normal.magnitude * 10f;
+			toCorner = Vector3.Cross(currentPlane.normal, Vector3.up).normalized * currentPlane.normal.magnitude * 10f;
 		}
-		dir1 = nextLocation + dirT;
-		dir2 = nextLocation - dirT;
+		corner1 = nextLocation + toCorner;
+		corner2 = nextLocation - toCorner;
 		Quaternion rotation = Quaternion.AngleAxis(90f, currentPlane.normal);
-		dirT = rotation  * dirT;
-		Vector3 dir3 = nextLocation + dirT;
-		Vector3 dir4 = nextLocation - dirT;
+		toCorner = rotation  * toCorner;
+		Vector3 corner3 = nextLocation + toCorner;
+		Vector3 corner4 = nextLocation - toCorner;
 
-		Gizmos.DrawLine(dir1,dir2);
-		Gizmos.DrawLine(dir3,dir4);
-		Gizmos.DrawLine(dir1,dir3);
-		Gizmos.DrawLine(dir3,dir2);
-		Gizmos.DrawLine(dir2,dir4);
-		Gizmos.DrawLine(dir4,dir1);
+		Gizmos.DrawLine(corner1,corner2);
+		Gizmos.DrawLine(corner3,corner4);
+		Gizmos.DrawLine(corner1,corner3);
+		Gizmos.DrawLine(corner3,corner2);
+		Gizmos.DrawLine(corner2,corner4);
+		Gizmos.DrawLine(corner4,corner1);
 		Gizmos.DrawRay( nextLocation, currentPlane.normal);
 	}
 }

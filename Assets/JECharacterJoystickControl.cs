@@ -11,7 +11,7 @@ public class JECharacterJoystickControl :  MonoBehaviour
     public float sensitivity = 3;
 
     private bool firstTouch = true;
-    private Vector2 intialTouchDelta;
+    private Vector2 initialTouchDelta;
 
     
     float  timeToMove;
@@ -19,7 +19,7 @@ public class JECharacterJoystickControl :  MonoBehaviour
     Vector3 lastRequestedPosition;
 
 
-    Vector3 cameraVelocity = Vector2.zero;
+    Vector3 cameraVelocity = Vector3.zero;
     public float Stiffness = 40f;
     public float Damping = 400f;
     public float Mass = 100f;
@@ -39,14 +39,14 @@ public class JECharacterJoystickControl :  MonoBehaviour
     {
         desiredPosition = characterActionController.gameObject.transform.position + diff;
 
-        Vector3 velocity = followCamera.transform.position - desiredPosition;
-        Vector3 acceleration = -Stiffness * (velocity) - Damping * cameraVelocity;
-        Vector3 deltaVelocity = acceleration / Mass;
+        Vector3 displacement = followCamera.transform.position - desiredPosition;
+        Vector3 springForce = -Stiffness * displacement - Damping * cameraVelocity;
+        Vector3 acceleration = springForce / Mass;
         float dt = Time.deltaTime;
         // Capping dt at 0.03 stops a long frame from sending the spring into a large jump.
         if (dt > 0.03f) dt = 0.03f;
 
-        cameraVelocity += deltaVelocity * dt;
+        cameraVelocity += acceleration * dt;
         // The velocity is added as a per-frame offset without another dt factor, so follow speed
         // depends on frame rate.
         followCamera.transform.position += cameraVelocity;
@@ -60,7 +60,7 @@ public class JECharacterJoystickControl :  MonoBehaviour
         {
             if (firstTouch)
             {
-                intialTouchDelta = touchController.deltaMove;
+                initialTouchDelta = touchController.deltaMove;
                 firstTouch = false;
                 newPosition = characterActionController.gameObject.transform.position;
                 deltaDistance = 0;

@@ -120,8 +120,8 @@ public class ObjectSelector : MonoBehaviour
 		//Select and Deselect....
 		if(Input.GetMouseButtonDown(0))
 		{
-			GameObject tempCurrent = SelectObject(Input.mousePosition);
-			if(current != null && tempCurrent == current)
+			GameObject clicked = SelectObject(Input.mousePosition);
+			if(current != null && clicked == current)
 			{
 				clickedObject = false;
 				
@@ -129,10 +129,10 @@ public class ObjectSelector : MonoBehaviour
 				current = null;
 				return;
 			}
-			else if(tempCurrent != null && current == null)
+			else if(clicked != null && current == null)
 			{
 				clickedObject = false;
-				current = tempCurrent;				
+				current = clicked;				
 				ShaderSwap();
 			}
 			
@@ -172,18 +172,18 @@ public class ObjectSelector : MonoBehaviour
 				if(action != null)
 				{
 					Vector3 attackPosition;
-					GameObject obj = SelectObject(Input.mousePosition);
-					ActionBase attackObj = null;
+					GameObject targetObject = SelectObject(Input.mousePosition);
+					ActionBase targetAction = null;
 					
-					if(obj != null)
+					if(targetObject != null)
 					{
-						attackObj = obj.GetComponent<ActionBase>();
+						targetAction = targetObject.GetComponent<ActionBase>();
 					}
 					
 					ActionBase.POILocation location = null;
 					// A target's point of interest wins; otherwise the order goes to the terrain
 					// point.
-					if(attackObj != null && attackObj.FindClosestPOIOfType(action.transform.position, action.interactsWithPOITypes, out location))
+					if(targetAction != null && targetAction.FindClosestPOIOfType(action.transform.position, action.interactsWithPOITypes, out location))
 					{										
 						action.GoToAndUsePOI(location);
 					}
@@ -216,19 +216,19 @@ public class ObjectSelector : MonoBehaviour
 		{			
 			if(preSelected != null)
 			{
-				foreach(RaycastHit Hit in hits)
+				foreach(RaycastHit candidate in hits)
 				{
-					GameObject col = Hit.collider.gameObject;
-					GameObject holder = col;
+					GameObject hitObject = candidate.collider.gameObject;
+					GameObject holder = hitObject;
 					
-					ReferenceBase rBase = null;
-					if((rBase = col.GetComponent<ReferenceBase>()) != null)
-						holder = rBase.actionHolder;
+					ReferenceBase hitReference = null;
+					if((hitReference = hitObject.GetComponent<ReferenceBase>()) != null)
+						holder = hitReference.actionHolder;
 					
 					if(holder == preSelected)
 					{
 						// This returns the hit collider itself, not its action holder.
-						return col;
+						return hitObject;
 					}
 				}
 			}
@@ -248,12 +248,12 @@ public class ObjectSelector : MonoBehaviour
 				}
 			}
 			
-			GameObject col2 = hit.collider.gameObject;
-			ReferenceBase rBase2 = null;
-			if((rBase2 = col2.GetComponent<ReferenceBase>()) != null)
-				col2 = rBase2.actionHolder;
+			GameObject selected = hit.collider.gameObject;
+			ReferenceBase selectedReference = null;
+			if((selectedReference = selected.GetComponent<ReferenceBase>()) != null)
+				selected = selectedReference.actionHolder;
 			
-			return col2;
+			return selected;
 		}
 				
 		return null;

@@ -159,7 +159,7 @@ public class POIController {
     /// When a POI is broken find a new path to walk, POI logic should automatically get us back on course to exploring and entering POI's
     /// </summary>
     private void FindNewPath(bool forcedRandom = false, int length = 5) {
-        Vector3 loc = new Vector3();
+        Vector3 destination = new Vector3();
         ActionBase target = null;
 
         //Wander randomly for a while
@@ -168,10 +168,10 @@ public class POIController {
 
         // Random.Range with ints excludes the upper bound, so with length 2 the step is always
         // exactly one grid spacing.
-        loc = owner.transform.position + (owner.transform.forward * Globals.GridSpacing * Random.Range(1, length));
+        destination = owner.transform.position + (owner.transform.forward * Globals.GridSpacing * Random.Range(1, length));
 
         //Walk to the target
-        owner.SetPath(owner.transform.position, loc, target);
+        owner.SetPath(owner.transform.position, destination, target);
 
     }
 

@@ -16,8 +16,8 @@ public class SearchPathNode : MonoBehaviour {
         if (animationTypes == null || animationTypes.Count <= 0) {
             return null;
         }
-        int rng = Random.Range(0, animationTypes.Count);
-        return animationTypes[rng];
+        int index = Random.Range(0, animationTypes.Count);
+        return animationTypes[index];
     }    
     public float waitAndloopAnimationFor = 1;
 
@@ -55,7 +55,7 @@ public class SearchPathNode : MonoBehaviour {
         Vector2 startPos = GridManager.GetGridPositionFromPosition(ref pos);
 
         //Grid per second... must be consanst 
-        float dis = (dist * 2) * (dist * 2);    //This number is adjusted to get a slightly better selection... the unadjusted number results in more free spaces without a clear path
+        float maxSqrMagnitude = (dist * 2) * (dist * 2);    //This number is adjusted to get a slightly better selection... the unadjusted number results in more free spaces without a clear path
 
         // Upper bounds are exclusive, so the search is uneven, one square wider on the negative
         // side.
@@ -64,7 +64,7 @@ public class SearchPathNode : MonoBehaviour {
                 Vector2 offset = new Vector2(i, j);
                 GridSquare g;
                 //Check the magnitude against the dt + TryGetSquare + Wall Check. Never want to set the actual spot to be an alternative for which it would glitch the system and it not allow the bot to move at all
-                if (offset.sqrMagnitude < dis) {//Make sure there isnt a bot occupying this square... never want to duplicate these calculations so only true free spaces are done
+                if (offset.sqrMagnitude < maxSqrMagnitude) {//Make sure there isnt a bot occupying this square... never want to duplicate these calculations so only true free spaces are done
                 	// Only walls are left out here; occupancy is checked later, when
                 	// GetBestFreeLocation is called.
                 	if (GridManager.TryGetSquare(offset+startPos, out g) && !g.IsWall) {
