@@ -50,7 +50,7 @@ public class JEAutoAdaptiveQualitySettings : MonoBehaviour
 		{
 			// Both handlers run on every confirm click; loweringResolution lets exactly one of
 			// them act.
-			confirmLoweringSetting.OnFullButtonClick += NotificationStatus;
+			confirmLoweringSetting.OnFullButtonClick += DecreaseDetail;
 			confirmLoweringSetting.OnFullButtonClick += DecreaseResolution;
 		}
 	}
@@ -82,7 +82,7 @@ public class JEAutoAdaptiveQualitySettings : MonoBehaviour
 		}
 	}
 	
-	void NotificationStatus(ButtonClicked sender, bool Clicked)
+	void DecreaseDetail(ButtonClicked sender, bool Clicked)
 	{
 		if(loweringResolution == true)
 			return;
@@ -200,7 +200,7 @@ public class JEAutoAdaptiveQualitySettings : MonoBehaviour
 					
 					// Incase the user hasnt setup an approval window
 					if(confirmLoweringSetting == null)
-						NotificationStatus(null, true);
+						DecreaseDetail(null, true);
 				}
 			}
 			else

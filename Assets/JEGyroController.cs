@@ -44,7 +44,7 @@ public class JEGyroController : MonoBehaviour
 
         UpdateGyro();
     }
-    void temp()
+    void DrawDebugLabels()
     {
         GUILayout.Label("Gyro Gravity: ");
         GUILayout.Label("Gyro Gravity: " );

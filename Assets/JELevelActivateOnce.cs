@@ -14,8 +14,7 @@ public class JELevelActivateOnce : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        bool isFirstTime = false;
-        isFirstTime = !JEDataAccess.GetBool("once" + gameObject.name, false);
+        bool isFirstTime = !JEDataAccess.GetBool("once" + gameObject.name, false);
 
         // debugTriggerAlways forces the onFirst branch whatever the stored value is.
         if (debugTriggerAlways || isFirstTime)

@@ -14,11 +14,11 @@ public class JELevelActivateOnceMenu : MonoBehaviour
 
 	void Start()
 	{
-        bool first = false;
+        bool storedValue = false;
 
         // The stored value is never read; only the presence of the name decides between the first
         // and later branches.
-        if (!uniqueKeys.TryGetValue(gameObject.name, out first))
+        if (!uniqueKeys.TryGetValue(gameObject.name, out storedValue))
         {
             uniqueKeys.Add(gameObject.name, true);
             onFirst.Trigger();

@@ -8,13 +8,13 @@ public static class JELevelOfDetailManager
 	static bool hasLevel;
 	static JELevelOfDetailObject.LODLevels level;
 
-	public static void Add(JELevelOfDetailObject obj)
+	public static void Add(JELevelOfDetailObject lodObject)
 	{
 		objects.RemoveAll(o => o == null);
-		if(obj == null || objects.Contains(obj))
+		if(lodObject == null || objects.Contains(lodObject))
 			return;
-		objects.Add(obj);
-		if(hasLevel) Apply(obj);
+		objects.Add(lodObject);
+		if(hasLevel) Apply(lodObject);
 	}
 
 	public static void SetDetailLevel(JELevelOfDetailObject.LODLevels newLevel)
@@ -22,8 +22,8 @@ public static class JELevelOfDetailManager
 		hasLevel = true;
 		level = newLevel;
 		objects.RemoveAll(o => o == null);
-		foreach(JELevelOfDetailObject obj in objects)
-			Apply(obj);
+		foreach(JELevelOfDetailObject lodObject in objects)
+			Apply(lodObject);
 	}
 
 	// Returns the current level, or the argument while none is set; nothing is set or applied.
@@ -32,16 +32,16 @@ public static class JELevelOfDetailManager
 		return hasLevel ? level : defaultLevel;
 	}
 
-	static void Apply(JELevelOfDetailObject obj)
+	static void Apply(JELevelOfDetailObject lodObject)
 	{
-		foreach(JELevelOfDetailObject.LevelObjectOrTrigger r in obj.reactions)
+		foreach(JELevelOfDetailObject.LevelObjectOrTrigger reaction in lodObject.reactions)
 		{
-			if(r == null)
+			if(reaction == null)
 				continue;
-			bool on = r.lodLevel == level;
-			if(r.triggerObject != null) r.triggerObject.SetActive(on);
-			if(on) r.onTrigger.Trigger();
-			else r.onTrigger.ResetTrigger();
+			bool on = reaction.lodLevel == level;
+			if(reaction.triggerObject != null) reaction.triggerObject.SetActive(on);
+			if(on) reaction.onTrigger.Trigger();
+			else reaction.onTrigger.ResetTrigger();
 		}
 	}
 }

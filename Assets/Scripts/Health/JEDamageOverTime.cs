@@ -42,8 +42,8 @@ namespace Assets.Scripts.Health
             while ((tick = Mathf.Min(tickDamage, totalDamage - dealt)) > 0f && dealt + tick <= due)
             {
                 dealt += tick;
-                foreach (HealthBase t in targets)
-                    t.Damage(tick);
+                foreach (HealthBase target in targets)
+                    target.Damage(tick);
             }
             return targets.Count > 0 && dealt < totalDamage;
         }

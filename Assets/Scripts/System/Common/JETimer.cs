@@ -4,7 +4,7 @@ namespace Assets.Scripts.System.Common
     public class JETimer
     {
         public float timeout;
-        private float cTimer = 0;
+        private float elapsed = 0;
 
         public bool ignoreTimeScale = true;
 
@@ -12,22 +12,22 @@ namespace Assets.Scripts.System.Common
 
         public JETimer() { }
 
-        public JETimer(float start)
+        public JETimer(float timeout)
         {
-            timeout = start;
+            this.timeout = timeout;
         }
 
         public bool IsActive { get { return active; } }
 
         public void Start()
         {
-            this.cTimer = 0;
+            this.elapsed = 0;
             this.active = true;
         }
 
         public void Reset()
         {
-            this.cTimer = 0;
+            this.elapsed = 0;
         }
 
         public void Disable()
@@ -36,10 +36,10 @@ namespace Assets.Scripts.System.Common
         }
 
         /// <summary>
-        /// Progress from 0 to 1. With timeout 2 and cTimer 0.5 this gives 0.25; a zero timeout
+        /// Progress from 0 to 1. With timeout 2 and elapsed 0.5 this gives 0.25; a zero timeout
         /// divides by zero.
         /// </summary>
-        public float Factor { get { return UnityEngine.Mathf.Min(UnityEngine.Mathf.Clamp01(cTimer / this.timeout), 1); } }
+        public float Factor { get { return UnityEngine.Mathf.Min(UnityEngine.Mathf.Clamp01(elapsed / this.timeout), 1); } }
         public bool CheckAndUpdate()
         {
             if (!this.active)
@@ -49,17 +49,17 @@ namespace Assets.Scripts.System.Common
 
             // The expiry check comes before the increment, so true is first returned on the call
             // after the time passes, and the timer then stops advancing.
-            if (this.cTimer > this.timeout)
+            if (this.elapsed > this.timeout)
                 return true;
 
             // Unscaled time keeps the timer running while the game is paused through timeScale.
             if (this.ignoreTimeScale)
             {
-                this.cTimer += UnityEngine.Time.unscaledDeltaTime;
+                this.elapsed += UnityEngine.Time.unscaledDeltaTime;
             }
             else
             {
-                this.cTimer += UnityEngine.Time.deltaTime;
+                this.elapsed += UnityEngine.Time.deltaTime;
             }
 
             return false;
